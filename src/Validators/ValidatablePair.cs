@@ -1,0 +1,9 @@
+namespace ZensaVik.Validators
+{
+   class ValidatablePair
+   {
+        public ValidatablePair()
+        {
+        }
+    }
+}

@@ -1,0 +1,53 @@
+using Newtonsoft.Json;
+using ZensaVik.Models;
+using ZensaVik.ViewModels;
+using Syncfusion.XForms.Buttons;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace ZensaVik.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Attendance_Student_Lecture : ContentPage
+    {
+        public Attendance_Student_Lecture(int? User_Id, long? AY_ID)
+        {
+            InitializeComponent();
+
+            // The load runs without being awaited, so the page shows an empty list until the web
+            // service replies.
+            GetTimeTableInfo(User_Id, AY_ID);
+        }
+
+        public async void GetTimeTableInfo(int? User_Id, long? AY_ID)
+        {
+            // Every request sends this fixed date, whatever the current day is.
+            String ddate = "2021-12-31";
+
+            var client = new HttpClient();
+            // A null User_Id or AY_ID becomes an empty query value, because concatenating a null
+            // nullable adds nothing to the string.
+            var response = await client.GetAsync("https://its.school-portal.example/API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + ddate);
+            var jsonResult = response.Content.ReadAsStringAsync().Result;
+
+            List<Custom_Lecture_Wise_Attendance_Summary> lectures = new List<Custom_Lecture_Wise_Attendance_Summary>();
+            lectures = JsonConvert.DeserializeObject<List<Custom_Lecture_Wise_Attendance_Summary>>(jsonResult).ToList();
+
+            lst_Lectures.ItemsSource = lectures.ToList();
+        }
+
+        private async void lst_Lectures_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            Custom_Lecture_Wise_Attendance_Summary timetable = e.Item as Custom_Lecture_Wise_Attendance_Summary;
+
+            // Each tap opens the bulk page for the tapped row's timetable entry, with an empty
+            // second argument.
+            await Navigation.PushAsync(new Attendance_Student_Lecture_Bulk(Convert.ToInt32(timetable.Time_Table_ID), ""));
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using ZensaVik.ViewModel;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace ZensaVik.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FeesDashboard_Student : ContentPage
+    {
+    }
+}

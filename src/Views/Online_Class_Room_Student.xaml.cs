@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Syncfusion.ListView.XForms;
+using ZensaVik.Models;
+using Newtonsoft.Json;
+using System.Net.Http;
+
+namespace ZensaVik.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+
+    public partial class Online_Class_Room_Student : ContentPage
+	{
+        /// <summary>
+        /// Runs as async void from the constructor, so the page is shown first and the list fills
+        /// in once the request finishes. Exceptions here are not observed by the caller.
+        /// </summary>
+        public async void GetVideoLectures(int? User_Id, long? AY_ID)
+        {
+            var httpClient = new HttpClient();
+            var text = await httpClient.GetAsync("https://its.school-portal.example/API/MobileApp_Api_Online_Class_Room/GetVideoLectures_Student?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "");
+            var result = text.Content.ReadAsStringAsync().Result;
+            var videolectures = new List<Custom_Online_Class_Room_Files>();
+            // Newest lectures come first. Sorting is on Date, not on the Date_String that the row
+            // shows.
+            var GetFiles = JsonConvert.DeserializeObject<List<Custom_Online_Class_Room_Files>>(result).ToList().OrderByDescending(a => a.Date).ToList();
+            var count = GetFiles.Count();
+            foreach (var asd in GetFiles)
+            {
+                // Each item is copied with Active_Status set to "NO", so whatever the server sends
+                // for that field is replaced.
+                videolectures.Add(new Custom_Online_Class_Room_Files
+                {
+                    Active_Status = "NO",
+                    Class_Name = asd.Class_Name,
+                    Date = asd.Date,
+                    Date_String = asd.Date_String,
+                    Employee_Name = asd.Employee_Name,
+                    File_Count = asd.File_Count,
+                    File_Number=asd.File_Number,
+                    File_Upload = asd.File_Upload,
+                    Inst_FullName = asd.Inst_FullName,
+                    Lecture_No = asd.Lecture_No,
+                    Number=asd.Number,
+                    OC_Code = asd.OC_Code,
+                    OC_Lecture_File_ID=asd.OC_Lecture_File_ID,
+                    OC_Room_Lecture_ID=asd.OC_Room_Lecture_ID,
+                    Program_Name = asd.Program_Name,
+                    Subject_Name = asd.Subject_Name,
+                    Sub_Subject_ID=asd.Sub_Subject_ID,
+                    Topic_Covered = asd.Topic_Covered
+                });
+            }
+            var GetFilesList = videolectures.ToList();
+            // Setting ItemsSource replaces the whole list in one step. With no lectures the list
+            // is simply empty.
+            StudentLecture.ItemsSource = GetFilesList;
+        }
+
+
+
+        public Online_Class_Room_Student (int? User_Id, long? AY_ID)
+		{
+			InitializeComponent ();
+            GetVideoLectures(User_Id, AY_ID);
+        }
+
+        void PlayVideoLecture(object sender, EventArgs e)
+        {
+            var User_Id = Convert.ToInt32(Application.Current.Properties["User_Id"]);
+            var AY_ID = Convert.ToInt64(Application.Current.Properties["AY_ID"]);
+            var obj = (Button)sender;
+            // CommandParameter is bound to File_Upload. An empty value means there is no file, and
+            // the tap does nothing.
+            var Video = obj.CommandParameter.ToString();
+            if(Video != "")
+            {
+                if(obj.Text == "Play")
+                {
+                    // The file name is appended to the document folder path without escaping, so
+                    // spaces or other reserved characters are sent exactly as stored.
+                    var uri = "https://its.school-portal.example/Documents/Online_Class_Room_Lecture/" + Video;
+                    PlayMyLecture_Student.Source = FormsVideoLibrary.VideoSource.FromUri(uri);
+                    PlayMyLecture_Student.Play();
+                }
+
+            }
+           
+
+        }
+
+        /// <summary>
+        /// Returning true stops the default back navigation. The module menu for the stored Role_ID
+        /// is pushed modally in its place.
+        /// </summary>
+        protected override bool OnBackButtonPressed()
+        {
+            var m = new Modules(Convert.ToInt64(Application.Current.Properties["Role_ID"]));
+            NavigationPage.SetHasBackButton(m, (false));
+            NavigationPage.SetHasNavigationBar(m, (false));
+            Navigation.PushModalAsync(m);
+            return true;
+        }
+    }
+}
