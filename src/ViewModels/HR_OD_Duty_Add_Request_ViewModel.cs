@@ -218,7 +218,7 @@ namespace ZensaVik.ViewModels
                 {
                     {
                         HttpClient httpClient = new HttpClient();
-                        var url = "https://its.hrportal.example/api/MobileApp_Api_HRMS/AddOD";
+                        var url = App.ApiUrl + "api/MobileApp_Api_HRMS/AddOD";
                         var postData = new FormUrlEncodedContent(new Dictionary<string, string>
                         {
                             {"Inst_ID", Inst_ID.ToString()},

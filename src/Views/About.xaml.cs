@@ -46,7 +46,7 @@ namespace ZensaVik.Views
             try
             {
 
-                string reqUrl = "https://its.campus-app.example/API/MobileApp_Api_CMR/GetPlayStoreVersion";
+                string reqUrl = App.ApiUrl + "API/MobileApp_Api_CMR/GetPlayStoreVersion";
 
                 var client = new System.Net.Http.HttpClient();
                 var response = await client.GetAsync(reqUrl);

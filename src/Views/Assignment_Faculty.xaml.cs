@@ -33,7 +33,7 @@ namespace ZensaVik.Views
         public async void GetAssignmentInfo(int? User_Id, long? AY_ID)
         {
             HttpClient httpClient = new HttpClient();
-            string Result = (await httpClient.GetAsync("https://campus-api.example/API/MobileApp_Api_Assignment/GetFacultyAssignments?User_ID=" + User_Id + "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
+            string Result = (await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Assignment/GetFacultyAssignments?User_ID=" + User_Id + "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
             // If the body is the JSON literal null, deserializing gives null and ToList throws.
             Custom_AssignmentInfo = JsonConvert.DeserializeObject<List<Custom_AssignmentInfo>>(Result).ToList();
             lst_Assignments.ItemsSource = Custom_AssignmentInfo.OrderByDescending(d => d.Assignment_Date).ToList();

@@ -45,7 +45,7 @@ namespace ZensaVik.Views
             //PAGE RELATED BEGINS
             if (URL != null)
             {
-                URL = "https://its.school-portal.example/Documents/SubmittedAssignments/" + URL;
+                URL = App.ApiUrl + "Documents/SubmittedAssignments/" + URL;
                 // The whole document address is encoded so it travels as one value of the viewer's
                 // url parameter; its own slashes, colons or query characters would otherwise be
                 // read as part of the viewer's address.
@@ -58,7 +58,7 @@ namespace ZensaVik.Views
         public async void UpdateAssignmentMarks(Nullable<long> Assignment_Marks_ID, Nullable<long> Assignment_ID, Nullable<int> Employee_ID)
         {
                 HttpClient httpClient = new HttpClient();
-                String url = "https://its.school-portal.example/API/MobileApp_Api_Assignment/UpdateAssignmentMarks?" +
+                String url = App.ApiUrl + "API/MobileApp_Api_Assignment/UpdateAssignmentMarks?" +
                     "Assignment_Marks_ID=" + Assignment_Marks_ID + "&" + "Assignment_ID=" + Assignment_ID +
                     "&" + "Marks_Obtained=" + System.Uri.EscapeDataString(Marks_Entry.Text ?? "") + "&" + "Faculty_Comments=" + System.Uri.EscapeDataString(Comments_Text_Editor.Text ?? "") +
                     "&" + "Employee_ID=" + Employee_ID + " ";

@@ -33,7 +33,7 @@ namespace ZensaVik.Views
         public async void GetSubmittedAssignments(int? Employee_ID, long? Assignment_ID)
         {
             var client = new HttpClient();
-            var abc = (await client.GetAsync("https://portal.school.example/API/MobileApp_Api_Assignment/GetSubmittedAssignments?Employee_ID=" + Employee_ID + "&Assignment_ID=" + Assignment_ID + " ")).Content.ReadAsStringAsync().Result;
+            var abc = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Assignment/GetSubmittedAssignments?Employee_ID=" + Employee_ID + "&Assignment_ID=" + Assignment_ID + " ")).Content.ReadAsStringAsync().Result;
 
             Submitted_Assignments = JsonConvert.DeserializeObject<List<Submitted_Assignments>>(abc).ToList();
 
@@ -46,7 +46,7 @@ namespace ZensaVik.Views
         {
             var client = new HttpClient();
 
-            string uRLStart = "https://portal.school.example/Response/ViewAssignmentFiles?Assignment_Marks_ID=" + Assignment_Marks_ID;
+            string uRLStart = App.ApiUrl + "Response/ViewAssignmentFiles?Assignment_Marks_ID=" + Assignment_Marks_ID;
             URL = uRLStart;
         }
 

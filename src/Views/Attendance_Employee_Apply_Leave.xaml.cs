@@ -39,7 +39,7 @@ namespace ZensaVik.Views
         {
             HttpClient httpClient = new HttpClient();
 
-            var response = await httpClient.PostAsync("https://its.campus-api.example/api/MobileApp_Api_HRMS/AddHR_Leave_Application?Leave_Allocation_ID=" + Leave_Allocation_ID.ToString() +
+            var response = await httpClient.PostAsync(App.ApiUrl + "api/MobileApp_Api_HRMS/AddHR_Leave_Application?Leave_Allocation_ID=" + Leave_Allocation_ID.ToString() +
                 "&Day_Session_From=" + cbDay_Session_From.Text +
                 "&Day_Session_To=" + cbDay_Session_To.Text +
                 "&Application_Content=" + Uri.EscapeDataString(Applicaton_Text_Editor.Text ?? "") +

@@ -2,7 +2,6 @@ using System.Net.Http;
 using ZensaVik.Helpers;
 using ZensaVik.Models.Dashboard;
 using ZensaVik.ViewModels;
-using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using ZensaVik.Models;
-using Syncfusion.XForms.Badge;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -35,7 +34,7 @@ namespace ZensaVik.Views
             var client = new System.Net.Http.HttpClient();
             // A null Employee_ID adds nothing after "Employee_ID=", so the service receives an
             // empty value.
-            var Result = (await client.GetAsync("https://hrms.example/API/MobileApp_Api_HRMS/GetEmpLeaveBalanceSummary?Employee_ID=" + Employee_ID)).Content.ReadAsStringAsync().Result;
+            var Result = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_HRMS/GetEmpLeaveBalanceSummary?Employee_ID=" + Employee_ID)).Content.ReadAsStringAsync().Result;
             Leave_Details = Newtonsoft.Json.JsonConvert.DeserializeObject<List<LeaveBalanceSummary>>(Result).ToList();
             Carousel_Leave_Type_Info.ItemsSource = Leave_Details.ToList();
         }
@@ -43,7 +42,7 @@ namespace ZensaVik.Views
         {
             var Leave_Details = new List<HR_Custom_LeaveApplications>();
             var client = new System.Net.Http.HttpClient();
-            var Result = (await client.GetAsync("https://hrms.example/api/MobileApp_Api_HRMS/GetEmpLeaveApplications?Employee_ID=" + Employee_ID)).Content.ReadAsStringAsync().Result;
+            var Result = (await client.GetAsync(App.ApiUrl + "api/MobileApp_Api_HRMS/GetEmpLeaveApplications?Employee_ID=" + Employee_ID)).Content.ReadAsStringAsync().Result;
             Leave_Details = Newtonsoft.Json.JsonConvert.DeserializeObject<List<HR_Custom_LeaveApplications>>(Result).ToList();
 
             // Sorted descending by Application_Date so the newest application appears first.

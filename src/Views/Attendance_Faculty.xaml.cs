@@ -24,7 +24,7 @@ namespace ZensaVik.Views
             // "2024-3-5".
             string DateValue = DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day;
             var client = new System.Net.Http.HttpClient(); 
-            string Parameters = "https://school.example/API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + DateValue; 
+            string Parameters = App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + DateValue; 
             var responseValue = await client.GetAsync(Parameters); 
             // The body is read only after GetAsync completes, and its status code is never checked
             // before the JSON is parsed.
@@ -63,7 +63,7 @@ namespace ZensaVik.Views
             // year-month-day form as the initial load.
             string DateValue = DatePicker.Date.Year + "-" + DatePicker.Date.Month + "-" + DatePicker.Date.Day;
             var client = new System.Net.Http.HttpClient();
-            string Parameters = "https://school.example/API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_ID + "&AY_ID=" + AY_ID + "&Date=" + DateValue;
+            string Parameters = App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_ID + "&AY_ID=" + AY_ID + "&Date=" + DateValue;
             var responseValue = await client.GetAsync(Parameters);
             var Result_Content = responseValue.Content.ReadAsStringAsync().Result;
             List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Data = new List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>();

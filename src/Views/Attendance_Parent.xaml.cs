@@ -43,7 +43,7 @@ namespace ZensaVik.Views
         public async void GetStudentList(int? User_Id, long? AY_ID)
         {
             HttpClient client = new HttpClient(); 
-            var response = await client.GetAsync("https://api.school-portal.example/API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" +User_Id.ToString()+"&AY_ID="+AY_ID.ToString() );
+            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" +User_Id.ToString()+"&AY_ID="+AY_ID.ToString() );
 
             var EmpleyeBioLstSource = response.Content.ReadAsStringAsync().Result;
 
@@ -72,13 +72,13 @@ namespace ZensaVik.Views
             // SelectedValue comes from SelectedValuePath="Student_ID" in the XAML.
             long? Student_ID = Convert.ToInt64(StudentComboList.SelectedValue);
             var client2 = new HttpClient();
-            var response2 = await client2.GetAsync("https://api.school-portal.example/API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + Xamarin.Forms.Application.Current.Properties["User_Id"]?.ToString() + "&AY_ID=" + Xamarin.Forms.Application.Current.Properties["AY_ID"]?.ToString() );
+            var response2 = await client2.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + Xamarin.Forms.Application.Current.Properties["User_Id"]?.ToString() + "&AY_ID=" + Xamarin.Forms.Application.Current.Properties["AY_ID"]?.ToString() );
             var EmpleyeBioLstSource2 = response2.Content.ReadAsStringAsync().Result;
 
 
             
             var client = new HttpClient();
-            var response = await client.GetAsync("https://api.school-portal.example/API/MobileApp_Api_ChildAttendance/GetStudentAttendance_Current_Month?Student_ID=" + Student_ID.ToString());
+            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_ChildAttendance/GetStudentAttendance_Current_Month?Student_ID=" + Student_ID.ToString());
             var EmpleyeBioLstSource = response.Content.ReadAsStringAsync().Result;
             
             
@@ -176,7 +176,7 @@ namespace ZensaVik.Views
             if (Student_ID == null)
             {
                 HttpClient client2 = new HttpClient();
-                var response2 = await client2.GetAsync("https://api.school-portal.example/API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id.ToString() + "&AY_ID=" + AY_ID.ToString());
+                var response2 = await client2.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id.ToString() + "&AY_ID=" + AY_ID.ToString());
                 var EmpleyeBioLstSource2 = response2.Content.ReadAsStringAsync().Result;
 
                 List<StudentInfo> studentInfos = new List<StudentInfo>();
@@ -198,7 +198,7 @@ namespace ZensaVik.Views
 
             
             var client = new HttpClient();
-            var response = await client.GetAsync("https://api.school-portal.example/API/MobileApp_Api_ChildAttendance/GetStudentAttendance_Current_Month?Student_ID=" + Student_ID.ToString());
+            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_ChildAttendance/GetStudentAttendance_Current_Month?Student_ID=" + Student_ID.ToString());
             var EmpleyeBioLstSource = response.Content.ReadAsStringAsync().Result;
             
 

@@ -12,7 +12,7 @@ namespace ZensaVik.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Attendance_Student : ContentPage
     {
-        string MainAPI = "https://its.portal.example/";
+        string MainAPI = App.ApiUrl;
         public Attendance_Student(int? User_Id, long? AY_ID)
         {
             InitializeComponent();
@@ -79,7 +79,7 @@ namespace ZensaVik.Views
             long? Inst_Id = Convert.ToInt64(Application.Current.Properties["Inst_ID"]);
             NavigationPage.SetHasNavigationBar(this, false);
             HttpClient attendance = new HttpClient();
-            string AttendanceLink = "https://its.portal.example/API/MobileApp_Api_Attendance/Get_Student_Lecture_Attendance?Role_ID=" + Role_ID + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + current_date;
+            string AttendanceLink = App.ApiUrl + "API/MobileApp_Api_Attendance/Get_Student_Lecture_Attendance?Role_ID=" + Role_ID + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + current_date;
             var finalresult = await attendance.GetAsync(AttendanceLink);
             var jsonresult = finalresult.Content.ReadAsStringAsync().Result;
             List<Custom_Lecture_Wise_Attendance_Summary_Student> Student_Attendance = new List<Custom_Lecture_Wise_Attendance_Summary_Student>();

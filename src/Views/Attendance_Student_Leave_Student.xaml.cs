@@ -1,5 +1,4 @@
 using Syncfusion.SfChart.XForms;
-using Syncfusion.SfDataGrid.XForms;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -32,7 +32,7 @@ namespace ZensaVik.Views
             var client = new HttpClient();
             // A null User_Id or AY_ID becomes an empty query value, because concatenating a null
             // nullable adds nothing to the string.
-            var response = await client.GetAsync("https://its.school-portal.example/API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + ddate);
+            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + ddate);
             var jsonResult = response.Content.ReadAsStringAsync().Result;
 
             List<Custom_Lecture_Wise_Attendance_Summary> lectures = new List<Custom_Lecture_Wise_Attendance_Summary>();

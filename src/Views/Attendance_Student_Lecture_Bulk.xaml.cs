@@ -21,7 +21,7 @@ namespace ZensaVik.Views
         public async void Get_Students_TimeTable(int Time_Table_ID)
         {
             var httpClient = new HttpClient();
-            var uri = "https://its.campus-portal.example/API/MobileApp_Api_TimeTable/GetStudents_TimeTable?Time_Table_ID=" + Time_Table_ID;
+            var uri = App.ApiUrl + "API/MobileApp_Api_TimeTable/GetStudents_TimeTable?Time_Table_ID=" + Time_Table_ID;
             var response = await httpClient.GetAsync(uri);
             var jsonString = response.Content.ReadAsStringAsync();
             Student_Attendance_Details = new ObservableCollection<Student_Attendance_Details>();
@@ -31,7 +31,7 @@ namespace ZensaVik.Views
         public async void Update_Attendance(int? Time_Table_ID, string Absentees, int? User_ID)
         {
             var httpClient = new HttpClient();
-            var uri = "https://its.campus-portal.example/API/MobileApp_Api_TimeTable/UpdateAttendance?Time_Table_ID=" +Time_Table_ID+"&AbsentSudents="+Absentees+"&UserID="+User_ID;
+            var uri = App.ApiUrl + "API/MobileApp_Api_TimeTable/UpdateAttendance?Time_Table_ID=" +Time_Table_ID+"&AbsentSudents="+Absentees+"&UserID="+User_ID;
             var response = await httpClient.PostAsync(uri, null);
             var jsonString = await response.Content.ReadAsStringAsync();
             bool Success = Newtonsoft.Json.JsonConvert.DeserializeObject<bool>(jsonString);

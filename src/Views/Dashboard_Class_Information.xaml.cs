@@ -30,7 +30,7 @@ namespace ZensaVik.Views
                 var Subjects = new List<SubjectInfo>();
 
                 // Null ids become empty query values, e.g. "AY_ID=&Employee_ID=5".
-                var res = await new HttpClient().GetAsync("https://school-portal.example/API/MobileApp_Api_CMR/GetEmpSubjects?AY_ID=" + AY_ID + "&Employee_ID=" + Employee_ID + "");
+                var res = await new HttpClient().GetAsync(App.ApiUrl + "API/MobileApp_Api_CMR/GetEmpSubjects?AY_ID=" + AY_ID + "&Employee_ID=" + Employee_ID + "");
 
                 var result = res.Content.ReadAsStringAsync().Result;
 

@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Syncfusion.SfChart.XForms;
-using Syncfusion.SfDataGrid.XForms;
 using System.Collections.ObjectModel;
 using Newtonsoft.Json.Linq;
 using System.Net.Http;
@@ -9,8 +8,6 @@ using Xamarin.Essentials;
 using ZensaVik.Models;
 using Newtonsoft.Json;
 using System.Runtime.CompilerServices;
-using Syncfusion.SfPicker.XForms;
-using Syncfusion.SfComboBox.XForms;
 using Syncfusion.ListView.XForms;
 
 namespace ZensaVik.Views

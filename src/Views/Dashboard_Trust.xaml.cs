@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Plugin.Connectivity;
-using Plugin.Connectivity.Abstractions;
 using ZensaVik.Models;
 using ZensaVik.ViewModels;
 using Syncfusion.XForms.Buttons;
@@ -40,7 +39,7 @@ namespace ZensaVik.Views
             // step.
             string SelectedDate = Convert.ToDateTime(Date).Year + "-" + Convert.ToDateTime(Date).Month + "-" + Convert.ToDateTime(Date).Day;
             var httpClient = new HttpClient();
-            var json1 = await httpClient.GetAsync("https://its.school-portal.example/API/MobileApp_Api_Trust/Get_Financial_Statistics_Date?Date=" + SelectedDate);
+            var json1 = await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Financial_Statistics_Date?Date=" + SelectedDate);
             var json = json1.Content.ReadAsStringAsync().Result;
             Financial_Statistics_Date Selected_Date = JsonConvert.DeserializeObject<Financial_Statistics_Date>(json);
             // The symbol is set here after deserializing, so any value from the server is
@@ -65,7 +64,7 @@ namespace ZensaVik.Views
             //Getting All Institutioon Wise Data.
 
             var httpClient_Inst = new HttpClient();
-            var json1_Inst = await httpClient_Inst.GetAsync("https://its.school-portal.example/API/MobileApp_Api_Trust/Get_Financial_Statistics_Date_Inst?Date=" + SelectedDate);
+            var json1_Inst = await httpClient_Inst.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Financial_Statistics_Date_Inst?Date=" + SelectedDate);
             var json_Inst = json1_Inst.Content.ReadAsStringAsync().Result;
             // Each institution record carries its own amounts, which are summed below.
             List<Financial_Statistics_Date_Inst> Selected_Date_Inst = JsonConvert.DeserializeObject<List<Financial_Statistics_Date_Inst>>(json_Inst).ToList();
@@ -142,7 +141,7 @@ namespace ZensaVik.Views
             var Date_Value = Date.Date;
             string SelectedDate = Convert.ToDateTime(Date.Date).Year + "-" + Convert.ToDateTime(Date.Date).Month + "-" + Convert.ToDateTime(Date.Date).Day;
             var httpClient = new HttpClient();
-            var json = (await httpClient.GetAsync("https://its.school-portal.example/API/MobileApp_Api_Trust/Get_Financial_Statistics_Date?Date=" + SelectedDate)).Content.ReadAsStringAsync().Result;
+            var json = (await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Financial_Statistics_Date?Date=" + SelectedDate)).Content.ReadAsStringAsync().Result;
             // This collection is created but never filled.
             ObservableCollection<string> Items_Date = new ObservableCollection<string>();
             Financial_Statistics_Date Selected_Date = JsonConvert.DeserializeObject<Financial_Statistics_Date>(json);

@@ -38,7 +38,7 @@ namespace ZensaVik.Views
                 AY_ID = Convert.ToInt64(Application.Current.Properties["AY_ID"]);
             }
             HttpClient client = new HttpClient();
-            var result = await client.GetAsync("https://portal.school.example/API/MobileApp_Api_Examination/GetResult_ParentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+            var result = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Examination/GetResult_ParentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
             string content = result.Content.ReadAsStringAsync().Result;
             List<Custom_Examination_Result_Display_Settings> examresult = new List<Custom_Examination_Result_Display_Settings>();
             examresult = JsonConvert.DeserializeObject<List<Custom_Examination_Result_Display_Settings>>(content).ToList();

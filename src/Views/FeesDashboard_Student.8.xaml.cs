@@ -1,7 +1,6 @@
 using ZensaVik.Models;
 using ZensaVik.Services;
 using Syncfusion.SfChart.XForms;
-using Syncfusion.SfPicker.XForms;
 using Syncfusion.XForms.TabView;
 using Syncfusion.XForms.TextInputLayout;
 using System;

@@ -1,4 +1,3 @@
-using ServiceReference;
 using System.Runtime.CompilerServices;
 using Xamarin.Essentials;
 using Xamarin.Forms;

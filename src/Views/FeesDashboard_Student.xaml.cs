@@ -17,7 +17,7 @@ namespace ZensaVik.Views
         int User_ID = Convert.ToInt32(Application.Current.Properties["User_Id"]);
         int Student_ID = Convert.ToInt32(Application.Current.Properties["Student_ID"]);
         int AY_ID = Convert.ToInt32(Application.Current.Properties["AY_ID"]);
-        string ClientURL = "https://fees-portal.example/";
+        string ClientURL = App.ApiUrl;
         public FeesDashboard_Student(int? Student_Id, long? AY_ID)
         {
             InitializeComponent();
@@ -50,7 +50,7 @@ namespace ZensaVik.Views
             {
                 List<Models.Fees_Student_Misc> Misc_Payment_Lst = new List<Models.Fees_Student_Misc>();
                 var httpClient_Misc = new HttpClient();
-                var JSON_Misc = await httpClient_Misc.GetAsync("https://fees-portal.example/API/MobileApp_Api_Fees/GetMiscPayment?AY_ID=" + AY_ID + "&Student_ID=" + Student_Id);
+                var JSON_Misc = await httpClient_Misc.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetMiscPayment?AY_ID=" + AY_ID + "&Student_ID=" + Student_Id);
                 var JSON_Misc_Payment = JSON_Misc.Content.ReadAsStringAsync().Result;
                 Misc_Payment_Lst = JsonConvert.DeserializeObject<List<Models.Fees_Student_Misc>>(JSON_Misc_Payment).ToList();
                 Misc_Fees_CollectionView.ItemsSource = Misc_Payment_Lst.ToList();
@@ -63,7 +63,7 @@ namespace ZensaVik.Views
         {
             List<Models.Custom_Fees_Installment> Installment_Lst = new List<Models.Custom_Fees_Installment>();
             var httpClient_Installment = new HttpClient();
-            var JSON_Installment = await httpClient_Installment.GetAsync("https://fees-portal.example/API//MobileApp_Api_Fees//Get_Student_FeesInstallment?Student_ID=" + Student_Id + "&AY_ID=" + AY_ID + " ");
+            var JSON_Installment = await httpClient_Installment.GetAsync(App.ApiUrl + "API//MobileApp_Api_Fees//Get_Student_FeesInstallment?Student_ID=" + Student_Id + "&AY_ID=" + AY_ID + " ");
             var JSON_Data_Installment = JSON_Installment.Content.ReadAsStringAsync().Result;
             Installment_Lst = JsonConvert.DeserializeObject<List<Models.Custom_Fees_Installment>>(JSON_Data_Installment).ToList();
             listView_Fees_Installment.ItemsSource = Installment_Lst.ToList();
@@ -75,7 +75,7 @@ namespace ZensaVik.Views
             {
                 List<Models.Payment_History_Misc> Fees_Payment_History_Misc_List = new List<Models.Payment_History_Misc>();
                 var httpclient_Fees_Payment_History_Miss = new HttpClient();
-                var JSON_GetPaymentMiss = await httpclient_Fees_Payment_History_Miss.GetAsync("https://fees-portal.example/API/MobileApp_Api_Fees/GetPaymentHistoryMisc_Student?Student_Id=" + Student_Id + "&AY_ID=" + AY_ID);
+                var JSON_GetPaymentMiss = await httpclient_Fees_Payment_History_Miss.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistoryMisc_Student?Student_Id=" + Student_Id + "&AY_ID=" + AY_ID);
                 var JSON_Data_Fees_Payment_History_Misc = JSON_GetPaymentMiss.Content.ReadAsStringAsync().Result;
                 Fees_Payment_History_Misc_List = JsonConvert.DeserializeObject<List<Models.Payment_History_Misc>>(JSON_Data_Fees_Payment_History_Misc).ToList();
                 listView_Payment_History_Misc.ItemsSource = Fees_Payment_History_Misc_List.ToList();
@@ -91,7 +91,7 @@ namespace ZensaVik.Views
             {
                 List<Models.Custom_Student_FeesPayment_History> Fees_Payment_History_Main_List = new List<Models.Custom_Student_FeesPayment_History>();
                 var httpclient_Fees_Payment_History_Main = new HttpClient();
-                var JSON_GetPaymentMain = await httpclient_Fees_Payment_History_Main.GetAsync("https://fees-portal.example/API//MobileApp_Api_Fees//GetPaymentHistoryMain_Student?Student_Id=" + Student_Id);
+                var JSON_GetPaymentMain = await httpclient_Fees_Payment_History_Main.GetAsync(App.ApiUrl + "API//MobileApp_Api_Fees//GetPaymentHistoryMain_Student?Student_Id=" + Student_Id);
                 var JSON_Data_Fees_Payment_History_Main = JSON_GetPaymentMain.Content.ReadAsStringAsync().Result;
                 Fees_Payment_History_Main_List = JsonConvert.DeserializeObject<List<Models.Custom_Student_FeesPayment_History>>(JSON_Data_Fees_Payment_History_Main).ToList();
                 listView_Payment_History_Main.ItemsSource = Fees_Payment_History_Main_List.ToList();
@@ -108,9 +108,9 @@ namespace ZensaVik.Views
             {
                 string URL = "";
                 var httpClient_PayMisc = new HttpClient();
-                var JSON_PayMisc = await httpClient_PayMisc.GetAsync("https://fees-portal.example/API/MobileApp_Api_Fees/PayMisc_URL?UserID=" + User_Id + "&Student_ID=" + Student_Id + "&AY_ID=" + AY_ID + "&Fee_Misc_Structure_ID=" + Fee_Misc_Structure_ID + "&Fees_Misc_Student_ID=" + Fees_Misc_Student_ID);
+                var JSON_PayMisc = await httpClient_PayMisc.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/PayMisc_URL?UserID=" + User_Id + "&Student_ID=" + Student_Id + "&AY_ID=" + AY_ID + "&Fee_Misc_Structure_ID=" + Fee_Misc_Structure_ID + "&Fees_Misc_Student_ID=" + Fees_Misc_Student_ID);
                 URL = JsonConvert.DeserializeObject<string>(JSON_PayMisc.Content.ReadAsStringAsync().Result);
-                URL = "https://fees-portal.example" + URL;
+                URL = App.ApiUrl.TrimEnd('/') + URL;
                 await Navigation.PushAsync(new WebViewPage(URL));
             }
             catch (Exception es)
@@ -124,10 +124,10 @@ namespace ZensaVik.Views
             {
                 string URL = "";
                 var httpclient_cf = new HttpClient();
-                var Json_Result_cf = await httpclient_cf.GetAsync("https://fees-portal.example/API/MobileApp_Api_Fees/GetMainPaymentURL?Fees_Student_Fee_ID=" + Fees_Student_Fee_ID +
+                var Json_Result_cf = await httpclient_cf.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetMainPaymentURL?Fees_Student_Fee_ID=" + Fees_Student_Fee_ID +
                 "&Fees_Installment_Settings_ID=" + Fees_Installment_Settings_ID + "&orderAmount=" + orderAmount + "&UserID=" + User_ID);
                 URL = JsonConvert.DeserializeObject<string>(Json_Result_cf.Content.ReadAsStringAsync().Result);
-                URL = "https://fees-portal.example" + URL;
+                URL = App.ApiUrl.TrimEnd('/') + URL;
                 await Navigation.PushAsync(new WebViewPage(URL));
             }
             catch (Exception ec)

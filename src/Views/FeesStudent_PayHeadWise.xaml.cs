@@ -36,7 +36,7 @@ namespace ZensaVik.Views
                 {
 
                     HttpClient http = new HttpClient();
-                    string url = "https://its.school-portal.example/API/MobileApp_Api_Fees/GetPaymentHistory_Student?User_Id="+ User_Id + "&AY_ID="+ AY_ID;
+                    string url = App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistory_Student?User_Id="+ User_Id + "&AY_ID="+ AY_ID;
                     var response = await http.GetAsync(url);
                     History_List = JsonConvert.DeserializeObject<List<Custom_Student_FeesPayment_History>>(response.Content.ReadAsStringAsync().Result).ToList();
                     // With an empty list no label is set. Only the first record drives the header.

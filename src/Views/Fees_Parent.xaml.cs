@@ -34,7 +34,7 @@ namespace ZensaVik.Views
                 // This call reads User_Id and AY_ID from Application.Properties instead of the
                 // parameters, so the stored keys must be present even when the parameters are
                 // passed.
-                var responseString = await client.GetAsync("https://school.example/API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["User_Id"]) + "&AY_ID=" + Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["AY_ID"]));
+                var responseString = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["User_Id"]) + "&AY_ID=" + Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["AY_ID"]));
                 var result = responseString.Content.ReadAsStringAsync().Result;
 
                 List<StudentInfo> Information = new List<StudentInfo>();
@@ -51,7 +51,7 @@ namespace ZensaVik.Views
             var httpclient = new HttpClient();
             // The service returns payments for all of the user's children. Filtering by Student_ID
             // happens on the client after download.
-            var _responseString = await httpclient.GetAsync("https://school.example/API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+            var _responseString = await httpclient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
             var results = _responseString.Content.ReadAsStringAsync().Result;
 
             List<Custom_Student_FeesPayment_History> CPD = new List<Custom_Student_FeesPayment_History>();
@@ -102,7 +102,7 @@ namespace ZensaVik.Views
 
             NavigationPage.SetHasNavigationBar(this, false);
             var httpclient = new HttpClient();
-            var _responseString = await httpclient.GetAsync("https://school.example/API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+            var _responseString = await httpclient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
             var results = _responseString.Content.ReadAsStringAsync().Result;
 
             List<Custom_Student_FeesPayment_History> CPD = new List<Custom_Student_FeesPayment_History>();
@@ -140,7 +140,7 @@ namespace ZensaVik.Views
                 User_Id = Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["User_Id"]);
             }
             var client = new HttpClient();
-            var responseString = await client.GetAsync("https://school.example/API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+            var responseString = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
             var result = responseString.Content.ReadAsStringAsync().Result;
 
             List<StudentInfo> Information = new List<StudentInfo>();

@@ -35,12 +35,12 @@ namespace ZensaVik.Views
                 
                 // Amount uses ToString under the current culture, so a comma decimal separator
                 // reaches the query as typed.
-                url = "https://its.zensavik.example/API/MobileApp_Api_Fees/GetMainPaymentRandomURL?Fees_Student_Fee_ID=" + Fees_Student_Fee_ID.ToString() + "&orderAmount=" + orderAmount.ToString() + "&UserID=" + UserID.ToString();
+                url = App.ApiUrl + "API/MobileApp_Api_Fees/GetMainPaymentRandomURL?Fees_Student_Fee_ID=" + Fees_Student_Fee_ID.ToString() + "&orderAmount=" + orderAmount.ToString() + "&UserID=" + UserID.ToString();
                 var res = await Http.GetAsync(url);
                 var r = res.Content.ReadAsStringAsync().Result;
                 // The response body is a JSON string holding a path, appended to the host next.
                 url = JsonConvert.DeserializeObject<string>(r);
-                url = "https://its.zensavik.example" + url;
+                url = App.ApiUrl.TrimEnd('/') + url;
                 await Navigation.PushAsync(new WebViewPage(url));
             }
             catch (Exception e)

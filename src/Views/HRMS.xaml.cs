@@ -26,7 +26,7 @@ namespace ZensaVik.Views
         public async void GetMonthlyAttendance(int? User_Id)
         {
             HttpClient client = new HttpClient();
-            string MonthlyAttendanceListString = (await client.GetAsync("https://portal.hr-service.example/API/MobileApp_Api_HRMS/GetEmployeeAttendance_CurrentMonth?User_Id=" + User_Id)).Content.ReadAsStringAsync().Result;
+            string MonthlyAttendanceListString = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_HRMS/GetEmployeeAttendance_CurrentMonth?User_Id=" + User_Id)).Content.ReadAsStringAsync().Result;
 
             List<Custom_Employee_Attendance> MonthlyAttendanceList = new List<Custom_Employee_Attendance>();
 

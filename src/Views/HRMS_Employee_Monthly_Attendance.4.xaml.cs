@@ -6,9 +6,7 @@ using Xamarin.Forms.PancakeView;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using Plugin.Connectivity;
-using Syncfusion.SfDataGrid.XForms;
 using static ZensaVik.Services.EnumsandModels;
-using Syncfusion.SfListView.XForms;
 
 namespace ZensaVik.Views
 {

@@ -35,7 +35,7 @@ namespace ZensaVik.Views
         {
             var Employee_Attendance = new List<Custom_Attendance_Employee>();
             HttpClient httpClient = new HttpClient();
-            Employee_Attendance = JsonConvert.DeserializeObject<List<Custom_Attendance_Employee>>((await httpClient.GetAsync($"https://its.campus-portal.example/API/MobileApp_Api_HRMS/GetEmployeeAttendance_CurrentMonth?Employee_ID={Employee_ID}&Month={Month}&Year={Year.ToString()} ")).Content.ReadAsStringAsync().Result).ToList();
+            Employee_Attendance = JsonConvert.DeserializeObject<List<Custom_Attendance_Employee>>((await httpClient.GetAsync($"{App.ApiUrl}API/MobileApp_Api_HRMS/GetEmployeeAttendance_CurrentMonth?Employee_ID={Employee_ID}&Month={Month}&Year={Year.ToString()} ")).Content.ReadAsStringAsync().Result).ToList();
             Attendance_Grid.ItemsSource = Employee_Attendance.ToList();
             // Matches only records whose Attendance_Date equals today at midnight, so a date
             // carrying a time of day never fills the header.

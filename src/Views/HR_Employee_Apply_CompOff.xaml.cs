@@ -21,7 +21,7 @@ namespace ZensaVik.Views
         int Inst_ID = Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["Inst_ID"]);
         int Employee_ID = Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["Employee_ID"]);
         int AY_ID = Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["AY_ID"]);
-        string ClientURL = "https://campus.example/";
+        string ClientURL = App.ApiUrl;
         long? AttEmployee_ID = 0;
         string AttendanceDate = "";
         string AttendanceStatus = "";

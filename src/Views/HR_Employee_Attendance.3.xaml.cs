@@ -1,14 +1,9 @@
-using Syncfusion.XForms.DataGrid;
-using Syncfusion.XForms.DataGrid.Helpers;
-using Syncfusion.XForms.DataGrid.Styles;
 using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ZensaVik.Services;
 using ZensaVik.Helpers;
 using Newtonsoft.Json;
-using Syncfusion.SfPicker.XForms;
-using Syncfusion.SfComboBox.XForms;
 using Syncfusion.SfCalendar.XForms;
 using Xamarin.Essentials;
 

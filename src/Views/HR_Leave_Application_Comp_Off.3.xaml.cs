@@ -7,16 +7,11 @@ using System.Net.Http;
 using Connectivity = Plugin.Connectivity.CrossConnectivity;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using System.Web.Services;
-using System.Web.Services.Protocols;
 using Syncfusion.XForms.TabView;
 using Xamarin.Essentials;
-using Syncfusion.SfBadgeView.XForms;
 using Syncfusion.XForms.Buttons;
 using Syncfusion.XForms.ComboBox;
-using Syncfusion.XForms.MultiSelectComboBox;
 using Xamarin.Forms.PancakeView;
-using Syncfusion.SfPicker.XForms;
 using ChipSelectedEventArgs = Syncfusion.XForms.ComboBox.ChipSelectedEventArgs;
 using ZensaVik.Data;
 

@@ -4,7 +4,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Syncfusion.XForms.Buttons;
 using Syncfusion.XForms.ComboBox;
-using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Essentials;
 using System.Net.Http.Headers;
 using Plugin.Connectivity;

@@ -41,7 +41,7 @@ namespace ZensaVik.Views
             List<CompOffApplications> Leave = new List<CompOffApplications>();
 
             var client = new HttpClient();
-            var response = await client.GetAsync("https://hrms.example/api/MobileApp_Api_HRMS/GetEmpCompOffApplications?" +
+            var response = await client.GetAsync(App.ApiUrl + "api/MobileApp_Api_HRMS/GetEmpCompOffApplications?" +
                 "Employee_ID=" + Employee_ID.ToString());
 
             var result = response.Content.ReadAsStringAsync().Result;
@@ -59,7 +59,7 @@ namespace ZensaVik.Views
             List<ApplicableCompOff> Leave = new List<ApplicableCompOff>();
 
             var client = new HttpClient();
-            var response = await client.GetAsync("https://hrms.example/api/MobileApp_Api_HRMS/GetEmpCompOffApplicable?" +
+            var response = await client.GetAsync(App.ApiUrl + "api/MobileApp_Api_HRMS/GetEmpCompOffApplicable?" +
                 "Employee_ID=" + Employee_ID.ToString());
 
             var result = response.Content.ReadAsStringAsync().Result;

@@ -26,7 +26,7 @@ namespace ZensaVik.Views
             List<Custom_HR_OD_Requests> OD_Applications = new List<Custom_HR_OD_Requests>();
             HttpClient client = new HttpClient();
             // A null Employee_ID concatenates as an empty string, sending an empty query value.
-            var response = await client.GetAsync("https://its.portal.example/api/MobileApp_Api_HRMS/GetEmpODApplications?Employee_ID=" + Employee_ID + "");
+            var response = await client.GetAsync(App.ApiUrl + "api/MobileApp_Api_HRMS/GetEmpODApplications?Employee_ID=" + Employee_ID + "");
             OD_Applications = Newtonsoft.Json.JsonConvert.DeserializeObject<List<Custom_HR_OD_Requests>>(response.Content.ReadAsStringAsync().Result).ToList();
             this.ListView_OD_Applications.ItemsSource = OD_Applications.ToList();
         }

@@ -43,7 +43,7 @@ namespace ZensaVik.Views
                 string PwdText = HttpUtility.UrlEncode(Password.Text, System.Text.Encoding.UTF8);
                 string UserNameText = HttpUtility.UrlEncode(User_Name.Text, System.Text.Encoding.UTF8);
                 // Make Request
-                string requestUrl = $"https://lms-portal.example/API/MobileApp_Api_Login/GetUserDetails?User_Name={UserNameText}&Password={PwdText}";
+                string requestUrl = $"{App.ApiUrl}API/MobileApp_Api_Login/GetUserDetails?User_Name={UserNameText}&Password={PwdText}";
                 var response = await httpClient.GetAsync(requestUrl);
                 string responseString = response.Content.ReadAsStringAsync().Result;
                 User_Master Loginitems = new User_Master();
@@ -94,7 +94,7 @@ namespace ZensaVik.Views
             {
                 // Create HttpClient
                 HttpClient httpClient = new HttpClient();
-                string requestUrl = $"https://lms-portal.example/API/MobileApp_Api_Home/QualLoginPage";
+                string requestUrl = $"{App.ApiUrl}API/MobileApp_Api_Home/QualLoginPage";
                 var response = await httpClient.GetAsync(requestUrl);
                 string responseString = response.Content.ReadAsStringAsync().Result;
                 var responseList = JsonConvert.DeserializeObject<List<VelveVik_LoginPage>>(responseString);
@@ -136,7 +136,7 @@ namespace ZensaVik.Views
             // Create HttpClient
             List<CurrentAYList> DataList = new List<CurrentAYList>();
             HttpClient httpClientAY = new HttpClient();
-            string requestUrl = $"https://lms-portal.example/API/MobileApp_Api_CMR/Get_AY_List";
+            string requestUrl = $"{App.ApiUrl}API/MobileApp_Api_CMR/Get_AY_List";
             var Resp = await httpClientAY.GetAsync(requestUrl);
             var RespList = Resp.Content.ReadAsStringAsync().Result;
             List<CurrentAYList> responseList = JsonConvert.DeserializeObject<List<CurrentAYList>>(RespList);

@@ -73,7 +73,7 @@ namespace ZensaVik.Views
                     // Role_ID=3 gives "...GetAccessibleModules?Role_ID=3". The status code is not
                     // checked, so an error body goes straight to the JSON parser and fails there
                     // or in the loop.
-                    var response = await httpClient.GetAsync("https://its.zensavik.example/API/MobileApp_Api_Modules/GetAccessibleModules?Role_ID=" + Role_ID);
+                    var response = await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Modules/GetAccessibleModules?Role_ID=" + Role_ID);
                     // .Result blocks until the body has been read. Here the response has already
                     // been awaited, so this waits only for the body stream.
                     string Result = response.Content.ReadAsStringAsync().Result;

@@ -36,7 +36,7 @@ namespace ZensaVik.Views
                 if (Role_ID > 0)
                 {
                     HttpClient hc = new HttpClient();
-                    var response = (await hc.GetAsync("https://campus-api.example/API/MobileApp_Api_Home/GetHomePageContents?Role_ID=" + Role_ID)).Content.ReadAsStringAsync().Result;
+                    var response = (await hc.GetAsync(App.ApiUrl + "API/MobileApp_Api_Home/GetHomePageContents?Role_ID=" + Role_ID)).Content.ReadAsStringAsync().Result;
                     
                     List<Custom_App_Home_Settings> lst = new List<Custom_App_Home_Settings>();
                     var contacts = JsonConvert.DeserializeObject<List<Custom_App_Home_Settings>>(response);

@@ -205,7 +205,7 @@ namespace ZensaVik.Views {
             if (Role_ID > 0)
             {
                 HttpClient client = new HttpClient();
-                string url = "https://api.schoolportal.example/API/MobileApp_Api_Modules/GetAccessibleModules?Role_ID=";
+                string url = App.ApiUrl + "API/MobileApp_Api_Modules/GetAccessibleModules?Role_ID=";
                 HttpResponseMessage response = await client.GetAsync(url + Role_ID.ToString());
                 string json = await response.Content.ReadAsStringAsync();
 

@@ -41,7 +41,7 @@ namespace ZensaVik.Views
 
             HttpClient client = new HttpClient();
 
-            string URL_NoticeInfo = "https://portal.school-notices.example/API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + Date_filter;
+            string URL_NoticeInfo = App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + Date_filter;
             var content_NoticeInfo = await client.GetAsync(URL_NoticeInfo);
             var jsonString_NoticeInfo = content_NoticeInfo.Content.ReadAsStringAsync();
             var List_NoticeInfo = JsonConvert.DeserializeObject<List<CustomNotices>>(jsonString_NoticeInfo.Result).ToList();
@@ -84,7 +84,7 @@ namespace ZensaVik.Views
 
             HttpClient client = new HttpClient();
 
-            string URL_NoticeInfo = "https://portal.school-notices.example/API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_Id + "&Inst_ID=" + Inst_Id + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + Date_filter;
+            string URL_NoticeInfo = App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_Id + "&Inst_ID=" + Inst_Id + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + Date_filter;
             var content_NoticeInfo = await client.GetAsync(URL_NoticeInfo);
             var jsonString_NoticeInfo = content_NoticeInfo.Content.ReadAsStringAsync();
             var List_NoticeInfo = JsonConvert.DeserializeObject<List<CustomNotices>>(jsonString_NoticeInfo.Result).ToList();
@@ -122,7 +122,7 @@ namespace ZensaVik.Views
 			{
                 HttpClient client = new HttpClient();
 
-                string URL_Notice = "https://portal.school-notices.example/API/MobileApp_Api_Notices/GetNoticeFile?Notice_ID=" + Notice_ID;
+                string URL_Notice = App.ApiUrl + "API/MobileApp_Api_Notices/GetNoticeFile?Notice_ID=" + Notice_ID;
                 var content_NoticeInfo = await client.GetAsync(URL_Notice);
                 var jsonString_NoticeInfo = content_NoticeInfo.Content.ReadAsStringAsync();
                 var List_NoticeInfo = JsonConvert.DeserializeObject<List<NoticeFiles>>(jsonString_NoticeInfo.Result).ToList();

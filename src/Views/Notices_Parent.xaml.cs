@@ -31,7 +31,7 @@ namespace ZensaVik.Views
         {
             NavigationPage.SetHasNavigationBar(this, false);
             var client = new HttpClient();
-            var response = await client.GetAsync("https://campus-api.example/API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id="+ Application.Current.Properties["User_Id"] +"&AY_ID="+ Application.Current.Properties["AY_ID"] + "");
+            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id="+ Application.Current.Properties["User_Id"] +"&AY_ID="+ Application.Current.Properties["AY_ID"] + "");
             var responseFormApi = response.Content.ReadAsStringAsync().Result;
 
             List<Notices> NoticeData = new List<Notices>();
@@ -98,7 +98,7 @@ namespace ZensaVik.Views
             {
                 Int64? Notice_ID = Convert.ToInt64(btn.CommandParameter);
                 var client = new HttpClient();
-                var response = await client.GetAsync("https://campus-api.example/API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id="+ Application.Current.Properties["User_Id"] + "&AY_ID=" + Application.Current.Properties["AY_ID"] + "");
+                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id="+ Application.Current.Properties["User_Id"] + "&AY_ID=" + Application.Current.Properties["AY_ID"] + "");
                 var responseFormApi = response.Content.ReadAsStringAsync().Result;
 
                 List<Notices> NoticeData = new List<Notices>();

@@ -22,7 +22,7 @@ namespace ZensaVik.Views
         public async void GetVideoLectures(int? User_Id, long? AY_ID)
         {
             var httpClient = new HttpClient();
-            var text = await httpClient.GetAsync("https://its.school-portal.example/API/MobileApp_Api_Online_Class_Room/GetVideoLectures_Student?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "");
+            var text = await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Online_Class_Room/GetVideoLectures_Student?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "");
             var result = text.Content.ReadAsStringAsync().Result;
             var videolectures = new List<Custom_Online_Class_Room_Files>();
             // Newest lectures come first. Sorting is on Date, not on the Date_String that the row
@@ -83,7 +83,7 @@ namespace ZensaVik.Views
                 {
                     // The file name is appended to the document folder path without escaping, so
                     // spaces or other reserved characters are sent exactly as stored.
-                    var uri = "https://its.school-portal.example/Documents/Online_Class_Room_Lecture/" + Video;
+                    var uri = App.ApiUrl + "Documents/Online_Class_Room_Lecture/" + Video;
                     PlayMyLecture_Student.Source = FormsVideoLibrary.VideoSource.FromUri(uri);
                     PlayMyLecture_Student.Play();
                 }

@@ -21,7 +21,7 @@ namespace ZensaVik.Views
         public async void GetStudentList(int? User_Id, long? AY_ID)
         {
             HttpClient client = new HttpClient();
-            var GetStudent = await client.GetAsync("https://portal.school.example/API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id.ToString() + "&AY_ID=" + AY_ID.ToString());
+            var GetStudent = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id.ToString() + "&AY_ID=" + AY_ID.ToString());
             string serStudent = GetStudent.Content.ReadAsStringAsync().Result;
 
             List<StudentInfo> StudList = new List<StudentInfo>();
@@ -42,7 +42,7 @@ namespace ZensaVik.Views
                 if (Allocation_ID == null)
                 {
                     HttpClient client = new HttpClient();
-                    var GetStudent = await client.GetAsync("https://portal.school.example/API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + Convert.ToInt32(Application.Current.Properties["User_Id"]).ToString() + "&AY_ID=" + Convert.ToInt64(Application.Current.Properties["AY_ID"]).ToString());
+                    var GetStudent = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + Convert.ToInt32(Application.Current.Properties["User_Id"]).ToString() + "&AY_ID=" + Convert.ToInt64(Application.Current.Properties["AY_ID"]).ToString());
                     string serStudent = GetStudent.Content.ReadAsStringAsync().Result;
 
 
@@ -57,7 +57,7 @@ namespace ZensaVik.Views
                 if (Allocation_ID > 0)
                 {
                     HttpClient client = new HttpClient();
-                    var GetClassCoord = await client.GetAsync("https://portal.school.example/API/MobileApp_Api_CMR/GetClassCoordinators_Allocation_ID?Allocation_ID=" + Allocation_ID);
+                    var GetClassCoord = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_CMR/GetClassCoordinators_Allocation_ID?Allocation_ID=" + Allocation_ID);
                     string serClassCoord = GetClassCoord.Content.ReadAsStringAsync().Result;
 
                     List<Custom_Employee> CCList = new List<Custom_Employee>();
@@ -71,7 +71,7 @@ namespace ZensaVik.Views
                     {
                         HistoricMessages.ItemsSource = null;
                         HttpClient client1 = new HttpClient();
-                        var GetAllocatedSubjectList = await client1.GetAsync("https://portal.school.example/API/MobileApp_Api_ParentTeacherMessaging/GetPTM_Messages?User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"]).ToString() + "&Allocation_ID=" + Allocation_ID);
+                        var GetAllocatedSubjectList = await client1.GetAsync(App.ApiUrl + "API/MobileApp_Api_ParentTeacherMessaging/GetPTM_Messages?User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"]).ToString() + "&Allocation_ID=" + Allocation_ID);
                         string serGetAllocatedSubject = GetAllocatedSubjectList.Content.ReadAsStringAsync().Result;
 
                         List<Custom_PTM> PTMList = new List<Custom_PTM>();
@@ -109,7 +109,7 @@ namespace ZensaVik.Views
             string Topic = Application.Current.Properties["User_Id"].ToString();
 
             HttpClient client = new HttpClient();
-            var ChatMessageCheck = await client.GetAsync("https://portal.school.example/API/MobileApp_Api_ParentTeacherMessaging/SendParentTeacherMessage_fromParent?Allocation_ID=" + Allocation_ID
+            var ChatMessageCheck = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_ParentTeacherMessaging/SendParentTeacherMessage_fromParent?Allocation_ID=" + Allocation_ID
                                                                         + "&Employee_ID=" + Employee_ID
                                                                         + "&From_User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"]).ToString()
                                                                         + "&Message=" + Uri.EscapeDataString(Message.Text ?? "") + "&Topic="+ Topic);
@@ -134,7 +134,7 @@ namespace ZensaVik.Views
                 HistoricMessages.ItemsSource = null;
                 int User_Id = Convert.ToInt32(Application.Current.Properties["User_Id"]);
                 HttpClient client1 = new HttpClient();
-                var GetAllocatedSubjectList = await client1.GetAsync("https://portal.school.example/API/MobileApp_Api_ParentTeacherMessaging/GetPTM_Messages?User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"]).ToString() + "&Allocation_ID=" + Allocation_ID);
+                var GetAllocatedSubjectList = await client1.GetAsync(App.ApiUrl + "API/MobileApp_Api_ParentTeacherMessaging/GetPTM_Messages?User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"]).ToString() + "&Allocation_ID=" + Allocation_ID);
                 string serGetAllocatedSubject = GetAllocatedSubjectList.Content.ReadAsStringAsync().Result;
 
                 List<Custom_PTM> PTMList = new List<Custom_PTM>();

@@ -53,7 +53,7 @@ namespace ZensaVik.Views
                     var client = new HttpClient();
                     // The query runs for whatever year and month are selected; with nothing
                     // selected, the null item throws and the outer catch swallows it silently.
-                    var response = (await client.GetAsync("https://campus-portal.example/API/MobileApp_Api_HRMS/Get_EmpPaySlip?Employee_ID=" + Employee_ID + "&Month=" + SelectedMonth.Month + "&Year=" + SelectedYear.Year)).Content.ReadAsStringAsync().Result;
+                    var response = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_HRMS/Get_EmpPaySlip?Employee_ID=" + Employee_ID + "&Month=" + SelectedMonth.Month + "&Year=" + SelectedYear.Year)).Content.ReadAsStringAsync().Result;
 
                     Payroll_PaySlip_Info = Newtonsoft.Json.JsonConvert.DeserializeObject<Payroll_PaySlip_Info>(response);
                 }
@@ -67,7 +67,7 @@ namespace ZensaVik.Views
                 // rather than an error.
                 if( Payroll_PaySlip_Info.PaySlip_ID > 0)
                 {
-                    var lnk = "https://campus-portal.example/ReportViewer/ViewReport?ReportName=RPT_Payroll_PaySlip_Certificate&ParameterList=Inst_ID="+ Inst_ID +",PaySlip_ID=" + Payroll_PaySlip_Info.PaySlip_ID + ",HR_Leave_Year_ID=" + Payroll_PaySlip_Info.HR_Leave_Year_ID + ",Employee_ID=" + Employee_ID + "";
+                    var lnk = App.ApiUrl + "ReportViewer/ViewReport?ReportName=RPT_Payroll_PaySlip_Certificate&ParameterList=Inst_ID="+ Inst_ID +",PaySlip_ID=" + Payroll_PaySlip_Info.PaySlip_ID + ",HR_Leave_Year_ID=" + Payroll_PaySlip_Info.HR_Leave_Year_ID + ",Employee_ID=" + Employee_ID + "";
 
                     // The old message is cleared before the report loads so it never sits above a
                     // new certificate.

@@ -11,7 +11,6 @@ using ZensaVik.Models;
 using ZensaVik.CommonModal;
 using ZensaVik.ViewModels;
 using Syncfusion.XForms.ComboBox;
-using Syncfusion.SfDataGrid.XForms;
 
 namespace ZensaVik.Views
 {
@@ -38,7 +37,7 @@ namespace ZensaVik.Views
             {
                 try
                 {
-                    string URL = ("https://reports.example/ReportViewer/ViewReport?ReportName=RPT_Payroll_Salary_Advice_Self&ParameterList=Inst_ID=" + Inst_ID + ",Month=" +month.Month + ",Year=" + year.Year + ",Employee_ID="+Employee_ID+"");
+                    string URL = (App.ApiUrl + "ReportViewer/ViewReport?ReportName=RPT_Payroll_Salary_Advice_Self&ParameterList=Inst_ID=" + Inst_ID + ",Month=" +month.Month + ",Year=" + year.Year + ",Employee_ID="+Employee_ID+"");
                     WebView.Source = URL;
                 }
                 catch (Exception ex)

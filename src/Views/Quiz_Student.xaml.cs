@@ -7,7 +7,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Syncfusion.SfDataGrid.XForms;
 using Newtonsoft.Json;
 
 using ZensaVik.Models;
@@ -35,7 +34,7 @@ namespace ZensaVik.Views
                 NavigationPage.SetHasNavigationBar(this, false);
 
                 HttpClient _client = new HttpClient();
-                var result = await _client.GetAsync("https://api.school.example/API/MobileApp_Api_Quiz/getQuizList?User_Id=" + User_Id+ "&AY_ID=" + AY_ID);
+                var result = await _client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Quiz/getQuizList?User_Id=" + User_Id+ "&AY_ID=" + AY_ID);
                 var _exams = JsonConvert.DeserializeObject<List<QuizInfo>>(result.Content.ReadAsStringAsync().Result).ToList();
                 QuizList.ItemsSource = _exams.ToList();
 

@@ -2,7 +2,6 @@ using ZensaVik.Helpers;
 using ZensaVik.Models;
 using ZensaVik.Validations;
 using Newtonsoft.Json;
-using Syncfusion.SfPicker.XForms;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,7 +40,7 @@ namespace ZensaVik.Views
             var httpClientObj = new HttpClient();
 
 
-            String URI = "https://portal.example/API/MobileApp_Api_SessionPlan/GetSessionPlansFaculty?User_ID=" + User_Id + "&" + "AY_ID=" + AY_ID + "";
+            String URI = App.ApiUrl + "API/MobileApp_Api_SessionPlan/GetSessionPlansFaculty?User_ID=" + User_Id + "&" + "AY_ID=" + AY_ID + "";
 
             var response = await httpClientObj.GetAsync(URI);
 

@@ -20,7 +20,7 @@ namespace ZensaVik.Views
             try
             {
                 var client = new HttpClient();
-                var getsubjectlist = "https://quiz.school.example/API/MobileApp_Api_Quiz/StartQuiz?Quiz_ID="
+                var getsubjectlist = App.ApiUrl + "API/MobileApp_Api_Quiz/StartQuiz?Quiz_ID="
                 + Quiz_ID + "&Quiz_Question_ID=" + Quiz_Question_ID + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID;
                 var contentresponse = await client.GetAsync(getsubjectlist);
                 var getcontent = contentresponse.Content.ReadAsStringAsync().Result;
@@ -91,7 +91,7 @@ namespace ZensaVik.Views
                     var User_Id = Convert.ToInt64(Application.Current.Properties["User_Id"]);
                     NavigationPage.SetHasNavigationBar(this, false);
                     var client = new HttpClient();
-                    var getsubjectlist = "https://quiz.school.example/API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
+                    var getsubjectlist = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
                   + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Response=" + "Option1";
                     var contentresponse = await client.GetAsync(getsubjectlist);
                     var getcontent = contentresponse.Content.ReadAsStringAsync().Result;
@@ -128,7 +128,7 @@ namespace ZensaVik.Views
                     var User_Id = Convert.ToInt64(Application.Current.Properties["User_Id"]);
                     NavigationPage.SetHasNavigationBar(this, false);
                     var client = new HttpClient();
-                    var getsubjectlist = "https://quiz.school.example/API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
+                    var getsubjectlist = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
                    + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Response=" + "Option2";
                     var contentresponse = await client.GetAsync(getsubjectlist);
                     var getcontent = contentresponse.Content.ReadAsStringAsync().Result;
@@ -162,7 +162,7 @@ namespace ZensaVik.Views
                     var User_Id = Convert.ToInt64(Application.Current.Properties["User_Id"]);
                     NavigationPage.SetHasNavigationBar(this, false);
                     var client = new HttpClient();
-                    var getsubjectlist = "https://quiz.school.example/API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
+                    var getsubjectlist = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
                    + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Response=" + "Option3";
                     var contentresponse = await client.GetAsync(getsubjectlist);
                     var getcontent = contentresponse.Content.ReadAsStringAsync().Result;
@@ -196,7 +196,7 @@ namespace ZensaVik.Views
                     var User_Id = Convert.ToInt64(Application.Current.Properties["User_Id"]);
                     NavigationPage.SetHasNavigationBar(this, false);
                     var client = new HttpClient();
-                    var getsubjectlist = "https://quiz.school.example/API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
+                    var getsubjectlist = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
                    + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Response=" + "Option4";
                     var contentresponse = await client.GetAsync(getsubjectlist);
                     var getcontent = contentresponse.Content.ReadAsStringAsync().Result;
@@ -231,7 +231,7 @@ namespace ZensaVik.Views
                     var User_Id = Convert.ToInt64(Application.Current.Properties["User_Id"]);
                     NavigationPage.SetHasNavigationBar(this, false);
                     var client = new HttpClient();
-                    var getsubjectlist = "https://quiz.school.example/API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
+                    var getsubjectlist = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
                    + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Response=" + "Option5";
                     var contentresponse = await client.GetAsync(getsubjectlist);
                     var getcontent = contentresponse.Content.ReadAsStringAsync().Result;
@@ -272,7 +272,7 @@ namespace ZensaVik.Views
                 {
                     NavigationPage.SetHasNavigationBar(this, false);
                     var client = new HttpClient();
-                    var getsubjectlist = "https://quiz.school.example/API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + QuizQuestion_ID.Text
+                    var getsubjectlist = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + QuizQuestion_ID.Text
                    + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Response=" + "Skip";
                     var contentresponse = await client.GetAsync(getsubjectlist);
                     var getcontent = contentresponse.Content.ReadAsStringAsync().Result;

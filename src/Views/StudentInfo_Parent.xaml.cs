@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Syncfusion.SfDataGrid.XForms;
 using System.Data;
 using System.Resources;
 using Newtonsoft.Json;
@@ -30,7 +29,7 @@ namespace ZensaVik.Views
 
             HttpClient http = new HttpClient();
           
-            var uri = new Uri("https://campus-api.example/API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+            var uri = new Uri(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
             var response = await http.GetAsync(uri);
             var JsonString = response.Content.ReadAsStringAsync().Result;
             // Rows with Is_Exception true are dropped; false or null are both kept. An empty JSON

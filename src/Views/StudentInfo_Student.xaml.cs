@@ -7,8 +7,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using Xamarin.Forms.Internals;
-using Syncfusion.SfDataGrid.XForms;
-using Syncfusion.Data;
 using ZensaVik.Models;
 
 
@@ -33,7 +31,7 @@ namespace ZensaVik.Views
             HttpClient client = new HttpClient();
             try
             {   
-                var student_info = $"https://its.schoolapp.example/API/MobileApp_Api_User_ChildInfo/GetStudent_Details?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "";
+                var student_info = $"{App.ApiUrl}API/MobileApp_Api_User_ChildInfo/GetStudent_Details?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "";
                 var response1 = await client.GetAsync(student_info);
                 var jsonString2 = response1.Content.ReadAsStringAsync();
                 // Reading .Result is safe here only because the read task was not awaited; a JSON

@@ -25,7 +25,7 @@ namespace ZensaVik.Views
             {
                 HttpClient c = new HttpClient();
                 // Quiz_Status is sent as the Message parameter. A null id adds an empty value.
-                string url = "https://quiz-server.example/API/MobileApp_Api_Quiz/SubmitQuiz?Quiz_ID=" + Quiz_ID + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Message=" + Quiz_Status;
+                string url = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitQuiz?Quiz_ID=" + Quiz_ID + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Message=" + Quiz_Status;
 
                 var response = await c.GetAsync(url);
                 var result = response.Content.ReadAsStringAsync().Result;

@@ -22,7 +22,7 @@ namespace ZensaVik.Views
         public async void GetStudentList(int? User_Id, long? AY_ID)
         { 
             var client = new HttpClient();
-        string content11 = (await client.GetAsync("https://portal.school.example/API/MobileApp_Api_CMR/GetStudentInfo_Coordinator?User_Id=" + User_Id + "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
+        string content11 = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_CMR/GetStudentInfo_Coordinator?User_Id=" + User_Id + "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
         List<StudentInfo> obj = new List<StudentInfo>();
         obj = JsonConvert.DeserializeObject<List<StudentInfo>>(content11);
         StudentComboList.DataSource = obj.ToList();
@@ -42,7 +42,7 @@ namespace ZensaVik.Views
                 if (Allocation_ID == null)
                 {
                     var client1 = new HttpClient();
-                    string content = (await client1.GetAsync("https://portal.school.example/API/MobileApp_Api_CMR/GetStudentInfo_Coordinator?User_Id=" + User_Id+ "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
+                    string content = (await client1.GetAsync(App.ApiUrl + "API/MobileApp_Api_CMR/GetStudentInfo_Coordinator?User_Id=" + User_Id+ "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
                     List<StudentInfo> obj1 = new List<StudentInfo>();
                     obj1 = JsonConvert.DeserializeObject<List<StudentInfo>>(content);
 
@@ -54,7 +54,7 @@ namespace ZensaVik.Views
                 if (Allocation_ID > 0)
                 {
                     var client = new HttpClient();
-                    string content1 = (await client.GetAsync("https://portal.school.example/API/MobileApp_Api_CMR/GetGuardian_Allocation_ID?Allocation_ID=" + Allocation_ID)).Content.ReadAsStringAsync().Result;
+                    string content1 = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_CMR/GetGuardian_Allocation_ID?Allocation_ID=" + Allocation_ID)).Content.ReadAsStringAsync().Result;
                     List<GuardianInfo> obj2 = new List<GuardianInfo>();
                     obj2 = JsonConvert.DeserializeObject<List<GuardianInfo>>(content1);
                     GuardianInfoComboList.DataSource = obj2.ToList();
@@ -64,7 +64,7 @@ namespace ZensaVik.Views
                     {
                         HistoricMessages.ItemsSource = null;
                         var client2 = new HttpClient();
-                        string content2 = (await client.GetAsync("https://portal.school.example/API/MobileApp_Api_ParentTeacherMessaging/GetPTM_Messages?User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"])+ "&Allocation_ID=" + Allocation_ID)).Content.ReadAsStringAsync().Result;
+                        string content2 = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_ParentTeacherMessaging/GetPTM_Messages?User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"])+ "&Allocation_ID=" + Allocation_ID)).Content.ReadAsStringAsync().Result;
                         List<Custom_PTM> obj3 = new List<Custom_PTM>();
                         obj3 = JsonConvert.DeserializeObject<List<Custom_PTM>>(content2);
                         foreach (var items in obj3)
@@ -95,7 +95,7 @@ namespace ZensaVik.Views
             long? G_ID = Convert.ToInt64(GuardianInfoComboList.SelectedValue);
             string Topic = Application.Current.Properties["User_Id"].ToString();
                 var client = new HttpClient();
-                string content3 = (await client.GetAsync("https://portal.school.example/API/MobileApp_Api_ParentTeacherMessaging/SendParentTeacherMessage_fromFaculty?Allocation_ID="
+                string content3 = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_ParentTeacherMessaging/SendParentTeacherMessage_fromFaculty?Allocation_ID="
                     + Allocation_ID + "&Guardian_ID=" 
                     + G_ID + "&From_User_ID="
                     + Convert.ToInt32(Application.Current.Properties["User_Id"]) + "&Message=" 
@@ -115,7 +115,7 @@ namespace ZensaVik.Views
             {
                 HistoricMessages.ItemsSource = null;
                 var client2 = new HttpClient();
-                string content2 = (await client.GetAsync("https://portal.school.example/API/MobileApp_Api_ParentTeacherMessaging/GetPTM_Messages?User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"])+ "&Allocation_ID=" + Allocation_ID)).Content.ReadAsStringAsync().Result;
+                string content2 = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_ParentTeacherMessaging/GetPTM_Messages?User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"])+ "&Allocation_ID=" + Allocation_ID)).Content.ReadAsStringAsync().Result;
                 List<Custom_PTM> obj3 = new List<Custom_PTM>();
                 obj3 = JsonConvert.DeserializeObject<List<Custom_PTM>>(content2);
                 foreach(var items in obj3)

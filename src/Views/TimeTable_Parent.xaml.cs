@@ -22,7 +22,7 @@ namespace ZensaVik.Views
         public async void GetTimeTableInfo(int? User_Id, long? AY_ID)
         {
             var DateOfDay = DateTime.Now.ToLongDateString();
-            var TIme_TableInfoURl = "https://school-portal.example/API/MobileApp_Api_TimeTable/GetTimeTable_Parent?User_Id=" + User_Id + "&AY_ID=" + AY_ID+"&Date="+ DateOfDay;
+            var TIme_TableInfoURl = App.ApiUrl + "API/MobileApp_Api_TimeTable/GetTimeTable_Parent?User_Id=" + User_Id + "&AY_ID=" + AY_ID+"&Date="+ DateOfDay;
             var client_LT = new HttpClient();
             var response_TimeTable = await client_LT.GetAsync(TIme_TableInfoURl);
             var Get_TimeTableInforesults = response_TimeTable.Content.ReadAsStringAsync().Result;

@@ -54,7 +54,7 @@ namespace ZensaVik.Views
             Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
 
             HttpClient client = new HttpClient();
-            var response = await client.GetAsync("https://api.school-portal.example/API/MobileApp_Api_TimeTable/GetTimeTable_StudentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + convert);
+            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_TimeTable/GetTimeTable_StudentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + convert);
             var result = response.Content.ReadAsStringAsync().Result;
             List<Custom_Lecture_Wise_Attendance_Summary_Student> obj = new List<Custom_Lecture_Wise_Attendance_Summary_Student>();
             // Both groups come back in one list, tagged by Today_Tomorrow. The tags "Today" and
@@ -136,7 +136,7 @@ namespace ZensaVik.Views
             Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
 
             HttpClient client = new HttpClient();
-            var response = await client.GetAsync("https://api.school-portal.example/API/MobileApp_Api_TimeTable/GetTimeTable_StudentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + convert);
+            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_TimeTable/GetTimeTable_StudentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + convert);
             var result = response.Content.ReadAsStringAsync().Result;
             List<Custom_Lecture_Wise_Attendance_Summary_Student> obj = new List<Custom_Lecture_Wise_Attendance_Summary_Student>();
             obj = JsonConvert.DeserializeObject<List<Custom_Lecture_Wise_Attendance_Summary_Student>>(result).ToList();

@@ -24,7 +24,7 @@ namespace ZensaVik.Views {
             this.DateString.Text = System.Convert.ToDateTime(System.DateTime.Now).ToLongDateString();
             
             var client = new System.Net.Http.HttpClient();
-            var uri = (("https://timetable.campus.example/API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID="+ User_Id)+"&AY_ID="+ AY_ID) + "&Date="+ Today_Date;
+            var uri = ((App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID="+ User_Id)+"&AY_ID="+ AY_ID) + "&Date="+ Today_Date;
 
             // A non-success status is not checked here, so the body is parsed as JSON whatever
             // code the service returns.
@@ -65,7 +65,7 @@ namespace ZensaVik.Views {
             this.DateString.Text = System.Convert.ToDateTime(this.Date.Date).ToLongDateString();
             
             var client = new System.Net.Http.HttpClient();
-            var uri = (("https://timetable.campus.example/API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_Id) + "&AY_ID=" + AY_ID) + "&Date=" + Today_Date;
+            var uri = ((App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_Id) + "&AY_ID=" + AY_ID) + "&Date=" + Today_Date;
             var Stu_Data = (await client.GetAsync(uri)).Content.ReadAsStringAsync().Result;
             System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Customded_Drop = new System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>();
             System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Tasks_Ref = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>>(Stu_Data);

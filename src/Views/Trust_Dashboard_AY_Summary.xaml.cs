@@ -37,7 +37,7 @@ namespace ZensaVik.Views
             {
                 HttpClient client = new HttpClient();
 
-                var response = await client.GetAsync($"https://its.school-portal.example/API/MobileApp_Api_CMR/Get_AY_List");
+                var response = await client.GetAsync($"{App.ApiUrl}API/MobileApp_Api_CMR/Get_AY_List");
                 var json = response.Content.ReadAsStringAsync().Result;
                 var data = JsonConvert.DeserializeObject<List<CurrentAYList>>(json).ToList();
 
@@ -62,7 +62,7 @@ namespace ZensaVik.Views
 
             HttpClient client = new HttpClient();
 
-            var response = await client.GetAsync($"https://its.school-portal.example/API/MobileApp_Api_Trust/Get_Inst_AY_STudent_Count?AY_ID=" + AY_ID);
+            var response = await client.GetAsync($"{App.ApiUrl}API/MobileApp_Api_Trust/Get_Inst_AY_STudent_Count?AY_ID=" + AY_ID);
             var json = response.Content.ReadAsStringAsync().Result;
             var data = JsonConvert.DeserializeObject<List<Custom_Inst_AY_Student_Count>>(json).ToList();
 

@@ -14,7 +14,7 @@ namespace ZensaVik.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Trust_Dashboard_Admission : ContentPage
     {
-        private const string ApiBaseUrl = "https://its.zensavik.example/API/";
+        private string ApiBaseUrl = App.ApiUrl + "API/";
 
         public Trust_Dashboard_Admission(int? User_ID,long? AY_ID)
         {

@@ -29,7 +29,7 @@ namespace ZensaVik.Views
             string dt_s = Convert.ToDateTime(date).Year + "-" + Convert.ToDateTime(date).Month + "-" + Convert.ToDateTime(date).Day;
             Date_String.Text= Convert.ToDateTime(dt_s).ToLongDateString();
             HttpClient client = new HttpClient();
-            var json = await client.GetAsync("https://its.campus.example/API/MobileApp_Api_Trust/Get_Transation_History?Date=" + dt_s);
+            var json = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Transation_History?Date=" + dt_s);
             var fromuri = json.Content.ReadAsStringAsync().Result;
             var list = JsonConvert.DeserializeObject<List<Custom_Table_History>>(fromuri).ToList<Custom_Table_History>();
             // Replaces the whole list on each load rather than merging, so rows from the previous
@@ -43,7 +43,7 @@ namespace ZensaVik.Views
             string dt_s = Convert.ToDateTime(Date.Date).Year + "-" + Convert.ToDateTime(Date.Date).Month + "-" + Convert.ToDateTime(Date.Date).Day;
             Date_String.Text = Convert.ToDateTime(dt_s).ToLongDateString();
             HttpClient client = new HttpClient();
-            var json = await client.GetAsync("https://its.campus.example/API/MobileApp_Api_Trust/Get_Transation_History?Date=" + dt_s);
+            var json = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Transation_History?Date=" + dt_s);
             var fromuri = json.Content.ReadAsStringAsync().Result;
             var list = JsonConvert.DeserializeObject<List<Custom_Table_History>>(fromuri).ToList<Custom_Table_History>();
             lst.ItemsSource = list;

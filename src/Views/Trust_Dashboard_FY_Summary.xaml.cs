@@ -24,7 +24,7 @@ namespace ZensaVik.Views
             string SelectedDate = System.Convert.ToDateTime(ToDay).Year.ToString() + "-" + System.Convert.ToDateTime(ToDay).Month.ToString() + "-" + System.Convert.ToDateTime(ToDay).Day.ToString();
 
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
-            string FeeData = (await client.GetAsync("https://its.school-portal.example/API/MobileApp_Api_Trust/Get_FA_Statistics?Date=" + SelectedDate)).Content.ReadAsStringAsync().Result;
+            string FeeData = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_FA_Statistics?Date=" + SelectedDate)).Content.ReadAsStringAsync().Result;
             ObservableCollection<string> Finance_Owl_Account_List = new ObservableCollection<string>();
             var Val = JsonConvert.DeserializeObject<Financial_Statistics_Date>(FeeData);
             Date_String.Text = System.Convert.ToDateTime(SelectedDate).ToLongDateString();
@@ -55,7 +55,7 @@ namespace ZensaVik.Views
             string SelectedDate = System.Convert.ToDateTime(Date.Date).Year.ToString() + "-" + System.Convert.ToDateTime(Date.Date).Month.ToString() + "-" + System.Convert.ToDateTime(Date.Date).Day.ToString();
 
             System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
-            string FeeData = (await client.GetAsync("https://its.school-portal.example/API/MobileApp_Api_Trust/Get_FA_Statistics?Date=" + SelectedDate)).Content.ReadAsStringAsync().Result;
+            string FeeData = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_FA_Statistics?Date=" + SelectedDate)).Content.ReadAsStringAsync().Result;
             ObservableCollection<string> Finance_Owl_Account_List = new ObservableCollection<string>();
             var Val = JsonConvert.DeserializeObject<Financial_Statistics_Date>(FeeData);
             Date_String.Text = System.Convert.ToDateTime(SelectedDate).ToLongDateString();

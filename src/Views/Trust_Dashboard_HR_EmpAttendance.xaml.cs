@@ -1,4 +1,3 @@
-using Syncfusion.XForms.ListView;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

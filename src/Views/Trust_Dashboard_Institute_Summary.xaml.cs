@@ -37,7 +37,7 @@ namespace ZensaVik.Views
             string headerDate = Convert.ToDateTime(Date).Year.ToString() + "-" + Convert.ToDateTime(Date).Month.ToString() + "-" + Convert.ToDateTime(Date).Day.ToString();
             Header_Main.Text = "Fees Collection - " + Convert.ToDateTime(Date).ToLongDateString();
             HttpClient Instituteclient = new HttpClient();
-            var Instituteuri = "https://portal.example/API/MobileApp_Api_Trust/Get_Financial_Statistics_Date_Inst?Date=" + headerDate;
+            var Instituteuri = App.ApiUrl + "API/MobileApp_Api_Trust/Get_Financial_Statistics_Date_Inst?Date=" + headerDate;
             List<Financial_Statistics_Date_Inst> Tasks = JsonConvert.DeserializeObject<List<Financial_Statistics_Date_Inst>>((await Instituteclient.GetAsync(Instituteuri)).Content.ReadAsStringAsync().Result).ToList();
 
             foreach (var Task in Tasks)
@@ -85,7 +85,7 @@ namespace ZensaVik.Views
             string headerDate = Convert.ToDateTime(Date.Date).Year.ToString() + "-" + Convert.ToDateTime(Date.Date).Month.ToString() + "-" + Convert.ToDateTime(Date.Date).Day.ToString();
             Header_Main.Text = "Fees Collection - " + Convert.ToDateTime(Date.Date).ToLongDateString();
             HttpClient Instituteclient = new HttpClient();
-            var Instituteuri = "https://portal.example/API/MobileApp_Api_Trust/Get_Financial_Statistics_Date_Inst?Date=" + headerDate;
+            var Instituteuri = App.ApiUrl + "API/MobileApp_Api_Trust/Get_Financial_Statistics_Date_Inst?Date=" + headerDate;
             List<Financial_Statistics_Date_Inst> Tasks = JsonConvert.DeserializeObject<List<Financial_Statistics_Date_Inst>>((await Instituteclient.GetAsync(Instituteuri)).Content.ReadAsStringAsync().Result).ToList();
 
 

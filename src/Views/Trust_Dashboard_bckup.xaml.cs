@@ -53,7 +53,7 @@ namespace ZensaVik.Views
             NavigationPage.SetHasNavigationBar(this, false);
 
             HttpClient client = new HttpClient();
-            var Url = "https://campus.example/API/MobileApp_Api_Trust/GetTimeTableDPR?User_ID=" + User_Id + "&AY_ID=" + AY_ID + "&Inst_ID=" + Inst_ID + "&Date=" + Date_Value;
+            var Url = App.ApiUrl + "API/MobileApp_Api_Trust/GetTimeTableDPR?User_ID=" + User_Id + "&AY_ID=" + AY_ID + "&Inst_ID=" + Inst_ID + "&Date=" + Date_Value;
             var content = await client.GetAsync(Url);
             var data = content.Content.ReadAsStringAsync().Result;
             var APIResult = JsonConvert.DeserializeObject<List<Custom_Lecture_Wise_Attendance_Summary>>(data).ToList();

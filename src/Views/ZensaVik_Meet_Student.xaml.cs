@@ -33,7 +33,7 @@ namespace ZensaVik.Views
 
             NavigationPage.SetHasNavigationBar(this, false);
             HttpClient Client = new HttpClient();
-            string API_Url = "https://lms-portal.example/API/MobileApp_Api_ZensaVik_Meet_Student/GetLiveLEcturesToJoin?User_ID=" + User_Id + "&AY_ID=" + AY_ID;
+            string API_Url = App.ApiUrl + "API/MobileApp_Api_ZensaVik_Meet_Student/GetLiveLEcturesToJoin?User_ID=" + User_Id + "&AY_ID=" + AY_ID;
             List<Custom_Live_Lecture_Details> DT1 = JsonConvert.DeserializeObject<List<Custom_Live_Lecture_Details>>((await Client.GetAsync(API_Url)).Content.ReadAsStringAsync().Result).ToList();
             LiveZensaVikMeet.ItemsSource = DT1;
         }
@@ -52,7 +52,7 @@ namespace ZensaVik.Views
                 {
                     // Attendance is recorded before the link opens, so a student who gets the link
                     // has already been marked present.
-                    string API_Url = "https://lms-portal.example/API/MobileApp_Api_ZensaVik_Meet_Student/StudentJoined?User_ID=" + User_Id + "&Time_Table_ID=" + meeting.Time_Table_ID;
+                    string API_Url = App.ApiUrl + "API/MobileApp_Api_ZensaVik_Meet_Student/StudentJoined?User_ID=" + User_Id + "&Time_Table_ID=" + meeting.Time_Table_ID;
                     string SubmitStatus = (await Client.GetAsync(API_Url)).Content.ReadAsStringAsync().Result;
                     var Attendance_Result = JsonConvert.DeserializeObject<int>(SubmitStatus);
                     // The server answers with an integer; only a positive value lets the meeting

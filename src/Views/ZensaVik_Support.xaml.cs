@@ -50,7 +50,7 @@ namespace ZensaVik.Views
                 List<Custom_Support_Ticket> Json = new List<Custom_Support_Ticket>();
                 HttpClient client = new HttpClient();
                 // The query carries a space before and after the id, as in "User_ID= 42 ".
-                string API = "https://its.helpdesk.example/api/MobileApp_Api_CMR/GetUserTickets?User_ID= " + User_ID + " ";
+                string API = App.ApiUrl + "api/MobileApp_Api_CMR/GetUserTickets?User_ID= " + User_ID + " ";
                 var response = await client.GetAsync(API);
                    // .Result blocks on the body read; the response is already awaited, so this
                    // waits on the body only.
@@ -79,7 +79,7 @@ namespace ZensaVik.Views
                 User_ID = User_ID != null ? User_ID : Convert.ToInt32(Application.Current.Properties["User_Id"]);
                 Custom_Support_Tickets = new ObservableCollection<Models.Custom_Support_Ticket>();
                 HttpClient client = new HttpClient();
-                string API = "https://its.helpdesk.example/api/MobileApp_Api_CMR/GetUserTickets?User_ID= " + User_ID + " ";
+                string API = App.ApiUrl + "api/MobileApp_Api_CMR/GetUserTickets?User_ID= " + User_ID + " ";
                 var response = await client.GetAsync(API);
                 string content = response.Content.ReadAsStringAsync().Result;
                 Custom_Support_Tickets = JsonConvert.DeserializeObject<ObservableCollection<Models.Custom_Support_Ticket>>(content);
@@ -115,7 +115,7 @@ namespace ZensaVik.Views
         public async void TicketClose(int? ZensaVik_Support_ID, int? User_ID)
         {
             HttpClient client = new HttpClient();
-            string API = "https://its.helpdesk.example/API/MobileApp_API_CMR/TicketClose?ZensaVik_Support_ID=" + ZensaVik_Support_ID + "&User_Id=" + User_ID; 
+            string API = App.ApiUrl + "API/MobileApp_API_CMR/TicketClose?ZensaVik_Support_ID=" + ZensaVik_Support_ID + "&User_Id=" + User_ID; 
 
             // The close endpoint is requested twice, once as GET and once as POST; only the POST
             // reply decides the message.
@@ -142,7 +142,7 @@ namespace ZensaVik.Views
                 AY_ID = AY_ID != null ? AY_ID : Convert.ToInt32(Application.Current.Properties["AY_ID"]);
                 User_ID = User_ID != null ? User_ID : Convert.ToInt32(Application.Current.Properties["User_Id"]);
                 HttpClient client = new HttpClient();
-                string API = "https://its.helpdesk.example/API/MobileApp_API_CMR/SendReminder?ZensaVik_Support_ID=" + ZensaVik_Support_ID + "&User_Id=" + User_ID + "&AY_ID=" + AY_ID;
+                string API = App.ApiUrl + "API/MobileApp_API_CMR/SendReminder?ZensaVik_Support_ID=" + ZensaVik_Support_ID + "&User_Id=" + User_ID + "&AY_ID=" + AY_ID;
                 var response = await client.PostAsync(API, null);
                 string content = await response.Content.ReadAsStringAsync();
                 // The reminder counts as sent only when the body is exactly "true".
