@@ -10,7 +10,6 @@ namespace ZensaVik.Views {
     
     
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [Xamarin.Forms.Xaml.XamlFilePathAttribute("Views\\ModulesMaster.xaml")]
     public partial class ModulesMaster : ContentPage
 {
 

@@ -34,8 +34,8 @@ namespace ZensaVik.Views
             var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id="+ Application.Current.Properties["User_Id"] +"&AY_ID="+ Application.Current.Properties["AY_ID"] + "");
             var responseFormApi = response.Content.ReadAsStringAsync().Result;
 
-            List<Notices> NoticeData = new List<Notices>();
-            List<Notices> RecentNotices = JsonConvert.DeserializeObject<List<Notices>>(responseFormApi).ToList();
+            List<CustomNotices> NoticeData = new List<CustomNotices>();
+            List<CustomNotices> RecentNotices = JsonConvert.DeserializeObject<List<CustomNotices>>(responseFormApi).ToList();
 
             var NoticeFiles = new List<NoticeFiles>();
             // A null Is_Exception counts like false, so only records flagged true are skipped. The
@@ -101,10 +101,10 @@ namespace ZensaVik.Views
                 var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id="+ Application.Current.Properties["User_Id"] + "&AY_ID=" + Application.Current.Properties["AY_ID"] + "");
                 var responseFormApi = response.Content.ReadAsStringAsync().Result;
 
-                List<Notices> NoticeData = new List<Notices>();
+                List<CustomNotices> NoticeData = new List<CustomNotices>();
                 // The full notice list is fetched again and filtered by the Notice_ID that came
                 // from the button's CommandParameter.
-                List<Notices> RecentNotices = JsonConvert.DeserializeObject<List<Notices>>(responseFormApi).ToList().Where(a => a.Notice_ID == Notice_ID).ToList();
+                List<CustomNotices> RecentNotices = JsonConvert.DeserializeObject<List<CustomNotices>>(responseFormApi).ToList().Where(a => a.Notice_ID == Notice_ID).ToList();
 
                 var NoticeFiles = new List<NoticeFiles>();
                 foreach (var a in RecentNotices.Where(a => a.Is_Exception == false || a.Is_Exception == null))
