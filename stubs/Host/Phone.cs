@@ -105,8 +105,8 @@ namespace ZensaVik.Host
         }
 
         /// <summary>
-        /// Waits until the app is quiet: nothing queued on the main thread and no request on its way,
-        /// for a moment on end.
+        /// Waits until the app is quiet: nothing queued on the main thread, no request on its way and no
+        /// async handler awaiting one (unless the app waits for the user), for a moment on end.
         /// </summary>
         void Settle()
         {
@@ -114,7 +114,8 @@ namespace ZensaVik.Host
             var limit = Stopwatch.StartNew();
             while (limit.ElapsedMilliseconds < 20000)
             {
-                if (!Loop.Idle || Volatile.Read(ref HttpWatch.InFlight) > 0)
+                var waitingForUser = alerts.Count > 0 || sheets.Count > 0 || filePick != null;
+                if (!Loop.Idle || Volatile.Read(ref HttpWatch.InFlight) > 0 || Loop.Pending > 0 && !waitingForUser)
                     quiet.Restart();
                 else if (quiet.ElapsedMilliseconds >= 60)
                 {

@@ -20,7 +20,7 @@ namespace ZensaVik.Host
     public class MainLoop : SynchronizationContext
     {
         readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
-        int busy;
+        int busy, pending;
         public Thread Thread { get; private set; }
         public event Action<Exception> Failed;
 
@@ -31,6 +31,13 @@ namespace ZensaVik.Host
         }
 
         public bool Idle => queue.Count == 0 && Volatile.Read(ref busy) == 0;
+
+        /// <summary>The app's async void methods begun and not yet ended: each is awaiting something.</summary>
+        public int Pending => Volatile.Read(ref pending);
+
+        public override void OperationStarted() => Interlocked.Increment(ref pending);
+
+        public override void OperationCompleted() => Interlocked.Decrement(ref pending);
 
         public void Enqueue(Action action) => queue.Add(action);
 
