@@ -7,9 +7,14 @@ using Xamarin.Forms.Xaml;
 
 namespace ZensaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FeesDashboard_Student : ContentPage
     {
+        private CollectionView listView_Student_Fees;
+        private CollectionView Misc_Fees_CollectionView;
+        private CollectionView listView_Fees_Installment;
+        private CollectionView listView_Payment_History_Main;
+        private CollectionView listView_Payment_History_Misc;
+
         public FeesDashboard_Student()
         {
             InitializeComponent();
@@ -28,9 +33,9 @@ namespace ZensaVik.Views
             listView_Student_Fees = CreateFeesCollectionView(
                 new StudentFeesTemplate { root = this }.LoadDataTemplate, null);
             Misc_Fees_CollectionView = CreateFeesCollectionView(
-                new MiscFeesTemplate { root = this }.LoadDataTemplate, "No misc. fees found!");
+                CreateMiscFeesTemplate().CreateContent, "No misc. fees found!");
             listView_Fees_Installment = CreateFeesCollectionView(
-                new FeesInstallmentTemplate { root = this }.LoadDataTemplate, "No Fees Installment(s) found!");
+                CreateInstallmentTemplate().CreateContent, "No Fees Installment(s) found!");
             listView_Payment_History_Main = CreateFeesCollectionView(
                 new PaymentHistoryMainTemplate { root = this }.LoadDataTemplate, "No main fees found!");
             listView_Payment_History_Misc = CreateFeesCollectionView(
@@ -64,16 +69,7 @@ namespace ZensaVik.Views
             Content = mainTabView;
         }
 
-        /// <summary>
-        /// Resource keys must exist in the application's dictionary. A missing key throws
-        /// KeyNotFoundException, and a value of the wrong kind fails the cast at the call site.
-        /// </summary>
-        private static object GetResource(string key)
-        {
-            return Application.Current.Resources[key];
-        }
-
-        private static SfTabView CreateSubTabView()
+        private SfTabView CreateSubTabView()
         {
             return new SfTabView
             {
@@ -89,7 +85,7 @@ namespace ZensaVik.Views
             };
         }
 
-        private static SfTabItem CreateTabItem(string title, string headerText, View content)
+        private SfTabItem CreateTabItem(string title, string headerText, View content)
         {
             var item = new SfTabItem
             {
@@ -105,7 +101,7 @@ namespace ZensaVik.Views
             return item;
         }
 
-        private static Grid CreateTabHeader(string text)
+        private Grid CreateTabHeader(string text)
         {
             var header = new Grid();
             header.Children.Add(new Label
@@ -121,7 +117,7 @@ namespace ZensaVik.Views
         /// <summary>
         /// Passing null for emptyText leaves EmptyView unset, so an empty list renders blank.
         /// </summary>
-        private static CollectionView CreateFeesCollectionView(Func<object> loadTemplate, string emptyText)
+        private CollectionView CreateFeesCollectionView(Func<object> loadTemplate, string emptyText)
         {
             var collectionView = new CollectionView
             {
@@ -136,7 +132,7 @@ namespace ZensaVik.Views
             return collectionView;
         }
 
-        private static ContentView CreateEmptyView(string text)
+        private ContentView CreateEmptyView(string text)
         {
             var layout = new StackLayout
             {

@@ -1,8 +1,3 @@
-using ZensaVik.CustomViews;
-using ZensaVik.Helpers;
-using ZensaVik.ViewModels;
-using ZensaVik.ViewModels.Student;
-using ZensaVik.ViewModels.ApiInteraction.Staff;
 using Syncfusion.SfChart.XForms;
 using System.Net.Http;
 using Xamarin.Essentials;
@@ -11,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ZensaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FeesDashboard_Student : ContentPage
     {
         /// <summary>
@@ -20,7 +14,6 @@ namespace ZensaVik.Views
         /// </summary>
         private HttpClient client = new HttpClient();
         private string _searchKeyword = string.Empty;
-        ApiServices apiServices = new ApiServices();
 
         #region properties
 

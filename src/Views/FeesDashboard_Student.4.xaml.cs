@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Plugin.Connectivity;
 using ZensaVik.Models;
-using ZensaVik.Constructors;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Xamarin.Essentials;
@@ -10,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ZensaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FeesDashboard_Student : ContentPage
     {
         private DataTemplate CreateMiscFeesTemplate()

@@ -8,14 +8,8 @@ using Xamarin.Forms.Xaml;
 
 namespace ZensaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FeesDashboard_Student : ContentPage
     {
-        public FeesDashboard_Student()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Looks in the page's own dictionary first so a page-level resource overrides the app-wide
         /// one of the same key; a missing key in both throws from the Application lookup, and a

@@ -140,7 +140,7 @@ namespace ZensaVik.Views
         {
         }
 
-        private async void PayButtonRandom_Clicked(object sender, EventArgs e)
+        internal async void PayButtonRandom_Clicked(object sender, EventArgs e)
         {
             var selectedItem = (Custom_Student_Fees)((Button)sender).BindingContext;
             await Navigation.PushAsync(new Fees_Receipt_Online_RandomPayment(Convert.ToInt32(selectedItem.Fees_Student_Fee_ID), User_ID));
@@ -152,7 +152,7 @@ namespace ZensaVik.Views
             GetPayNowURL(selectedItem.Fees_Student_Fee_ID, selectedItem.Fees_Installment_Settings_ID, selectedItem.Installment_Applicable, User_ID);
         }
 
-        private void PayButton_Clicked(object sender, EventArgs e)
+        internal void PayButton_Clicked(object sender, EventArgs e)
         {
             var selectedItem = (Custom_Student_Fees)((Button)sender).BindingContext;
             GetPayNowURL(selectedItem.Fees_Student_Fee_ID, null, selectedItem.Balance_Amount, User_ID);
