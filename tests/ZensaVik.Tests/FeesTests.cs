@@ -11,9 +11,17 @@ namespace ZensaVik.Tests
         {
             var app = new Session();
             app.SignIn("asha", "asha@123");
+            app.Phone.WaitFor("LogOut");
             app.Do("tap Fees");
             app.Phone.WaitFor("R-9003");
             return app;
+        }
+
+        /// <summary>Taps a Pay button and gives the screen once the payment page shows.</summary>
+        static string Pay(Session app, string command)
+        {
+            app.Do(command);
+            return app.Phone.WaitFor("web ");
         }
 
         /// <summary>The gateway page the web view shows, fetched from the server.</summary>
@@ -40,7 +48,7 @@ namespace ZensaVik.Tests
         public void PayNowOpensTheGatewayForTheOutstandingMainFee()
         {
             using var app = Fees();
-            var screen = app.Do("row listView_Student_Fees 0 Pay now");
+            var screen = Pay(app, "row listView_Student_Fees 0 Pay now");
             Assert.Contains("PaymentGateway/Pay?Fees_Student_Fee_ID=7001&Fees_Installment_Settings_ID=&Amount=31000", screen);
             var page = Gateway(screen);
             Assert.Contains("Order: Main fees 2026-27 (Fees_Student_Fee_ID 7001)</p>", page);
@@ -55,7 +63,7 @@ namespace ZensaVik.Tests
             using var app = Fees();
             app.Do("row listView_Student_Fees 0 Pay Random");
             app.Do("type Amount_Entry 2500");
-            var screen = app.Do("tap Make Payment");
+            var screen = Pay(app, "tap Make Payment");
             Assert.Contains("PaymentGateway/Pay?Fees_Student_Fee_ID=7001&Amount=2500&UserID=101", screen);
             Assert.Contains("Amount: 2,500.00", Gateway(screen));
         }
@@ -76,13 +84,13 @@ namespace ZensaVik.Tests
         public void PayNowOnAnInstallmentOrAMiscFeeOpensTheGatewayForIt()
         {
             using var app = Fees();
-            var screen = app.Do("row listView_Fees_Installment 0 Pay now");
+            var screen = Pay(app, "row listView_Fees_Installment 0 Pay now");
             Assert.Contains("Fees_Student_Fee_ID=7001&Fees_Installment_Settings_ID=7102&Amount=13000", screen);
             var page = Gateway(screen);
             Assert.Contains("Installment 2 (Fees_Installment_Settings_ID 7102)", page);
             Assert.Contains("Amount: 13,000.00", page);
             app.Do("back");
-            screen = app.Do("row Misc_Fees_CollectionView 1 Pay now");
+            screen = Pay(app, "row Misc_Fees_CollectionView 1 Pay now");
             Assert.Contains("PaymentGateway/Pay?Fees_Misc_Student_ID=7303&Fee_Misc_Structure_ID=7203&Amount=1200&UserID=101", screen);
             page = Gateway(screen);
             Assert.Contains("Order: Science Excursion 2026-27", page);
