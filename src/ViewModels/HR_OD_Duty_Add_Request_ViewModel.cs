@@ -237,7 +237,7 @@ namespace ZensaVik.ViewModels
                             {"Organization_Name", Organization_Name.ToString()},
                             {"Contact_Name", Visited_Person_Name.ToString()},
                             {"Contact_Designation", Visited_Person_Designation.ToString()},
-                            {"Contact_Person_Mobile_No", null},
+                            {"Contact_Person_Mobile_No", Contact_No.ToString()},
                             {"File_Upload",null},
                             {"Street_One", Street_One.ToString()},
                             {"Street_Two", Street_Two.ToString()},
