@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ZensaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Attendance_Employee_Leave : ContentPage
     {
         public Attendance_Employee_Leave()
@@ -16,7 +15,7 @@ namespace ZensaVik.Views
 			// The template builds one card per leave type: the type name above a framed
 			// three-column grid (assigned, balance, availed), then the add button. Each row gets
 			// its own copies of these views, so handlers and bindings attach per row.
-			this.listview.ItemTemplate = new DataTemplate(() =>
+			this.Carousel_Leave_Type_Info.ItemTemplate = new DataTemplate(() =>
 			{
 				Grid grid = new Grid();
 				// The 1-unit absolute columns hold the gray BoxView separators. The three Auto

@@ -3,123 +3,17 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using ZensaVik.Helper;
-using ZensaVik.Model;
-using ZensaVik.PopUpPages;
-using ZensaVik.Services;
+using ZensaVik.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static ZensaVik.Model.EnumServiceMethod;
-using static ZensaVik.Model.Model_UserSession;
 using PancakeView = Xamarin.Forms.PancakeView;
 
 namespace ZensaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Attendance_Employee_Leave : ContentPage
 	{
 
-        #region Variables
-
-        public Command SetAttendanceCommand { get; set; }
-
-        string routeStr = GlobalVar.LeaveRoute;
-        ApiDataService apiDataService;
-
-        ObservableCollection<Model.Model_Employee_Leave> Employee_Leaves;
-
-        #endregion
-
-        #region MainMethods
-
-        public Attendance_Employee_Leave()
-        {
-            InitializeComponent();
-
-            SetAttendanceCommand = new Command(async () => await ShowDetail());
-
-            apiDataService = new ApiDataService(GlobalVar.baseUrl);
-
-            LeaveList.ItemTemplate = LoadDataTemplate();
-
-            Result.HelpTaped += Result_HelpTaped;
-
-            this.Appearing += WhenPage_IsAppear;
-
-        }
-
-        /// <summary>
-        /// Replaces the LeaveList reference with whatever the loading service returns; the
-        /// ItemTemplate set in the constructor applies only to the instance that existed then.
-        /// </summary>
-        async void WhenPage_IsAppear(object sender, EventArgs e)
-        {
-            LeaveList = await DependencyService.Get<ILoadingListView>().ListViewReload(Employee_Leaves);
-        }
-
-        /// <summary>
-        /// getData runs before base.OnAppearing, so the Appearing handler that reloads the list
-        /// normally sees the freshly fetched Employee_Leaves. Both are async void, so a failed
-        /// request raises on the UI thread with nothing here to catch it.
-        /// </summary>
-        protected override async void OnAppearing()
-        {
-            await getData();
-            base.OnAppearing();
-        }
-
-        /// <summary>
-        /// The path suffix is the only thing that varies by role: employees get "/Employee", admin
-        /// and manager "/1", vice-chancellor "/1,2", chancellor "/1,2,3". Any other User_Group_Id
-        /// matches no case, so Employee_Leaves keeps its previous value, or stays null on first
-        /// load.
-        /// </summary>
-        async Task getData()
-        {
-            switch (userSession.User_Group_Id)
-            {
-                case (short)EnumServiceMethod.UserGrup.EMPLOYEE:
-                    {
-                        Employee_Leaves = await apiDataService.GET<Model.Model_Employee_Leave>(Login.username + "/" + Login.password, GlobalVar.route + GlobalVar.routeGet + routeStr + "/Employee");
-                        break;
-                    }
-                case (short)EnumServiceMethod.UserGrup.ADMIN:
-                case (short)EnumServiceMethod.UserGrup.MANAGER:
-                    {
-                        Employee_Leaves = await apiDataService.GET<Model.Model_Employee_Leave>(Login.username + "/" + Login.password, GlobalVar.route + GlobalVar.routeGet + routeStr + "/1");
-                        break;
-                    }
-                case (short)EnumServiceMethod.UserGrup.VICECHANCELLOR:
-                    {
-                        Employee_Leaves = await apiDataService.GET<Model.Model_Employee_Leave>(Login.username + "/" + Login.password, GlobalVar.route + GlobalVar.routeGet + routeStr + "/1,2");
-                        break;
-                    }
-                case (short)EnumServiceMethod.UserGrup.CHANCELLOR:
-                    {
-                        Employee_Leaves = await apiDataService.GET<Model.Model_Employee_Leave>(Login.username + "/" + Login.password, GlobalVar.route + GlobalVar.routeGet + routeStr + "/1,2,3");
-                        break;
-                    }
-            }
-        }
-
-        #endregion
-
         #region OtherMethods
-
-        void Result_HelpTaped(object sender, Model.TappedEventArgs e)
-        {
-            Trace.WriteLine(e.Item.GetType());
-        }
-
-        /// <summary>
-        /// Result.Tag must hold a Model_Employee_Leave; any other value makes the cast throw, and
-        /// null makes leave.ID throw.
-        /// </summary>
-        async Task ShowDetail()
-        {
-            Model.Model_Employee_Leave leave = (Model.Model_Employee_Leave)Result.Tag;
-            await DependencyService.Get<IShowPopUp>().ShowDetail(new LeaveDetail(leave.ID));
-        }
 
         /// <summary>
         /// Builds each row in code: the date above a white rounded frame, with a two-column grid
@@ -147,7 +41,7 @@ namespace ZensaVik.Views
 
                 StackLayout TopStack = new StackLayout();
                 Label title = new Label() { Style = (Style)Application.Current.Resources["AllLabel"] };
-                title.SetBinding(Label.TextProperty, nameof(Model.Model_Employee_Leave.Application_Date), stringFormat: "{0:dd MMMM, yyyy}");
+                title.SetBinding(Label.TextProperty, nameof(HR_Custom_LeaveApplications.Application_Date), stringFormat: "{0:dd MMMM, yyyy}");
                 title.Margin = new Thickness(5, 0, 0, 0);
                 title.Style = (Style)Application.Current.Resources["AllLabel"];
                 stack.Children.Add(title);
@@ -158,7 +52,7 @@ namespace ZensaVik.Views
                 TopStack.Margin = new Thickness(20);
 
                 Label LeaveType = new Label();
-                LeaveType.SetBinding(Label.TextProperty, nameof(Model.Model_Employee_Leave.Leave_Type));
+                LeaveType.SetBinding(Label.TextProperty, nameof(HR_Custom_LeaveApplications.Leave_Type));
                 LeaveType.HorizontalOptions = LayoutOptions.Start;
                 LeaveType.Style = (Style)Application.Current.Resources["TitleLabelStyle"];
                 TopStack.Children.Add(LeaveType);
@@ -168,9 +62,9 @@ namespace ZensaVik.Views
                 DateFromTo.HorizontalOptions = LayoutOptions.Start;
 
                 FormattedString fs = new FormattedString();
-                Span span1 = new Span(); span1.SetBinding(Span.TextProperty, nameof(Model.Model_Employee_Leave.From_Date_String)); span1.FontAttributes = FontAttributes.Bold; fs.Spans.Add(span1);
+                Span span1 = new Span(); span1.SetBinding(Span.TextProperty, nameof(HR_Custom_LeaveApplications.From_Date_String)); span1.FontAttributes = FontAttributes.Bold; fs.Spans.Add(span1);
                 Span span2 = new Span() { Text = "  to  " }; fs.Spans.Add(span2);
-                Span span3 = new Span(); span3.SetBinding(Span.TextProperty, nameof(Model.Model_Employee_Leave.To_Date_String)); span3.FontAttributes = FontAttributes.Bold; fs.Spans.Add(span3);
+                Span span3 = new Span(); span3.SetBinding(Span.TextProperty, nameof(HR_Custom_LeaveApplications.To_Date_String)); span3.FontAttributes = FontAttributes.Bold; fs.Spans.Add(span3);
                 DateFromTo.FormattedText = fs;
                 TopStack.Children.Add(DateFromTo);
 
@@ -179,7 +73,7 @@ namespace ZensaVik.Views
                 // TopStack is a StackLayout, so this Grid row value has no effect on where the
                 // reason is placed.
                 conn.SetValue(Grid.RowProperty, 2);
-                conn.SetBinding(Label.TextProperty, nameof(Model.Model_Employee_Leave.Application_Content));
+                conn.SetBinding(Label.TextProperty, nameof(HR_Custom_LeaveApplications.Application_Content));
                 conn.SetDynamicResource(Label.TextColorProperty, "Gray-500");
                 // Truncates long reasons to a single line ending in an ellipsis, so every row
                 // keeps the same height.
@@ -237,7 +131,7 @@ namespace ZensaVik.Views
                 // This binding is set after the triggers that read lbl_Status.Text; the triggers
                 // bind to the label itself, so the order does not matter, but the label must be
                 // the same instance placed in pc.Content.
-                lbl_Status.SetBinding(Label.TextProperty, nameof(Model.Model_Employee_Leave.Status));
+                lbl_Status.SetBinding(Label.TextProperty, nameof(HR_Custom_LeaveApplications.Status));
                 lbl_Status.TextColor = Color.White;
                 lbl_Status.FontSize = 11;
                 lbl_Status.FontAttributes = FontAttributes.Bold;

@@ -12,9 +12,9 @@ namespace ZensaVik.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Attendance_Employee_Leave : ContentPage
     {
-        public Attendance_Employee_Leave(int? Employee_ID)
+        public Attendance_Employee_Leave(int? Employee_ID) : this()
 		{
-			InitializeComponent();
+            ListView_Applied_Leave_Status.ItemTemplate = LoadDataTemplate();
             // Both loads start here without being awaited, so the page shows at once and each list
             // fills in whenever its own request finishes, in either order.
             GetLeaveBalanceSummary(Employee_ID);
