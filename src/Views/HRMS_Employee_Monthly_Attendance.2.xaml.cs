@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace ZensaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HRMS_Employee_Monthly_Attendance : ContentPage
     {
         public HRMS_Employee_Monthly_Attendance()

@@ -8,7 +8,6 @@ using Newtonsoft.Json.Linq;
 
 namespace ZensaVik.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HRMS_Employee_Monthly_Attendance : ContentPage
     {
         /// <summary>

@@ -1,12 +1,10 @@
 using ZensaVik.Models;
-using ZensaVik.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.PancakeView;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using Plugin.Connectivity;
-using static ZensaVik.Services.EnumsandModels;
 
 namespace ZensaVik.Views
 {
@@ -14,6 +12,11 @@ namespace ZensaVik.Views
     {
 		private sealed partial class cy
 		{
+			/// <summary>
+			/// The elements whose resources FindStyle searches, nearest first.
+			/// </summary>
+			internal object[] parentValues;
+
 			/// <summary>
 			/// Builds one attendance card; the list view runs this for each row it creates, so
 			/// every row gets fresh controls.

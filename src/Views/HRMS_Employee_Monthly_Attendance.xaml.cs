@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using ZensaVik.Models;
+using ZensaVik.CommonMethodRespository;
 using Syncfusion.XForms.ComboBox;
 using System;
 using System.Collections.Generic;
@@ -19,11 +20,12 @@ namespace ZensaVik.Views
         /// <summary>
         /// The first entry is the one selected by default.
         /// </summary>
-        public List<Years> Years = new List<Years>() { new Years() { Year = 2022 }, new Years() { Year = 2021 }, new Years() { Year = 2020 }, new Years() { Year = 2019 }, new Years() { Year = 2018 }, new Years() { Year = 2017 }, new Years() { Year = 2016 } };
+        public List<Years> Years = CMR.GetYears();
         public  ObservableCollection<Months> Months = new ObservableCollection<Months>();
         public HRMS_Employee_Monthly_Attendance(int? Employee_ID)
         {
             InitializeComponent();
+            Attendance_Grid.ItemTemplate = new DataTemplate(new cy { parentValues = new object[] { this } }.LoadDataTemplate);
             Year_Combobox.DataSource = Years.ToList();
             Year_Combobox.SelectedItem = Years[0];
             LoadMonths();
