@@ -10,7 +10,6 @@ namespace ZensaVik.Views {
     
     
     [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Views\\HR_Leave_Application_Comp_Off.xaml")]
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class HR_Leave_Application_Comp_Off : global::Xamarin.Forms.ContentPage {
         
         /// <summary>

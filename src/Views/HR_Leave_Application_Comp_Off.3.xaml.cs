@@ -1,7 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ZensaVik.Mode;
-using ZensaVik.Services;
 using System;
 using System.Net.Http;
 using Connectivity = Plugin.Connectivity.CrossConnectivity;
@@ -12,15 +10,19 @@ using Xamarin.Essentials;
 using Syncfusion.XForms.Buttons;
 using Syncfusion.XForms.ComboBox;
 using Xamarin.Forms.PancakeView;
-using ChipSelectedEventArgs = Syncfusion.XForms.ComboBox.ChipSelectedEventArgs;
-using ZensaVik.Data;
 
 namespace ZensaVik.Views
 {
 	public partial class HR_Leave_Application_Comp_Off : ContentPage
 	{
-		private sealed partial class dl
+		private sealed partial class AppliedCompOffItemTemplate
 		{
+			/// <summary>
+			/// The elements whose resources FindResource searches, nearest first, and the page.
+			/// </summary>
+			internal object[] parentValues;
+			internal HR_Leave_Application_Comp_Off root;
+
 			internal object LoadDataTemplate()
 			{
 				var itemLayout = new StackLayout { Padding = new Thickness(10) };

@@ -19,7 +19,12 @@ namespace ZensaVik.Views
 {
 	public partial class HR_Leave_Application_Comp_Off : ContentPage
 	{
-        DataTemplate LoadDataTemplate()
+        private sealed class ApplicableCompOffItemTemplate
+        {
+        internal object[] parentValues;
+        internal HR_Leave_Application_Comp_Off root;
+
+        internal object LoadDataTemplate()
         {
             // The factory runs once per card, so every card gets its own views and bindings
             // against its attendance record.
@@ -71,7 +76,7 @@ namespace ZensaVik.Views
 
                 return new StackLayout { BackgroundColor = Color.White, Padding = 10, Children = {
                                                     new Frame { CornerRadius = 10, Padding = 0, HasShadow = false , BackgroundColor = Color.White, Content = grid } } };
-            });
+            }).CreateContent();
         }
 
         /// <summary>
@@ -80,13 +85,14 @@ namespace ZensaVik.Views
         /// </summary>
         object FindTemplateResource(string key)
         {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
+            if (root.Resources != null && root.Resources.TryGetValue(key, out var value))
                 return value;
             if (Application.Current != null && Application.Current.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
                 return value;
             // A missing key gives null; a Style cast of null yields no style, but unboxing null to
             // Color, as for "Gray-200", throws.
             return null;
+        }
         }
 	}
 }
