@@ -23,14 +23,14 @@ namespace ZensaVik.Views
 
         }
 
-        private void ToDatePicker_OkButtonClicked(object sender, DateChangedEventArgs e)
+        private void ToDatePicker_OkButtonClicked(object sender, Syncfusion.XForms.Pickers.DateChangedEventArgs e)
         {
             // Shows day, the current culture's abbreviated month name and four-digit year,
             // separated by hyphens.
             ToDate_PickerButton.Text = string.Format(String.Format("{0:dd-MMM-yyyy}", e.NewValue));
         }
 
-        private void FromDatePicker_OkButtonClicked(object sender, DateChangedEventArgs e)
+        private void FromDatePicker_OkButtonClicked(object sender, Syncfusion.XForms.Pickers.DateChangedEventArgs e)
         {
             try
             {
