@@ -1,4 +1,5 @@
 using ZensaVik.Models;
+using ZensaVik.CommonMethodRespository;
 using Syncfusion.XForms.ComboBox;
 using System;
 using System.Collections.ObjectModel;

@@ -2,13 +2,10 @@ using System;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ZensaVik.CommonClass;
-using ZensaVik.CommonResource;
 using ZensaVik.CommonMethodRespository;
 using Syncfusion.XForms.TextInputLayout;
 using Xamarin.Forms.PancakeView;
 using ZensaVik.Models;
-using ZensaVik.CommonModal;
 using ZensaVik.ViewModels;
 using Syncfusion.XForms.ComboBox;
 
