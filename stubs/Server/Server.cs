@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
@@ -131,7 +132,7 @@ namespace ZensaVik.Server
                 {
                     var value = request.Query.FirstOrDefault(q => q.Key.Trim().Equals(key, StringComparison.OrdinalIgnoreCase)).Value.ToString().Trim();
                     if (value == "" && request.HasFormContentType)
-                        value = request.Form[key].ToString().Trim();
+                        value = QueryHelpers.ParseQuery(Body).FirstOrDefault(f => f.Key.Equals(key, StringComparison.OrdinalIgnoreCase)).Value.ToString().Trim();
                     return value == "" ? null : value;
                 }
             }
