@@ -1,6 +1,4 @@
-using ZensaVik.Helpers;
 using ZensaVik.Models;
-using ZensaVik.Validations;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -162,7 +162,7 @@ namespace ZensaVik.Views
             }
         }
 
-        private void ListView_Support_Tickets_SwipeEnded(object sender, SwipeEndedEventArgs e)
+        private void ListView_Support_Tickets_SwipeEnded(object sender, Syncfusion.ListView.XForms.SwipeEndedEventArgs e)
         {
         }
 
@@ -170,7 +170,7 @@ namespace ZensaVik.Views
         {
         }
 
-        private void ListView_Support_Tickets_SwipeStarted(object sender, SwipeStartedEventArgs e)
+        private void ListView_Support_Tickets_SwipeStarted(object sender, Syncfusion.ListView.XForms.SwipeStartedEventArgs e)
         {
             // ItemData is cast with "as", so a non-ticket item yields null and the Status read
             // below throws.
