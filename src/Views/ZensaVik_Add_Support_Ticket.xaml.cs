@@ -1,5 +1,6 @@
 using Syncfusion.XForms.ComboBox;
 using System;
+using System.Net.Http;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -39,6 +40,27 @@ namespace ZensaVik.Views
             }
             catch (Exception)
             {
+            }
+        }
+
+        /// <summary>
+        /// Sends the ticket as its siblings send theirs (TicketClose, SendReminder): everything in the
+        /// query of a POST with no body. Only the picked file's name is kept, so no file goes with it.
+        /// </summary>
+        async void Button_Raise_Ticket_Clicked(System.Object sender, System.EventArgs e)
+        {
+            HttpClient client = new HttpClient();
+            string API = App.ApiUrl + "API/MobileApp_API_CMR/AddTicket?Severity=" + Severity_Picker.Text + "&Priority=" + Priority_Picker.Text + "&Issue_Details=" + Uri.EscapeDataString(Issue_Details_Text_Editor.Text ?? "") + "&User_Id=" + Convert.ToInt32(Application.Current.Properties["User_Id"]);
+            var response = await client.PostAsync(API, null);
+            string content = await response.Content.ReadAsStringAsync();
+            if (content == "true")
+            {
+                await DisplayAlert("Success", "The ticket has been raised!", "OK");
+                await Navigation.PopAsync();
+            }
+            else
+            {
+                await DisplayAlert("Failure", "The ticket could not be raised!", "OK");
             }
         }
     }
