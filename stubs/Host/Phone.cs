@@ -295,7 +295,7 @@ namespace ZensaVik.Host
                 if (!(page is MasterDetailPage) && !(page is IPageContainer<Page>))
                     foreach (var element in Walk(page))
                         yield return element;
-            foreach (var view in swipe)
+            foreach (var view in swipe.Where(v => v.Parent != null))
                 foreach (var element in Walk(view))
                     yield return element;
         }
@@ -325,6 +325,8 @@ namespace ZensaVik.Host
                 yield break;
             yield return element;
             IEnumerable<Element> children = element.LogicalChildren;
+            if (element is Page page && NavigationPage.GetTitleView(page) is View title)
+                children = new[] { title }.Concat(children);
             if (element is ListView list)
                 children = ListRows(list);
             else if (element is ItemsView items)
@@ -513,7 +515,7 @@ namespace ZensaVik.Host
                 foreach (var element in Walk(page))
                     Line(text, element);
             }
-            foreach (var view in swipe)
+            foreach (var view in swipe.Where(v => v.Parent != null))
                 foreach (var element in Walk(view))
                     Line(text, element);
             foreach (var alert in alerts)
