@@ -8,6 +8,7 @@ using System.Net.Http;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using DateChangedEventArgs = Syncfusion.XForms.Pickers.DateChangedEventArgs;
 
 namespace ZensaVik.Views
 {
