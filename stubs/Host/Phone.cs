@@ -279,11 +279,19 @@ namespace ZensaVik.Host
                 page.IsPlatformEnabled = true;
                 page.SendAppearing();
                 changed = true;
+                foreach (var player in Walk(page).OfType<FormsVideoLibrary.VideoPlayer>())
+                {
+                    player.PlayRequested -= Play;
+                    player.PlayRequested += Play;
+                }
             }
             shown.Clear();
             shown.AddRange(now);
             return changed;
         }
+
+        /// <summary>Plays a VideoPlayer's video, as its renderer does when Play() is called.</summary>
+        void Play(object sender, EventArgs e) => Say("play " + ((FormsVideoLibrary.VideoPlayer)sender).Source?.Uri);
 
         // ---- finding what the user means ----
 
