@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using Xunit;
 
 namespace ZensaVik.Tests
@@ -14,9 +15,20 @@ namespace ZensaVik.Tests
         static Session SignIn(string user, string password)
         {
             var app = new Session();
+            app.Phone.WaitFor("AY_Picker: <2026-27>");
             app.SignIn(user, password);
             app.Phone.WaitFor("LogOut");
             return app;
+        }
+
+        /// <summary>Waits, with a timeout, until the phone has said a line that ends so.</summary>
+        static void Said(Session app, string end)
+        {
+            var limit = DateTime.Now.AddSeconds(10);
+            bool said;
+            while (!(said = app.Phone.Said.ToArray().Any(l => l.EndsWith(end))) && DateTime.Now < limit)
+                app.Do("show");
+            Assert.True(said, "the phone did not say: ..." + end);
         }
 
         /// <summary>Does the command and waits until the screen holds the text; gives the screen.</summary>
@@ -102,7 +114,7 @@ namespace ZensaVik.Tests
             using var app = SignIn("asha", "asha@123");
             Shows(app, "tap ZensaVik Meet", "LiveZensaVikMeet: 2 rows");
             app.Do("row LiveZensaVikMeet 0 Join");
-            Assert.Contains("open https://meet.zensavik.example/MAT8-4004", app.Phone.Said);
+            Said(app, "open https://meet.zensavik.example/MAT8-4004");
             app.Do("back");
             Shows(app, "tap Attendance", "Mathematics\nRahul Verma\nP\n");
         }
@@ -130,8 +142,8 @@ namespace ZensaVik.Tests
             Assert.DoesNotContain("Grade 5 picnic", screen);
             Assert.DoesNotContain("Staff meeting", screen);
             app.Do("row NoticeInfo 2 Download");
+            Said(app, "/Documents/Notices/exhibition-map.png");
             Assert.Contains(app.Phone.Said, l => l.StartsWith("open http://127.0.0.1:") && l.EndsWith("/Documents/Notices/exhibition-rules.pdf"));
-            Assert.Contains(app.Phone.Said, l => l.EndsWith("/Documents/Notices/exhibition-map.png"));
             screen = Shows(app, "date DatePicker " + Day(-1), "NoticeInfo: 2 rows");
             Assert.Contains("Library books due", screen);
         }
