@@ -154,14 +154,13 @@ namespace ZensaVik.Host
         {
             var words = command.Split(new[] { ' ' }, 2);
             var rest = words.Length > 1 ? words[1] : "";
-            var last = rest.LastIndexOf(' ');
-            string head = last < 0 ? rest : rest.Substring(0, last), tail = last < 0 ? "" : rest.Substring(last + 1);
+            var space = rest.IndexOf(' ');
+            string head = space < 0 ? rest : rest.Substring(0, space), tail = space < 0 ? "" : rest.Substring(space + 1);
             switch (words[0])
             {
                 case "type":
-                    var space = rest.IndexOf(' ');
-                    var entry = (InputView)Find(space < 0 ? rest : rest.Substring(0, space));
-                    entry.SetValue(entry is Entry ? Entry.TextProperty : Editor.TextProperty, space < 0 ? "" : rest.Substring(space + 1));
+                    var entry = (InputView)Find(head);
+                    entry.SetValue(entry is Entry ? Entry.TextProperty : Editor.TextProperty, tail);
                     break;
                 case "tap":
                     Tap(Find(rest));
