@@ -1,4 +1,5 @@
 using Syncfusion.XForms.Pickers;
+using DateChangedEventArgs = Syncfusion.XForms.Pickers.DateChangedEventArgs;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
