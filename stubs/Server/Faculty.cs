@@ -13,8 +13,6 @@ namespace ZensaVik.Server
     {
         JObject EmployeeOfUser(long? userId) => Rows("Employees").FirstOrDefault(e => (long?)e["User_Id"] == userId);
 
-        JObject Row(string table, string key, long? id) => Rows(table).FirstOrDefault(r => (long?)r[key] == id);
-
         string SubjectColor(JObject subject) =>
             (string)Rows("SubjectTypes").FirstOrDefault(t => (string)t["Subject_Type_Name"] == (string)subject["Subject_Type_Name"])?["ColorScheme_SubjectType"];
 

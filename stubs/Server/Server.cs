@@ -95,6 +95,9 @@ namespace ZensaVik.Server
         /// <summary>The rows of one table of data.json.</summary>
         IEnumerable<JObject> Rows(string table) => ((JArray)db[table]).Cast<JObject>();
 
+        /// <summary>The row of a table whose key column holds id.</summary>
+        JObject Row(string table, string key, long? id) => Rows(table).FirstOrDefault(r => (long?)r[key] == id);
+
         void Add(string table, object row) => ((JArray)db[table]).Add(JObject.FromObject(row));
 
         long NextId(string table, string key) => Rows(table).Select(r => (long?)r[key] ?? 0).DefaultIfEmpty(0).Max() + 1;

@@ -22,20 +22,18 @@ namespace ZensaVik.Server
         JObject StudentOfUser(long? userId, long? ayId) =>
             Rows("Students").FirstOrDefault(s => (long?)s["User_Id"] == userId && (long?)s["AY_ID"] == ayId);
 
-        JObject ById(string table, string key, long? id) => Rows(table).FirstOrDefault(r => (long?)r[key] == id);
-
         /// <summary>A student's profile, with the class, program, institute and year joined.</summary>
         StudentInfo StudentDetails(JObject student)
         {
             var info = student.ToObject<StudentInfo>();
-            var cls = ById("Classes", "Class_ID", info.Class_ID);
+            var cls = Row("Classes", "Class_ID", info.Class_ID);
             info.Class_Name = (string)cls["Class_Name"];
             info.Program_ID = (long?)cls["Program_ID"];
             info.Program_Name = (string)cls["Program_Name"];
             info.Allocation_ID = (long?)cls["Allocation_ID"];
             info.Inst_ID = (long?)cls["Inst_ID"];
-            info.Inst_FullName = (string)ById("Institutes", "Inst_ID", info.Inst_ID)["Inst_FullName"];
-            info.AY_Caption = (string)ById("AcademicYears", "AY_ID", info.AY_ID)["Academic_Year_Caption"];
+            info.Inst_FullName = (string)Row("Institutes", "Inst_ID", info.Inst_ID)["Inst_FullName"];
+            info.AY_Caption = (string)Row("AcademicYears", "AY_ID", info.AY_ID)["Academic_Year_Caption"];
             info.Gender_Name = info.Gender;
             info.BirthDate = DateText(info.DOB);
             return info;
@@ -43,15 +41,15 @@ namespace ZensaVik.Server
 
         /// <summary>The lectures of a class (through their subjects), on a day if one is given.</summary>
         IEnumerable<JObject> ClassLectures(long? classId, DateTime? day = null) =>
-            Rows("Lectures").Where(l => (long?)ById("Subjects", "Subject_ID", (long?)l["Subject_ID"])["Class_ID"] == classId
+            Rows("Lectures").Where(l => (long?)Row("Subjects", "Subject_ID", (long?)l["Subject_ID"])["Class_ID"] == classId
                 && (day == null || ((DateTime)l["Date"]).Date == day.Value.Date)).OrderBy(l => (DateTime)l["From_Time"]);
 
         /// <summary>A lecture as the student's screens show it: subject, teacher, class, date and times.</summary>
         Custom_Lecture_Wise_Attendance_Summary_Student StudentLecture(JObject lecture)
         {
-            var subject = ById("Subjects", "Subject_ID", (long?)lecture["Subject_ID"]);
-            var employee = ById("Employees", "Employee_ID", (long?)subject["Employee_ID"]);
-            var cls = ById("Classes", "Class_ID", (long?)subject["Class_ID"]);
+            var subject = Row("Subjects", "Subject_ID", (long?)lecture["Subject_ID"]);
+            var employee = Row("Employees", "Employee_ID", (long?)subject["Employee_ID"]);
+            var cls = Row("Classes", "Class_ID", (long?)subject["Class_ID"]);
             return new Custom_Lecture_Wise_Attendance_Summary_Student
             {
                 Time_Table_ID = (long?)lecture["Time_Table_ID"],
@@ -141,10 +139,10 @@ namespace ZensaVik.Server
             var student = StudentOfUser(call.Long("User_Id"), call.Long("AY_ID"));
             if (student == null)
                 return new List<QuizInfo>();
-            return Rows("Quizzes").Where(q => (long?)q["AY_ID"] == call.Long("AY_ID") && (long?)ById("Subjects", "Subject_ID", (long?)q["Subject_ID"])["Class_ID"] == (long?)student["Class_ID"]).Select(q =>
+            return Rows("Quizzes").Where(q => (long?)q["AY_ID"] == call.Long("AY_ID") && (long?)Row("Subjects", "Subject_ID", (long?)q["Subject_ID"])["Class_ID"] == (long?)student["Class_ID"]).Select(q =>
             {
                 var quiz = q.ToObject<QuizInfo>();
-                quiz.Subject_Name = (string)ById("Subjects", "Subject_ID", (long?)q["Subject_ID"])["Subject_Name"];
+                quiz.Subject_Name = (string)Row("Subjects", "Subject_ID", (long?)q["Subject_ID"])["Subject_Name"];
                 quiz.Total_Questions = QuizQuestionRows(quiz.Quiz_ID).Count();
                 quiz.Status = (string)QuizAttempt(quiz.Quiz_ID, (long?)student["Student_ID"])?["Quiz_Status"] ?? "Not Started";
                 return quiz;
@@ -167,7 +165,7 @@ namespace ZensaVik.Server
         JObject QuizAttemptNow(long? quizId, long? studentId)
         {
             var attempt = QuizAttempt(quizId, studentId);
-            var minutes = (int)ById("Quizzes", "Quiz_ID", quizId)["Duration"];
+            var minutes = (int)Row("Quizzes", "Quiz_ID", quizId)["Duration"];
             if (attempt != null && (string)attempt["Quiz_Status"] == "In Progress" && DateTime.Now > (DateTime)attempt["Start_Time"] + TimeSpan.FromMinutes(minutes))
             {
                 attempt["Quiz_Status"] = "Expired";
@@ -183,9 +181,9 @@ namespace ZensaVik.Server
         QuizQuestions MobileApp_Api_Quiz_StartQuiz(Call call)
         {
             var student = StudentOfUser(call.Long("User_Id"), call.Long("AY_ID"));
-            var after = ById("QuizQuestions", "Quiz_Question_ID", call.Long("Quiz_Question_ID"));
+            var after = Row("QuizQuestions", "Quiz_Question_ID", call.Long("Quiz_Question_ID"));
             var quizId = call.Long("Quiz_ID") ?? (long?)after?["Quiz_ID"];
-            var quiz = ById("Quizzes", "Quiz_ID", quizId);
+            var quiz = Row("Quizzes", "Quiz_ID", quizId);
             if (student == null || quiz == null)
                 return new QuizQuestions { Quiz_Status = "Dear Student, this quiz is not for you." };
             var studentId = (long?)student["Student_ID"];
@@ -214,7 +212,7 @@ namespace ZensaVik.Server
         string MobileApp_Api_Quiz_SubmitOption(Call call)
         {
             var student = StudentOfUser(call.Long("User_Id"), call.Long("AY_ID"));
-            var question = ById("QuizQuestions", "Quiz_Question_ID", call.Long("Quiz_Question_ID"));
+            var question = Row("QuizQuestions", "Quiz_Question_ID", call.Long("Quiz_Question_ID"));
             if (student == null || question == null)
                 return "No such question";
             var studentId = (long?)student["Student_ID"];
@@ -234,7 +232,7 @@ namespace ZensaVik.Server
         {
             var student = StudentOfUser(call.Long("User_Id"), call.Long("AY_ID"));
             var quizId = call.Long("Quiz_ID");
-            var attempt = student == null || ById("Quizzes", "Quiz_ID", quizId) == null ? null : QuizAttemptNow(quizId, (long?)student["Student_ID"]);
+            var attempt = student == null || Row("Quizzes", "Quiz_ID", quizId) == null ? null : QuizAttemptNow(quizId, (long?)student["Student_ID"]);
             if (attempt == null)
                 return new List<QuizResult>();
             if ((string)attempt["Quiz_Status"] == "In Progress")
@@ -242,7 +240,7 @@ namespace ZensaVik.Server
                 attempt["Quiz_Status"] = call["Message"];
                 attempt["End_Time"] = DateTime.Now;
             }
-            var quiz = ById("Quizzes", "Quiz_ID", quizId);
+            var quiz = Row("Quizzes", "Quiz_ID", quizId);
             var questions = QuizQuestionRows(quizId).ToList();
             var results = questions.Select(q =>
             {
@@ -271,7 +269,7 @@ namespace ZensaVik.Server
             var student = StudentOfUser(call.Long("User_ID"), call.Long("AY_ID"));
             if (student == null)
                 return new List<Custom_Live_Lecture_Details>();
-            return ClassLectures((long?)student["Class_ID"], Today).Select(l => (l, live: ById("LiveLectures", "Time_Table_ID", (long?)l["Time_Table_ID"])))
+            return ClassLectures((long?)student["Class_ID"], Today).Select(l => (l, live: Row("LiveLectures", "Time_Table_ID", (long?)l["Time_Table_ID"])))
                 .Where(x => x.live != null).Select(x =>
                 {
                     var live = x.live.ToObject<Custom_Live_Lecture_Details>();
@@ -295,10 +293,10 @@ namespace ZensaVik.Server
         /// <summary>Marks the student present in a live lecture of the class; gives how many have joined it, 0 when not allowed.</summary>
         int MobileApp_Api_ZensaVik_Meet_Student_StudentJoined(Call call)
         {
-            var student = Rows("Students").FirstOrDefault(s => (long?)s["User_Id"] == call.Long("User_ID"));
-            var lecture = ById("Lectures", "Time_Table_ID", call.Long("Time_Table_ID"));
-            if (student == null || lecture == null || ById("LiveLectures", "Time_Table_ID", (long?)lecture["Time_Table_ID"]) == null
-                || (long?)ById("Subjects", "Subject_ID", (long?)lecture["Subject_ID"])["Class_ID"] != (long?)student["Class_ID"])
+            var student = Row("Students", "User_Id", call.Long("User_ID"));
+            var lecture = Row("Lectures", "Time_Table_ID", call.Long("Time_Table_ID"));
+            if (student == null || lecture == null || Row("LiveLectures", "Time_Table_ID", (long?)lecture["Time_Table_ID"]) == null
+                || (long?)Row("Subjects", "Subject_ID", (long?)lecture["Subject_ID"])["Class_ID"] != (long?)student["Class_ID"])
                 return 0;
             var studentId = (long?)student["Student_ID"];
             var mark = Rows("LectureAttendance").FirstOrDefault(a => (long?)a["Time_Table_ID"] == (long?)lecture["Time_Table_ID"] && (long?)a["Student_ID"] == studentId);
@@ -315,9 +313,9 @@ namespace ZensaVik.Server
         Custom_AssignmentInfo AssignmentInfo(JObject row)
         {
             var info = row.ToObject<Custom_AssignmentInfo>();
-            var subject = ById("Subjects", "Subject_ID", (long?)row["Sub_Subject_ID"]);
-            var cls = ById("Classes", "Class_ID", info.Class_ID);
-            var employee = ById("Employees", "Employee_ID", (long?)subject["Employee_ID"]);
+            var subject = Row("Subjects", "Subject_ID", (long?)row["Sub_Subject_ID"]);
+            var cls = Row("Classes", "Class_ID", info.Class_ID);
+            var employee = Row("Employees", "Employee_ID", (long?)subject["Employee_ID"]);
             info.Subject_Name = (string)subject["Subject_Name"];
             info.Subject_Code = (string)subject["Subject_Code"];
             info.Subject_Type_Name = (string)subject["Subject_Type_Name"];
@@ -335,7 +333,7 @@ namespace ZensaVik.Server
 
         List<Custom_AssignmentInfo> MobileApp_Api_Assignment_GetStudentAssignments(Call call)
         {
-            var student = ById("Students", "Student_ID", call.Long("Student_ID"));
+            var student = Row("Students", "Student_ID", call.Long("Student_ID"));
             if (student == null)
                 return new List<Custom_AssignmentInfo>();
             return Rows("Assignments").Where(a => (long?)a["Class_ID"] == (long?)student["Class_ID"] && (long?)a["AY_ID"] == call.Long("AY_ID")).Select(a =>
@@ -358,7 +356,7 @@ namespace ZensaVik.Server
             var userId = call.Long("User_Id");
             var day = call.Date("Date") ?? Today;
             // a student or parent sees the notices of the classes they are in, and those of every class
-            var classes = Rows("Students").Where(s => (long?)s["User_Id"] == userId || (long?)ById("Guardians", "Guardian_ID", (long?)s["Guardian_ID"])?["User_Id"] == userId)
+            var classes = Rows("Students").Where(s => (long?)s["User_Id"] == userId || (long?)Row("Guardians", "Guardian_ID", (long?)s["Guardian_ID"])?["User_Id"] == userId)
                 .Select(s => (long?)s["Class_ID"]).ToList();
             var studentOrParent = classes.Count > 0;
             return Rows("Notices").Where(n => (long?)n["Inst_ID"] == call.Long("Inst_ID") && (long?)n["AY_ID"] == call.Long("AY_ID")
@@ -367,11 +365,11 @@ namespace ZensaVik.Server
                 .OrderByDescending(n => (DateTime)n["Notice_Issue_Date"]).Select(n =>
                 {
                     var notice = n.ToObject<CustomNotices>();
-                    var cls = ById("Classes", "Class_ID", (long?)n["Class_ID"]);
+                    var cls = Row("Classes", "Class_ID", (long?)n["Class_ID"]);
                     var files = Rows("NoticeFiles").Count(f => (long?)f["Notice_ID"] == notice.Notice_ID);
                     notice.Role_ID = call.Long("Role_ID");
-                    notice.Inst_FullName = (string)ById("Institutes", "Inst_ID", notice.Inst_ID)["Inst_FullName"];
-                    notice.Academic_Year_Caption = (string)ById("AcademicYears", "AY_ID", notice.AY_ID)["Academic_Year_Caption"];
+                    notice.Inst_FullName = (string)Row("Institutes", "Inst_ID", notice.Inst_ID)["Inst_FullName"];
+                    notice.Academic_Year_Caption = (string)Row("AcademicYears", "AY_ID", notice.AY_ID)["Academic_Year_Caption"];
                     notice.Program_Name = (string)cls?["Program_Name"] ?? "All Programs";
                     notice.Class_Title_Name = (string)cls?["Class_Name"] ?? "All Classes";
                     notice.Notice_Issue_DateString = DateText(notice.Notice_Issue_Date);
@@ -385,7 +383,7 @@ namespace ZensaVik.Server
             var files = As<NoticeFiles>(Rows("NoticeFiles").Where(f => (long?)f["Notice_ID"] == call.Long("Notice_ID")));
             files.ForEach(f =>
             {
-                f.Notice_Title = (string)ById("Notices", "Notice_ID", f.Notice_ID)["Notice_Title"];
+                f.Notice_Title = (string)Row("Notices", "Notice_ID", f.Notice_ID)["Notice_Title"];
                 f.Upload_File_Path = call.Base + "Documents/Notices/" + f.Upload_File;
             });
             return files;
