@@ -14,6 +14,18 @@ namespace ZensaVik.Views
 {
     public partial class Dashboard_Trust : ContentPage
     {
+        private DatePicker Date;
+        private Label Header_01;
+        private Label Fees_Collection_Main_Date;
+        private Label Fees_Collection_Misc_Date;
+        private Label Fees_Collection_Open_Date;
+        private Label Fees_Collection_OA_Date;
+        private Label Fees_Collection_Trasnport_Date;
+        private Label Fees_Collection_Hostel_Date;
+        private Label OA_Form_Sold_Date;
+        private Label OA_Registrations_Date;
+        private Frame InstituteWiseSummary;
+
         /// <summary>
         /// Construction errors are shown in an alert instead of thrown, so the page can still open
         /// partly built.
@@ -67,7 +79,7 @@ namespace ZensaVik.Views
             framesStyle.Setters.Add(new Setter { Property = VisualElement.BackgroundColorProperty, Value = Color.White });
             framesStyle.Setters.Add(new Setter { Property = Frame.CornerRadiusProperty, Value = 5f });
             framesStyle.Setters.Add(new Setter { Property = Frame.BorderColorProperty, Value = Color.FromHex("#F0F0F0") });
-            framesStyle.Setters.Add(new Setter { Property = Layout.PaddingProperty, Value = new Thickness(0, 27, 0, 0) });
+            framesStyle.Setters.Add(new Setter { Property = Xamarin.Forms.Layout.PaddingProperty, Value = new Thickness(0, 27, 0, 0) });
             Resources.Add("Frames", framesStyle);
 
             var bottomLineStyle = new Style(typeof(BoxView));
@@ -240,8 +252,7 @@ namespace ZensaVik.Views
             Grid.SetRow(frame, row);
             Grid.SetColumn(frame, column);
 
-            // A single tap raises the given handler with the frame as sender. That handler then
-            // decides whether to navigate.
+            // A single tap raises the given handler with the frame as sender; it opens the tile's page.
             var tap = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
             tap.Tapped += tapped;
             frame.GestureRecognizers.Add(tap);
@@ -265,43 +276,6 @@ namespace ZensaVik.Views
 
             frame.Content = grid;
             return frame;
-        }
-        
-        async void Get_InstituteWiseSummary(object sender, EventArgs e)
-        {
-            if (target.StyleId == "InstituteWiseSummary")
-            {
-                // On iOS the push goes through NavigationPage.Current; on other platforms it goes
-                // through this page's own Navigation. Both open the institute-wise summary for
-                // sDate.
-                if (Device.RuntimePlatform == Device.iOS)
-                    await NavigationPage.Current.Navigation.PushAsync(new DashboardDetailsView_Trust("Institute wise summary", "Fees_Collection", sDate));
-                else
-                    await Navigation.PushAsync(new DashboardDetailsView_Trust("Institute wise summary", "Fees_Collection", sDate));
-
-            }
-
-        }
-        async void Get_Daily_Transactions(object sender, EventArgs e)
-        {
-            // Navigation happens only when target is non-null and its StyleId is
-            // "Daily_Transactions". Otherwise the tap does nothing.
-            if (target != null)
-            {
-                if (target.StyleId == "Daily_Transactions")
-                {
-                    if (Device.RuntimePlatform == Device.iOS)
-                        await NavigationPage.Current.Navigation.PushAsync(new DashboardDetailsView_Trust("Academic Year wise summary", "Fees_Collection", sDate));
-                    else
-                        await Navigation.PushAsync(new DashboardDetailsView_Trust("Academic Year wise summary", "Fees_Collection", sDate));
-                }
-            }
-        }
-        async void Get_AYWiseSummary(object sender, EventArgs e)
-        {
-        }
-        async void Get_FA_Statistics(object sender, EventArgs e)
-        {
         }
     }
 }
