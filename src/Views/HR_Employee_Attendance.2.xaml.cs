@@ -1,4 +1,6 @@
 using System;
+using Syncfusion.ListView.XForms;
+using Syncfusion.XForms.ComboBox;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -7,6 +9,36 @@ namespace ZensaVik.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HR_Employee_Attendance : ContentPage
     {
+        private SfComboBox InstList;
+        private SfListView EmployeeAttendanceList;
+
+        private void InitializeComponent()
+        {
+            Title = "Employee Attendance";
+            var mainStack = new StackLayout { Padding = new Thickness(10, 10, 10, 0) };
+
+            InstList = new SfComboBox
+            {
+                BackgroundColor = Color.Transparent,
+                HeightRequest = 40,
+                DisplayMemberPath = "Inst_FullName",
+                SelectedValuePath = "Inst_ID",
+                ItemTemplate = CreateInstituteItemTemplate()
+            };
+            InstList.SelectionChanged += InstList_SelectionChanged;
+            mainStack.Children.Add(InstList);
+
+            EmployeeAttendanceList = new SfListView
+            {
+                AutoFitMode = AutoFitMode.DynamicHeight,
+                SelectionBackgroundColor = Color.Transparent,
+                ItemTemplate = CreateAttendanceTemplate()
+            };
+            mainStack.Children.Add(EmployeeAttendanceList);
+
+            Content = mainStack;
+        }
+
         private static DataTemplate CreateAttendanceTemplate()
         {
             // The factory runs once per realized item, so every control here is fresh for each row

@@ -1,10 +1,49 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ZensaVik.Models;
 
 namespace ZensaVik.Views
 {
     public partial class HR_Employee_Attendance : ContentPage
     {
+        private long? AY_ID;
+
+        public HR_Employee_Attendance(long? AY_ID, long? Inst_ID, int? User_ID)
+        {
+            InitializeComponent();
+            this.AY_ID = AY_ID;
+            // The user's own institute is chosen once the list arrives, which loads its employees.
+            GetInsList(User_ID, Inst_ID);
+        }
+
+        public async void GetInsList(int? User_ID, long? Inst_ID)
+        {
+            var client = new HttpClient();
+            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_CMR/GetInsList?User_ID=" + User_ID);
+            var result = response.Content.ReadAsStringAsync().Result;
+            InstList.DataSource = JsonConvert.DeserializeObject<List<InstituteInfo>>(result).ToList();
+            InstList.SelectedValue = Inst_ID;
+        }
+
+        private void InstList_SelectionChanged(object sender, Syncfusion.XForms.ComboBox.SelectionChangedEventArgs e)
+        {
+            GetEmployeeAttendance(Convert.ToInt64(InstList.SelectedValue));
+        }
+
+        public async void GetEmployeeAttendance(long? Inst_ID)
+        {
+            string SelectedDate = DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day;
+            var client = new HttpClient();
+            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_HRMS/GetEmployeeAttendance_Inst?Inst_ID=" + Inst_ID + "&AY_ID=" + AY_ID + "&Date=" + SelectedDate);
+            var result = response.Content.ReadAsStringAsync().Result;
+            EmployeeAttendanceList.ItemsSource = JsonConvert.DeserializeObject<List<CustomEmployeeAttendance>>(result).ToList();
+        }
+
         private DataTemplate CreateInstituteItemTemplate()
         {
             // The factory runs once per displayed item, so each institution gets its own layout
