@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 using System.Net.Http;
 using Newtonsoft.Json;
 using ZensaVik.Models;
-using ZensaVik.Services;
 using Syncfusion.SfChart.XForms;
 using Syncfusion.XForms.ComboBox;
 using Syncfusion.ListView.XForms;
