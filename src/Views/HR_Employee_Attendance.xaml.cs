@@ -44,6 +44,15 @@ namespace ZensaVik.Views
             EmployeeAttendanceList.ItemsSource = JsonConvert.DeserializeObject<List<CustomEmployeeAttendance>>(result).ToList();
         }
 
+        protected override bool OnBackButtonPressed()
+        {
+            var _modulepage = new Modules(Convert.ToInt64(Application.Current.Properties["Role_ID"]));
+            NavigationPage.SetHasBackButton(_modulepage, false);
+            NavigationPage.SetHasNavigationBar(_modulepage, false);
+            Navigation.PushModalAsync(_modulepage);
+            return true;
+        }
+
         private DataTemplate CreateInstituteItemTemplate()
         {
             // The factory runs once per displayed item, so each institution gets its own layout

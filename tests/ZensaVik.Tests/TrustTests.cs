@@ -32,6 +32,7 @@ namespace ZensaVik.Tests
             var screen = Sees(app, "EmployeeAttendanceList: 4 rows");
             Assert.Contains("InstList: <ZensaVik Public School> of ZensaVik Public School\n", screen);
             Assert.Contains("Priya Nair\nEMP504\n-\nAbsent", screen);
+            Assert.Contains("Welcome, HR head!", app.Do("back"));
         }
 
         [Fact]
