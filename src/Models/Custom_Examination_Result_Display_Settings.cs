@@ -31,5 +31,7 @@ namespace ZensaVik.Models
         public string Academic_Year_Caption { get; set; }
         public string ReportURL { get; set; }
         public string Result_ReportName { get; set; }
+        public string Subject_Name { get; set; }
+        public string ColorScheme_SubjectType { get; set; }
     }
 }

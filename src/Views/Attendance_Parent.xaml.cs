@@ -22,8 +22,7 @@ namespace ZensaVik.Views
         {
             MonthlyAttendance = new ObservableCollection<ChartDataPoint>();
             InitializeComponent();
-            // The initial GetChildrenAttendanceInfo run appends to this collection, so its
-            // ItemsSource starts empty until that run has reset it.
+            // The pie's ItemsSource starts empty until a run fills it.
             this.StudentAttendancePieView.ItemsSource = null;
 
             SudentAttendanceCaledar.DataSource = null;
@@ -66,7 +65,7 @@ namespace ZensaVik.Views
         /// This is the SelectionChanged handler for StudentComboList. It rebuilds both the pie and
         /// the calendar for the selected child.
         /// </summary>
-        public async void CheckStudentAttendance(Object sender, SelectionChangedEventArgs e)
+        public async void CheckStudentAttendance(Object sender, Syncfusion.XForms.ComboBox.SelectionChangedEventArgs e)
         {
 
             // SelectedValue comes from SelectedValuePath="Student_ID" in the XAML.
@@ -91,7 +90,6 @@ namespace ZensaVik.Views
             List <Student_Attendance_Count> counts = new List<Student_Attendance_Count>();
 
             // A fresh collection here keeps earlier children's counts out of the pie.
-            // GetChildrenAttendanceInfo appends to the existing one instead.
             MonthlyAttendance = new ObservableCollection<ChartDataPoint>();
             
             this.StudentAttendancePieView.ItemsSource = null;
@@ -225,10 +223,11 @@ namespace ZensaVik.Views
                 }
             }
 
+            // A fresh collection here too: when CheckStudentAttendance has answered first, appending
+            // to its collection would count each status twice.
+            MonthlyAttendance = new ObservableCollection<ChartDataPoint>();
             foreach (var item in counts)
             {
-                // This appends without clearing MonthlyAttendance, so it relies on the collection
-                // being empty from the constructor.
                 MonthlyAttendance.Add(new ChartDataPoint(item.Status, item.Count));
             }
 
