@@ -338,7 +338,7 @@ namespace ZensaVik.Host
             if (element is ListView list)
                 children = ListRows(list);
             else if (element is ItemsView items)
-                children = ItemRows(items);
+                children = (items is StructuredItemsView structured && structured.Header is View header ? new Element[] { header } : new Element[0]).Concat(ItemRows(items));
             foreach (var child in children.ToList())
                 foreach (var inner in Walk(child))
                     yield return inner;
