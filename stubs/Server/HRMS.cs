@@ -303,10 +303,13 @@ namespace ZensaVik.Server
 
         /// <summary>
         /// The report viewer: the report's name, its parameters and the rows it prints, from the payslip that
-        /// RPT_Payroll_PaySlip_Certificate names by PaySlip_ID and RPT_Payroll_Salary_Advice_Self by month and year.
+        /// RPT_Payroll_PaySlip_Certificate names by PaySlip_ID and RPT_Payroll_Salary_Advice_Self by month and year;
+        /// an examination result (RPT_Exam_Result_Student) from ExamResultReport.
         /// </summary>
         Page ReportViewer_ViewReport(Call call)
         {
+            if (call["ReportName"] == "RPT_Exam_Result_Student")
+                return ExamResultReport(call);
             var parameters = (call["ParameterList"] ?? "").Split(',').Select(p => p.Split(new[] { '=' }, 2)).Where(p => p.Length == 2).ToDictionary(p => p[0], p => p[1]);
             string Parameter(string key) => parameters.TryGetValue(key, out var value) ? value : null;
             var employeeId = long.TryParse(Parameter("Employee_ID"), out var id) ? id : (long?)null;

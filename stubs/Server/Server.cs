@@ -139,8 +139,9 @@ namespace ZensaVik.Server
 
             public long? Long(string key) => long.TryParse(this[key], out var v) ? v : (long?)null;
 
-            /// <summary>A date as the callers send it: ISO, dd-MMM-yyyy, a long date, or with a time.</summary>
-            public DateTime? Date(string key) => DateTime.TryParse(this[key], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var d) ? d : (DateTime?)null;
+            /// <summary>A date as the callers send it: ISO, dd-MMM-yyyy, a long date (also in the phone's culture, this machine's), or with a time.</summary>
+            public DateTime? Date(string key) => DateTime.TryParse(this[key], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var d)
+                || DateTime.TryParse(this[key], out d) ? d : (DateTime?)null;
         }
     }
 }

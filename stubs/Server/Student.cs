@@ -32,7 +32,6 @@ namespace ZensaVik.Server
             info.Class_Name = (string)cls["Class_Name"];
             info.Program_ID = (long?)cls["Program_ID"];
             info.Program_Name = (string)cls["Program_Name"];
-            info.Allocation_ID = (long?)cls["Allocation_ID"];
             info.Inst_ID = (long?)cls["Inst_ID"];
             info.Inst_FullName = (string)ById("Institutes", "Inst_ID", info.Inst_ID)["Inst_FullName"];
             info.AY_Caption = (string)ById("AcademicYears", "AY_ID", info.AY_ID)["Academic_Year_Caption"];
