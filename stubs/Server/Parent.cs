@@ -14,7 +14,7 @@ namespace ZensaVik.Server
     {
         /// <summary>The students of a year whose guardian is the user.</summary>
         IEnumerable<JObject> ChildrenOfUser(long? userId, long? ayId) =>
-            Rows("Students").Where(s => userId != null && (long?)s["AY_ID"] == ayId && (long?)ById("Guardians", "Guardian_ID", (long?)s["Guardian_ID"])?["User_Id"] == userId);
+            Rows("Students").Where(s => userId != null && (long?)s["AY_ID"] == ayId && (long?)Row("Guardians", "Guardian_ID", (long?)s["Guardian_ID"])?["User_Id"] == userId);
 
         // ---- E1 Student Information (and the child pickers of E2, E3, E5, E6) ----
 
@@ -30,9 +30,9 @@ namespace ZensaVik.Server
 
         List<custom_StudentAttendance_Stats> MobileApp_Api_ChildAttendance_GetStudentAttendance_Current_Month(Call call)
         {
-            var student = ById("Students", "Student_ID", call.Long("Student_ID"));
+            var student = Row("Students", "Student_ID", call.Long("Student_ID"));
             return Rows("LectureAttendance").Where(a => student != null && (long?)a["Student_ID"] == (long?)student["Student_ID"])
-                .Select(a => (Mark: a, Lecture: ById("Lectures", "Time_Table_ID", (long?)a["Time_Table_ID"])))
+                .Select(a => (Mark: a, Lecture: Row("Lectures", "Time_Table_ID", (long?)a["Time_Table_ID"])))
                 .Where(x => ((DateTime)x.Lecture["Date"]).Year == Today.Year && ((DateTime)x.Lecture["Date"]).Month == Today.Month)
                 .OrderBy(x => (DateTime)x.Lecture["From_Time"]).Select(x =>
                 {
@@ -100,7 +100,7 @@ namespace ZensaVik.Server
                     AY_ID = call.Long("AY_ID"),
                     Class_ID = lecture.Class_ID,
                     Class_Division = lecture.Class_Name,
-                    Inst_FullName = (string)ById("Institutes", "Inst_ID", (long?)ById("Classes", "Class_ID", lecture.Class_ID)["Inst_ID"])["Inst_FullName"],
+                    Inst_FullName = (string)Row("Institutes", "Inst_ID", (long?)Row("Classes", "Class_ID", lecture.Class_ID)["Inst_ID"])["Inst_FullName"],
                     Subject_Name = lecture.Subject_Name,
                     Employee_ID = lecture.Employee_ID,
                     Employee_Name = lecture.Employee_Name,
@@ -116,17 +116,17 @@ namespace ZensaVik.Server
 
         List<Custom_Employee> MobileApp_Api_CMR_GetClassCoordinators_Allocation_ID(Call call)
         {
-            var student = ById("Students", "Allocation_ID", call.Long("Allocation_ID"));
-            var coordinator = student == null ? null : ById("Employees", "Employee_ID", (long?)ById("Classes", "Class_ID", (long?)student["Class_ID"])["Coordinator_Employee_ID"]);
+            var student = Row("Students", "Allocation_ID", call.Long("Allocation_ID"));
+            var coordinator = student == null ? null : Row("Employees", "Employee_ID", (long?)Row("Classes", "Class_ID", (long?)student["Class_ID"])["Coordinator_Employee_ID"]);
             return coordinator == null ? new List<Custom_Employee>() : new List<Custom_Employee> { coordinator.ToObject<Custom_Employee>() };
         }
 
         /// <summary>Stores a message from the student's guardian (From_User_ID) to an employee about the student (Allocation_ID).</summary>
         List<CustomStatus> MobileApp_Api_ParentTeacherMessaging_SendParentTeacherMessage_fromParent(Call call)
         {
-            var student = ById("Students", "Allocation_ID", call.Long("Allocation_ID"));
-            var guardian = student == null ? null : ById("Guardians", "Guardian_ID", (long?)student["Guardian_ID"]);
-            if (guardian == null || (long?)guardian["User_Id"] != call.Long("From_User_ID") || ById("Employees", "Employee_ID", call.Long("Employee_ID")) == null || call["Message"] == null)
+            var student = Row("Students", "Allocation_ID", call.Long("Allocation_ID"));
+            var guardian = student == null ? null : Row("Guardians", "Guardian_ID", (long?)student["Guardian_ID"]);
+            if (guardian == null || (long?)guardian["User_Id"] != call.Long("From_User_ID") || Row("Employees", "Employee_ID", call.Long("Employee_ID")) == null || call["Message"] == null)
                 return new List<CustomStatus> { new CustomStatus { Status = "Message Not Sent" } };
             Add("PTMMessages", new { App_CT_Message_ID = NextId("PTMMessages", "App_CT_Message_ID"), Allocation_ID = call.Long("Allocation_ID"), Employee_ID = call.Long("Employee_ID"), Guardian_ID = (long)guardian["Guardian_ID"], Sent_By = "Guardian", Message = call["Message"], Date = DateTime.Now });
             return new List<CustomStatus> { new CustomStatus { Status = "Message Sent" } };
@@ -142,7 +142,7 @@ namespace ZensaVik.Server
                 {
                     var result = x.Result.ToObject<Custom_Examination_Result_Display_Settings>();
                     var info = StudentDetails(x.Child);
-                    var subject = ById("Subjects", "Subject_ID", (long?)x.Result["Subject_ID"]);
+                    var subject = Row("Subjects", "Subject_ID", (long?)x.Result["Subject_ID"]);
                     result.Role = "Parent";
                     result.Student_Name = info.Student_Name;
                     result.GR_No = info.GR_No;
@@ -173,10 +173,10 @@ namespace ZensaVik.Server
                 lines.Add("No rows to print.");
                 return new Page(call["ReportName"], lines);
             }
-            var info = StudentDetails(ById("Students", "Student_ID", (long?)result["Student_ID"]));
+            var info = StudentDetails(Row("Students", "Student_ID", (long?)result["Student_ID"]));
             lines.Add("Student: " + info.Student_Name + " (" + info.GR_No + "), " + info.Class_Name);
             lines.Add("Examination: " + result["Semester_Name"] + ", " + info.AY_Caption);
-            lines.Add("Subject: " + ById("Subjects", "Subject_ID", (long?)result["Subject_ID"])["Subject_Name"]);
+            lines.Add("Subject: " + Row("Subjects", "Subject_ID", (long?)result["Subject_ID"])["Subject_Name"]);
             lines.Add("Marks: " + ((decimal)result["Marks_Obtained"]).ToString("0.##", CultureInfo.InvariantCulture) + " of " + ((decimal)result["Max_Marks"]).ToString("0.##", CultureInfo.InvariantCulture));
             return new Page(call["ReportName"], lines);
         }
