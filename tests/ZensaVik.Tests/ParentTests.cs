@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Net.Http;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace ZensaVik.Tests
@@ -109,7 +110,7 @@ namespace ZensaVik.Tests
         }
 
         [Fact]
-        public void ExaminationListsThePublishedResultsAndViewOpensTheReport()
+        public async Task ExaminationListsThePublishedResultsAndViewOpensTheReport()
         {
             using var app = Ravi();
             var screen = Step(app, "tap Examination", "ResultParentRole: 3 rows");
@@ -119,7 +120,7 @@ namespace ZensaVik.Tests
             app.Do("row ResultParentRole 2 View");
             var open = app.Phone.Said.ToArray().Single(l => l.StartsWith("open ")).Substring(5);
             Assert.EndsWith("/ReportViewer/ViewReport?ReportName=RPT_Exam_Result_Student&ParameterList=Exam_Result_Display_ID=1103,Student_ID=1002", open);
-            var report = new HttpClient().GetStringAsync(open).Result;
+            var report = await new HttpClient().GetStringAsync(open);
             Assert.Contains("Karan Rao (GR1002), Grade 5 - B", report);
             Assert.Contains("Marks: 46 of 50", report);
         }
