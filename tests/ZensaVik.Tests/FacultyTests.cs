@@ -7,31 +7,11 @@ namespace ZensaVik.Tests
     /// <summary>Jobs F1-F7: the faculty employee's screens, and support tickets for every role but Student.</summary>
     public class FacultyTests
     {
-        static Session SignIn(string user)
-        {
-            var app = new Session();
-            app.SignIn(user, user + "@123");
-            app.Phone.WaitFor("Welcome " + user + "!!");
-            return app;
-        }
-
-        static Session Neha() => SignIn("neha");
-
-        /// <summary>Runs the command and waits until the screen shows what the server answers.</summary>
-        static string Step(Session app, string command, string expected)
-        {
-            app.Do(command);
-            return app.Phone.WaitFor(expected);
-        }
-
-        static string Day(int days) => DateTime.Today.AddDays(days).ToString("yyyy-MM-dd");
-
         [Fact]
         public void ClassInformationListsTheSubjectsAndClassesSheTeaches()
         {
-            using var app = Neha();
-            var screen = Step(app, "tap Class Information", "Subjects_ListView: 3 rows");
-            Assert.Contains("Subjects_ListView: 3 rows", screen);
+            using var app = Session.As("neha");
+            var screen = app.Step("tap Class Information", "Subjects_ListView: 3 rows");
             Assert.Contains("#EVS5 |", screen);
             Assert.Contains("Grade 5 - B", screen);
             Assert.DoesNotContain("Mathematics", screen);
@@ -40,10 +20,9 @@ namespace ZensaVik.Tests
         [Fact]
         public void TimeTableShowsHerLecturesOfThePickedDay()
         {
-            using var app = Neha();
-            Step(app, "tap Time Table", "TimeTableInfo_Faculty: 3 rows");
-            var screen = Step(app, "date Date " + Day(1), "TimeTableInfo_Faculty: 2 rows");
-            Assert.Contains("TimeTableInfo_Faculty: 2 rows", screen);
+            using var app = Session.As("neha");
+            app.Step("tap Time Table", "TimeTableInfo_Faculty: 3 rows");
+            var screen = app.Step("date Date " + Session.Day(1), "TimeTableInfo_Faculty: 2 rows");
             Assert.Contains("EVS5", screen);
             Assert.Contains("10:00 - 10:45", screen);
             Assert.DoesNotContain("ENG8", screen);
@@ -52,17 +31,17 @@ namespace ZensaVik.Tests
         [Fact]
         public void MarkingAbsenteesTurnsThePendingLectureDone()
         {
-            using var app = Neha();
-            var screen = Step(app, "tap Attendance", "lbl_Status: Done");
+            using var app = Session.As("neha");
+            var screen = app.Step("tap Attendance", "lbl_Status: Done");
             Assert.Single(Regex.Matches(screen, "lbl_Status: Done"));
-            screen = Step(app, "row TimeTableInfo_Faculty 1", "Meera Das");
+            screen = app.Step("row TimeTableInfo_Faculty 1", "Meera Das");
             Assert.Contains("lblHeading: Environmental Studies", screen);
             Assert.Contains("Meera Das", screen);
             app.Do("row list_Students 1 IsAbsent_CheckBox");
-            Assert.Contains("Attendance saved successfully.", Step(app, "tap Submit", "alert:"));
+            Assert.Contains("Attendance saved successfully.", app.Step("tap Submit", "alert:"));
             app.Do("answer OK");
             app.Do("tap Date_PickerButton");
-            screen = Step(app, "date DatePicker " + Day(0), "lblPercentage: 50%");
+            screen = app.Step("date DatePicker " + Session.Day(0), "lblPercentage: 50%");
             Assert.Equal(2, Regex.Matches(screen, "lbl_Status: Done").Count);
             Assert.Contains("lblPercentage: 50%", screen);
         }
@@ -70,8 +49,8 @@ namespace ZensaVik.Tests
         [Fact]
         public void ADoneLectureDoesNotOpenAgain()
         {
-            using var app = Neha();
-            Step(app, "tap Attendance", "lbl_Status: Done");
+            using var app = Session.As("neha");
+            app.Step("tap Attendance", "lbl_Status: Done");
             var screen = app.Do("row TimeTableInfo_Faculty 0");
             Assert.DoesNotContain("Lecture Wise Attendance", screen);
         }
@@ -79,30 +58,28 @@ namespace ZensaVik.Tests
         [Fact]
         public void SavedMarksShowOnTheSubmission()
         {
-            using var app = Neha();
-            Assert.Contains("Submitted by 2/3", Step(app, "tap Assignment", "lst_Assignments: 3 rows"));
+            using var app = Session.As("neha");
+            Assert.Contains("Submitted by 2/3", app.Step("tap Assignment", "lst_Assignments: 3 rows"));
             Assert.Contains("lst_Assignments: 1 rows", app.Do("type txtAssignments_Search homework"));
-            var screen = Step(app, "row lst_Assignments 0", "Submitted_Assignments_ListView: 2 rows");
-            Assert.Contains("Submitted_Assignments_ListView: 2 rows", screen);
+            var screen = app.Step("row lst_Assignments 0", "Submitted_Assignments_ListView: 2 rows");
             Assert.Contains("== Diya Menon ==", app.Do("row Submitted_Assignments_ListView 0"));
             app.Do("type Marks_Entry 18");
-            Assert.Contains("Record Saved!", Step(app, "tap Save", "alert:"));
+            Assert.Contains("Record Saved!", app.Step("tap Save", "alert:"));
             app.Do("answer OK");
             app.Do("back");
-            Step(app, "tap Assignment", "lst_Assignments: 3 rows");
-            screen = Step(app, "row lst_Assignments 1", "lbl_Marks_Obtained: 18");
-            Assert.Contains("lbl_Marks_Obtained: 18", screen);
+            app.Step("tap Assignment", "lst_Assignments: 3 rows");
+            screen = app.Step("row lst_Assignments 1", "lbl_Marks_Obtained: 18");
         }
 
         [Fact]
         public void MarksThatAreNoNumberAreNotSaved()
         {
-            using var app = Neha();
-            Step(app, "tap Assignment", "lst_Assignments: 3 rows");
-            Step(app, "row lst_Assignments 1", "Submitted_Assignments_ListView: 2 rows");
+            using var app = Session.As("neha");
+            app.Step("tap Assignment", "lst_Assignments: 3 rows");
+            app.Step("row lst_Assignments 1", "Submitted_Assignments_ListView: 2 rows");
             app.Do("row Submitted_Assignments_ListView 0");
             app.Do("type Marks_Entry ten");
-            var screen = Step(app, "tap Save", "alert:");
+            var screen = app.Step("tap Save", "alert:");
             Assert.Contains("Failed to save the record!", screen);
             Assert.Contains("== Diya Menon ==", screen);
         }
@@ -110,8 +87,8 @@ namespace ZensaVik.Tests
         [Fact]
         public void SessionPlansAreListedAndSearched()
         {
-            using var app = Neha();
-            var screen = Step(app, "tap Session Planning", "lst_SessionPlans: 3 rows");
+            using var app = Session.As("neha");
+            var screen = app.Step("tap Session Planning", "lst_SessionPlans: 3 rows");
             Assert.Contains("Employee_Name: Faculty : Neha Iyer", screen);
             Assert.Contains("lst_SessionPlans: 3 rows", screen);
             screen = app.Do("type txtAssignments_Search water");
@@ -122,14 +99,13 @@ namespace ZensaVik.Tests
         [Fact]
         public void AMessageToAStudentsGuardianJoinsTheThread()
         {
-            using var app = Neha();
-            Assert.Contains("StudentComboList: <Asha Rao> of Asha Rao | Diya Menon | Arjun Nair", Step(app, "tap Student's Diary", "HistoricMessages: 2 rows"));
-            var screen = Step(app, "pick StudentComboList 1", "HistoricMessages: 1 rows");
+            using var app = Session.As("neha");
+            Assert.Contains("StudentComboList: <Asha Rao> of Asha Rao | Diya Menon | Arjun Nair", app.Step("tap Student's Diary", "HistoricMessages: 2 rows"));
+            var screen = app.Step("pick StudentComboList 1", "HistoricMessages: 1 rows");
             Assert.Contains("GuardianInfoComboList: <Suresh Menon>", screen);
             Assert.Contains("HistoricMessages: 1 rows", screen);
             app.Do("type Message Please sign the test paper.");
-            screen = Step(app, "tap Send", "HistoricMessages: 2 rows");
-            Assert.Contains("HistoricMessages: 2 rows", screen);
+            screen = app.Step("tap Send", "HistoricMessages: 2 rows");
             Assert.Contains("Please sign the test paper.", screen);
             Assert.Contains("Message: []", screen);
         }
@@ -137,13 +113,13 @@ namespace ZensaVik.Tests
         [Fact]
         public void ReminderAndCloseOnAnOpenTicketThenItShowsUnderClosed()
         {
-            using var app = Neha();
-            Step(app, "tap Support Ticket", "ListView_Support_Tickets: 2 rows");
-            Assert.Contains("The reminder has been sent!", Step(app, "row ListView_Support_Tickets 1 btnReminder", "alert:"));
+            using var app = Session.As("neha");
+            app.Step("tap Support Ticket", "ListView_Support_Tickets: 2 rows");
+            Assert.Contains("The reminder has been sent!", app.Step("row ListView_Support_Tickets 1 btnReminder", "alert:"));
             app.Do("answer OK");
-            Assert.Contains("The ticket has been closed!", Step(app, "row ListView_Support_Tickets 1 btnCloseTicket", "alert:"));
+            Assert.Contains("The ticket has been closed!", app.Step("row ListView_Support_Tickets 1 btnCloseTicket", "alert:"));
             app.Do("answer OK");
-            var screen = Step(app, "tap Closed", "ListView_Support_Tickets: 2 rows");
+            var screen = app.Step("tap Closed", "ListView_Support_Tickets: 2 rows");
             Assert.Contains("#TKT-0001", screen);
             Assert.DoesNotContain("lblStatus: Open", screen);
         }
@@ -151,8 +127,8 @@ namespace ZensaVik.Tests
         [Fact]
         public void AClosedTicketCannotBeSwiped()
         {
-            using var app = Neha();
-            Step(app, "tap Support Ticket", "ListView_Support_Tickets: 2 rows");
+            using var app = Session.As("neha");
+            app.Step("tap Support Ticket", "ListView_Support_Tickets: 2 rows");
             var swipe = Assert.Throws<ArgumentException>(() => app.Do("row ListView_Support_Tickets 0 btnReminder"));
             Assert.Equal("row 0 has no btnReminder", swipe.Message);
         }
@@ -160,15 +136,15 @@ namespace ZensaVik.Tests
         [Fact]
         public void ARaisedTicketShowsInTheList()
         {
-            using var app = SignIn("ravi");
+            using var app = Session.As("ravi");
             app.Do("tap Support Ticket");
             app.Do("tap Button_Add_Support_Ticket");
             app.Do("pick Severity_Picker Normal");
             app.Do("pick Priority_Picker Low");
             app.Do("type Issue_Details_Text_Editor Bus pass not issued.");
-            Assert.Contains("The ticket has been raised!", Step(app, "tap Raise Ticket", "alert:"));
+            Assert.Contains("The ticket has been raised!", app.Step("tap Raise Ticket", "alert:"));
             app.Do("answer OK");
-            var screen = Step(app, "tap Open", "ListView_Support_Tickets: 2 rows");
+            var screen = app.Step("tap Open", "ListView_Support_Tickets: 2 rows");
             Assert.Contains("== Support Ticket ==", screen);
             Assert.Contains("Bus pass not issued.", screen);
             Assert.Contains("#TKT-0006", screen);
@@ -177,10 +153,10 @@ namespace ZensaVik.Tests
         [Fact]
         public void ATicketWithoutSeverityOrDetailsIsNotRaised()
         {
-            using var app = SignIn("vikram");
+            using var app = Session.As("vikram");
             app.Do("tap Support Ticket");
             app.Do("tap Button_Add_Support_Ticket");
-            var screen = Step(app, "tap Raise Ticket", "alert:");
+            var screen = app.Step("tap Raise Ticket", "alert:");
             Assert.Contains("The ticket could not be raised!", screen);
             Assert.Contains("== Add Ticket ==", screen);
         }

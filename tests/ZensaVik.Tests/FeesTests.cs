@@ -9,11 +9,8 @@ namespace ZensaVik.Tests
     {
         static Session Fees()
         {
-            var app = new Session();
-            app.SignIn("asha", "asha@123");
-            app.Phone.WaitFor("LogOut");
-            app.Do("tap Fees");
-            app.Phone.WaitFor("R-9003");
+            var app = Session.As("asha");
+            app.Step("tap Fees", "R-9003");
             return app;
         }
 

@@ -9,38 +9,19 @@ namespace ZensaVik.Tests
     /// <summary>Jobs E1-E7: the parent's screens for the two children, Asha (Grade 8 - A) and Karan (Grade 5 - B).</summary>
     public class ParentTests
     {
-        static Session Ravi()
-        {
-            var app = new Session();
-            app.SignIn("ravi", "ravi@123");
-            app.Phone.WaitFor("LogOut");
-            return app;
-        }
-
-        /// <summary>Runs the command and waits until the screen shows what the server answers; gives the screen.</summary>
-        static string Step(Session app, string command, string expected)
-        {
-            app.Do(command);
-            var screen = app.Phone.WaitFor(expected).Replace("\r", "");
-            Assert.Contains(expected, screen);
-            return screen;
-        }
-
-        static string Day(int days) => DateTime.Today.AddDays(days).ToString("yyyy-MM-dd");
-
         /// <summary>The marks (days from today, status) that fall in this month, as the calendar and the pie show them.</summary>
         static (string Calendar, string Chart) Month(params (int Days, string Status)[] marks)
         {
             var shown = marks.Where(m => DateTime.Today.AddDays(m.Days).Month == DateTime.Today.Month).ToList();
-            return (string.Join(", ", shown.Select(m => Day(m.Days) + " " + m.Status)),
+            return (string.Join(", ", shown.Select(m => Session.Day(m.Days) + " " + m.Status)),
                 string.Join(", ", shown.GroupBy(m => m.Status).Select(g => g.Key + "=" + g.Count())));
         }
 
         [Fact]
         public void StudentInformationShowsACardForEachChild()
         {
-            using var app = Ravi();
-            var screen = Step(app, "tap Student Information", "ChildrenInfo: 2 rows");
+            using var app = Session.As("ravi");
+            var screen = app.Step("tap Student Information", "ChildrenInfo: 2 rows");
             Assert.Contains("Asha Rao\nGR1001\nClass\nGrade 8 - A\n", screen);
             Assert.Contains("Karan Rao\nGR1002\nClass\nGrade 5 - B\nRoll Number\n5B-07\nMobile Number\n9820001002\nEmail ID\nkaran@zensavik.example\nDate of Birth\n"
                 + new DateTime(2015, 9, 2).ToLongDateString(), screen);
@@ -49,12 +30,12 @@ namespace ZensaVik.Tests
         [Fact]
         public void AttendanceShowsThePickedChildsMonth()
         {
-            using var app = Ravi();
+            using var app = Session.As("ravi");
             var asha = Month((-1, "PRESENT"), (-1, "ABSENT"), (0, "PRESENT"));
-            var screen = Step(app, "tap Attendance", "SudentAttendanceCaledar: calendar " + asha.Calendar + "\n");
+            var screen = app.Step("tap Attendance", "SudentAttendanceCaledar: calendar " + asha.Calendar + "\n");
             Assert.Contains("piechart: chart " + asha.Chart + "\n", screen);
             var karan = Month((-1, "PRESENT"), (0, "ABSENT"));
-            screen = Step(app, "pick StudentComboList 1", "SudentAttendanceCaledar: calendar " + karan.Calendar + "\n");
+            screen = app.Step("pick StudentComboList 1", "SudentAttendanceCaledar: calendar " + karan.Calendar + "\n");
             Assert.Contains("StudentComboList: <Karan Rao>", screen);
             Assert.Contains("piechart: chart " + karan.Chart + "\n", screen);
         }
@@ -62,9 +43,9 @@ namespace ZensaVik.Tests
         [Fact]
         public void FeesShowThePickedChildsPaymentsTotalPaidAndBalance()
         {
-            using var app = Ravi();
-            Step(app, "tap Fees", "Fees_Paid_Till_Date: ₹25,500.00");
-            var screen = Step(app, "pick StudentComboList 1", "Fees_Paid_Till_Date: ₹21,000.00");
+            using var app = Session.As("ravi");
+            app.Step("tap Fees", "Fees_Paid_Till_Date: ₹25,500.00");
+            var screen = app.Step("pick StudentComboList 1", "Fees_Paid_Till_Date: ₹21,000.00");
             Assert.Contains("TotalBalance: ₹20,000.00", screen);
             Assert.Contains("FeesDateCV: 3 rows", screen);
             Assert.Contains("TotalBalance: ₹20,000.00\n" + DateTime.Today.AddDays(-1).ToString("dd MMM yyyy") + "\n₹1,000.00\nCash\n", screen);
@@ -73,8 +54,8 @@ namespace ZensaVik.Tests
         [Fact]
         public void TimeTableShowsTheChildrensLecturesToday()
         {
-            using var app = Ravi();
-            var screen = Step(app, "tap Time Table", "TimeTableInfo_Parent: 5 rows");
+            using var app = Session.As("ravi");
+            var screen = app.Step("tap Time Table", "TimeTableInfo_Parent: 5 rows");
             string Lecture(string cls, string subject, string teacher, int hour) =>
                 cls + "\n" + DateTime.Today.ToLongDateString() + "\nSubject\nFaculty\nFrom Time\nTo Time\n" + subject + "\n" + teacher + "\n"
                 + DateTime.Today.AddHours(hour).ToLongTimeString() + "\n" + DateTime.Today.AddHours(hour).AddMinutes(45).ToLongTimeString() + "\n";
@@ -85,23 +66,23 @@ namespace ZensaVik.Tests
         [Fact]
         public void DiaryShowsTheCoordinatorAndTheThreadAndSends()
         {
-            using var app = Ravi();
-            var screen = Step(app, "tap Student's Diary", "HistoricMessages: 2 rows");
+            using var app = Session.As("ravi");
+            var screen = app.Step("tap Student's Diary", "HistoricMessages: 2 rows");
             Assert.Contains("ClasCoordinatorComboList: <Neha Iyer>", screen);
-            screen = Step(app, "pick StudentComboList 1", "ClasCoordinatorComboList: <Rahul Verma>");
+            screen = app.Step("pick StudentComboList 1", "ClasCoordinatorComboList: <Rahul Verma>");
             Assert.Contains("HistoricMessages: 0 rows", screen);
             app.Do("type Message Karan will be late tomorrow.");
-            screen = Step(app, "tap Send", "HistoricMessages: 1 rows\nRavi Rao\nRahul Verma\n");
+            screen = app.Step("tap Send", "HistoricMessages: 1 rows\nRavi Rao\nRahul Verma\n");
             Assert.Contains("Karan will be late tomorrow.\nMessage: []", screen);
-            Step(app, "pick StudentComboList 0", "HistoricMessages: 2 rows");
+            app.Step("pick StudentComboList 0", "HistoricMessages: 2 rows");
         }
 
         [Fact]
         public void AssignmentListsThePickedChildsAssignments()
         {
-            using var app = Ravi();
-            Step(app, "tap Assignment", "lst_Assignments: 6 rows");
-            var screen = Step(app, "pick StudentComboList 1", "lst_Assignments: 2 rows");
+            using var app = Session.As("ravi");
+            app.Step("tap Assignment", "lst_Assignments: 6 rows");
+            var screen = app.Step("pick StudentComboList 1", "lst_Assignments: 2 rows");
             Assert.Contains("Times tables\nHomework\nRahul Verma\n", screen);
             Assert.Contains("Status: Submitted", screen);
             Assert.Contains("Water in our homes\nProject\nNeha Iyer\n", screen);
@@ -112,8 +93,8 @@ namespace ZensaVik.Tests
         [Fact]
         public async Task ExaminationListsThePublishedResultsAndViewOpensTheReport()
         {
-            using var app = Ravi();
-            var screen = Step(app, "tap Examination", "ResultParentRole: 3 rows");
+            using var app = Session.As("ravi");
+            var screen = app.Step("tap Examination", "ResultParentRole: 3 rows");
             Assert.Contains("Result: Results 2026-27", screen);
             Assert.Contains("Mathematics\nStudent Name\n:\nKaran Rao\nGR No.\n:\nGR1002\n(View)", screen);
             Assert.DoesNotContain("Environmental Studies", screen);

@@ -8,18 +8,7 @@ namespace ZensaVik.Tests
     /// <summary>Jobs C1-C8: the student's screens, and the notice board of every role.</summary>
     public class StudentTests
     {
-        static string Day(int days) => DateTime.Today.AddDays(days).ToString("yyyy-MM-dd");
-
         static string Shown(int days) => DateTime.Today.AddDays(days).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
-
-        static Session SignIn(string user, string password)
-        {
-            var app = new Session();
-            app.Phone.WaitFor("AY_Picker: <2026-27>");
-            app.SignIn(user, password);
-            app.Phone.WaitFor("LogOut");
-            return app;
-        }
 
         /// <summary>Waits, with a timeout, until the phone has said a line that ends so.</summary>
         static void Said(Session app, string end)
@@ -31,20 +20,11 @@ namespace ZensaVik.Tests
             Assert.True(said, "the phone did not say: ..." + end);
         }
 
-        /// <summary>Does the command and waits until the screen holds the text; gives the screen.</summary>
-        static string Shows(Session app, string command, string text)
-        {
-            app.Do(command);
-            var screen = app.Phone.WaitFor(text).Replace("\r", "");
-            Assert.Contains(text, screen);
-            return screen;
-        }
-
         [Fact]
         public void StudentInformationShowsTheStudentsClassAndDetails()
         {
-            using var app = SignIn("asha", "asha@123");
-            var screen = Shows(app, "tap Student Information", "Student_Name: Asha Rao");
+            using var app = Session.As("asha");
+            var screen = app.Step("tap Student Information", "Student_Name: Asha Rao");
             Assert.Contains("Class_Name: Grade 8 - A", screen);
             Assert.Contains("Academic_Year: 2026-27", screen);
             Assert.Contains("Program_Name: Secondary", screen);
@@ -54,20 +34,20 @@ namespace ZensaVik.Tests
         [Fact]
         public void AttendanceShowsEachLectureOfThePickedDayWithItsStatus()
         {
-            using var app = SignIn("asha", "asha@123");
-            Shows(app, "tap Attendance", "AttendanceInfo: 3 rows\n09:00\n09:45\nScience\nNeha Iyer\nP\n10:00\n10:45\nMathematics\nRahul Verma\nN\n");
-            var screen = Shows(app, "date Date " + Day(-1), "AttendanceInfo: 2 rows\n09:00\n09:45\nScience\nNeha Iyer\nP\n10:00\n10:45\nMathematics\nRahul Verma\nA\n");
+            using var app = Session.As("asha");
+            app.Step("tap Attendance", "AttendanceInfo: 3 rows\n09:00\n09:45\nScience\nNeha Iyer\nP\n10:00\n10:45\nMathematics\nRahul Verma\nN\n");
+            var screen = app.Step("date Date " + Session.Day(-1), "AttendanceInfo: 2 rows\n09:00\n09:45\nScience\nNeha Iyer\nP\n10:00\n10:45\nMathematics\nRahul Verma\nA\n");
             Assert.Contains("lblGetTodayDate: " + Shown(-1), screen);
         }
 
         [Fact]
         public void TimeTableShowsThePickedDayAndTheFirstLectureOfTheNext()
         {
-            using var app = SignIn("asha", "asha@123");
-            var screen = Shows(app, "tap Time Table", "TimeTableInfo_Student: 3 rows");
+            using var app = Session.As("asha");
+            var screen = app.Step("tap Time Table", "TimeTableInfo_Student: 3 rows");
             Assert.Contains("First Lecture Tomorrow,Mathematics at 09:00", screen);
             Assert.Contains("chart Total=2", screen);
-            screen = Shows(app, "date Date " + Day(-1), "TimeTableInfo_Student: 2 rows");
+            screen = app.Step("date Date " + Session.Day(-1), "TimeTableInfo_Student: 2 rows");
             Assert.Contains("lblGetTodayDate: " + Shown(-1), screen);
             Assert.Contains("First Lecture Tomorrow,Science at 09:00", screen);
             Assert.Contains("chart Total=3", screen);
@@ -76,8 +56,8 @@ namespace ZensaVik.Tests
         [Fact]
         public void PlayPlaysTheRecordedLecturesFile()
         {
-            using var app = SignIn("asha", "asha@123");
-            var screen = Shows(app, "tap Online Class Room", "StudentLecture: 3 rows");
+            using var app = Session.As("asha");
+            var screen = app.Step("tap Online Class Room", "StudentLecture: 3 rows");
             Assert.DoesNotContain("Water cycle", screen);
             app.Do("row StudentLecture 2 Play");
             Assert.Contains(app.Phone.Said, l => l.StartsWith("play http://127.0.0.1:") && l.EndsWith("/Documents/Online_Class_Room_Lecture/MAT8-L20.mp4"));
@@ -86,12 +66,12 @@ namespace ZensaVik.Tests
         [Fact]
         public void QuizAnsweredSkippedAndSubmittedShowsTheSummary()
         {
-            using var app = SignIn("asha", "asha@123");
-            Shows(app, "tap Quiz", "QuizList: 2 rows");
-            Shows(app, "row QuizList 0 Start", "Question: Which gas do plants take in for photosynthesis?");
-            Shows(app, "tap OptionB", "Question: Where in the cell does photosynthesis happen?");
-            Shows(app, "tap Next", "Question: What do plants give out at night?");
-            var screen = Shows(app, "tap Submit", "Message: Dear Student your Quiz is : Submitted (Marks 1 of 3)");
+            using var app = Session.As("asha");
+            app.Step("tap Quiz", "QuizList: 2 rows");
+            app.Step("row QuizList 0 Start", "Question: Which gas do plants take in for photosynthesis?");
+            app.Step("tap OptionB", "Question: Where in the cell does photosynthesis happen?");
+            app.Step("tap Next", "Question: What do plants give out at night?");
+            var screen = app.Step("tap Submit", "Message: Dear Student your Quiz is : Submitted (Marks 1 of 3)");
             Assert.Contains("lblTotalQuestions: 3", screen);
             Assert.Contains("lblAttempted: 1", screen);
             Assert.Contains("lblSkipped: 2", screen);
@@ -101,9 +81,9 @@ namespace ZensaVik.Tests
         [Fact]
         public void StartingASubmittedQuizShowsItsSummary()
         {
-            using var app = SignIn("asha", "asha@123");
-            Shows(app, "tap Quiz", "QuizList: 2 rows");
-            var screen = Shows(app, "row QuizList 1 Start", "Message: Dear Student your Quiz is : Submitted (Marks 1 of 2)");
+            using var app = Session.As("asha");
+            app.Step("tap Quiz", "QuizList: 2 rows");
+            var screen = app.Step("row QuizList 1 Start", "Message: Dear Student your Quiz is : Submitted (Marks 1 of 2)");
             Assert.Contains("lblAttempted: 2", screen);
             Assert.DoesNotContain("== StartQuiz ==", screen);
         }
@@ -111,19 +91,19 @@ namespace ZensaVik.Tests
         [Fact]
         public void JoiningALiveLectureMarksAttendanceAndOpensTheMeeting()
         {
-            using var app = SignIn("asha", "asha@123");
-            Shows(app, "tap ZensaVik Meet", "LiveZensaVikMeet: 2 rows");
+            using var app = Session.As("asha");
+            app.Step("tap ZensaVik Meet", "LiveZensaVikMeet: 2 rows");
             app.Do("row LiveZensaVikMeet 0 Join");
             Said(app, "open https://meet.zensavik.example/MAT8-4004");
             app.Do("back");
-            Shows(app, "tap Attendance", "Mathematics\nRahul Verma\nP\n");
+            app.Step("tap Attendance", "Mathematics\nRahul Verma\nP\n");
         }
 
         [Fact]
         public void AssignmentListsTheStudentsAssignmentsWithStatusAndShownComments()
         {
-            using var app = SignIn("asha", "asha@123");
-            var screen = Shows(app, "tap Assignment", "lst_Assignments: 6 rows");
+            using var app = Session.As("asha");
+            var screen = app.Step("tap Assignment", "lst_Assignments: 6 rows");
             Assert.Contains("My favourite book", screen);
             Assert.Contains("Status: Pending", screen);
             Assert.Contains("Status: Marked 8 / 10\nFaculty's comments: Neat work; name angle 9 too.", screen);
@@ -136,25 +116,25 @@ namespace ZensaVik.Tests
         [Fact]
         public void NoticesForThePickedDateAndDownloadOpensTheirFiles()
         {
-            using var app = SignIn("asha", "asha@123");
-            var screen = Shows(app, "tap Notices", "NoticeInfo: 3 rows");
+            using var app = Session.As("asha");
+            var screen = app.Step("tap Notices", "NoticeInfo: 3 rows");
             Assert.Contains("lbl_Notice_Title: School reopens after the break", screen);
             Assert.DoesNotContain("Grade 5 picnic", screen);
             Assert.DoesNotContain("Staff meeting", screen);
             app.Do("row NoticeInfo 2 Download");
             Said(app, "/Documents/Notices/exhibition-map.png");
             Assert.Contains(app.Phone.Said, l => l.StartsWith("open http://127.0.0.1:") && l.EndsWith("/Documents/Notices/exhibition-rules.pdf"));
-            screen = Shows(app, "date DatePicker " + Day(-1), "NoticeInfo: 2 rows");
+            screen = app.Step("date DatePicker " + Session.Day(-1), "NoticeInfo: 2 rows");
             Assert.Contains("Library books due", screen);
         }
 
         [Fact]
         public void NoticeWithoutFilesTellsTheUserSo()
         {
-            using var app = SignIn("neha", "neha@123");
-            var screen = Shows(app, "tap Notices", "Staff meeting");
+            using var app = Session.As("neha");
+            var screen = app.Step("tap Notices", "Staff meeting");
             Assert.DoesNotContain("Grade 8 science exhibition", screen);
-            Shows(app, "row NoticeInfo 1 Download", "alert: NO FILE | Dear User, there is NO FILE to DOWNLOAD! | [OK]");
+            app.Step("row NoticeInfo 1 Download", "alert: NO FILE | Dear User, there is NO FILE to DOWNLOAD! | [OK]");
             Assert.DoesNotContain(app.Phone.Said, l => l.StartsWith("open "));
         }
     }
