@@ -1,5 +1,5 @@
 // Stand-in for Xam.Plugin.Connectivity's CrossConnectivity (the package is not served here): written from ZensaVik's callers;
-// the phone is online unless a test or the host says otherwise.
+// the phone is always online.
 namespace Plugin.Connectivity
 {
     public sealed class CrossConnectivity
@@ -9,6 +9,6 @@ namespace Plugin.Connectivity
         }
 
         public static CrossConnectivity Current { get; } = new CrossConnectivity();
-        public bool IsConnected { get; internal set; } = true;
+        public bool IsConnected { get; } = true;
     }
 }

@@ -29,14 +29,11 @@ namespace Syncfusion.XForms.ComboBox
         public static readonly BindableProperty WatermarkColorProperty = P<Color>(nameof(WatermarkColor));
         public static readonly BindableProperty TextColorProperty = P<Color>(nameof(TextColor));
         public static readonly BindableProperty DropDownBackgroundColorProperty = P<Color>(nameof(DropDownBackgroundColor));
-        public static readonly BindableProperty AccessoryColorProperty = P<Color>(nameof(AccessoryColor));
         public static readonly BindableProperty StrokeProperty = P<Color>(nameof(Stroke));
         public static readonly BindableProperty FontFamilyProperty = P<string>(nameof(FontFamily));
         public static readonly BindableProperty FontSizeProperty = P<double>(nameof(FontSize));
         public static readonly BindableProperty TextSizeProperty = P<double>(nameof(TextSize));
-        public static readonly BindableProperty DropDownItemHeightProperty = P<double>(nameof(DropDownItemHeight));
         public static readonly BindableProperty ShowClearButtonProperty = P<bool>(nameof(ShowClearButton));
-        public static readonly BindableProperty ClearButtonVisibilityProperty = P<ClearButtonVisibility>(nameof(ClearButtonVisibility));
 
         public IEnumerable DataSource { get => (IEnumerable)GetValue(DataSourceProperty); set => SetValue(DataSourceProperty, value); }
         public IEnumerable ComboBoxSource { get => (IEnumerable)GetValue(ComboBoxSourceProperty); set => SetValue(ComboBoxSourceProperty, value); }
@@ -51,14 +48,11 @@ namespace Syncfusion.XForms.ComboBox
         public Color WatermarkColor { get => (Color)GetValue(WatermarkColorProperty); set => SetValue(WatermarkColorProperty, value); }
         public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
         public Color DropDownBackgroundColor { get => (Color)GetValue(DropDownBackgroundColorProperty); set => SetValue(DropDownBackgroundColorProperty, value); }
-        public Color AccessoryColor { get => (Color)GetValue(AccessoryColorProperty); set => SetValue(AccessoryColorProperty, value); }
         public Color Stroke { get => (Color)GetValue(StrokeProperty); set => SetValue(StrokeProperty, value); }
         public string FontFamily { get => (string)GetValue(FontFamilyProperty); set => SetValue(FontFamilyProperty, value); }
         public double FontSize { get => (double)GetValue(FontSizeProperty); set => SetValue(FontSizeProperty, value); }
         public double TextSize { get => (double)GetValue(TextSizeProperty); set => SetValue(TextSizeProperty, value); }
-        public double DropDownItemHeight { get => (double)GetValue(DropDownItemHeightProperty); set => SetValue(DropDownItemHeightProperty, value); }
         public bool ShowClearButton { get => (bool)GetValue(ShowClearButtonProperty); set => SetValue(ShowClearButtonProperty, value); }
-        public ClearButtonVisibility ClearButtonVisibility { get => (ClearButtonVisibility)GetValue(ClearButtonVisibilityProperty); set => SetValue(ClearButtonVisibilityProperty, value); }
 
         public event EventHandler<SelectionChangedEventArgs> SelectionChanged;
 

@@ -85,10 +85,9 @@ namespace Syncfusion.XForms.Pickers
 
         internal void PressOk(DateTime date)
         {
-            var old = Date;
             Date = date;
             IsOpen = false;
-            OkButtonClicked?.Invoke(this, new DateChangedEventArgs { NewValue = date, OldValue = old });
+            OkButtonClicked?.Invoke(this, new DateChangedEventArgs { NewValue = date });
         }
     }
 
@@ -104,22 +103,19 @@ namespace Syncfusion.XForms.Pickers
 
         internal void PressOk(TimeSpan time)
         {
-            var old = Time;
             Time = time;
             IsOpen = false;
-            OkButtonClicked?.Invoke(this, new TimeChangedEventArgs { NewValue = time, OldValue = old });
+            OkButtonClicked?.Invoke(this, new TimeChangedEventArgs { NewValue = time });
         }
     }
 
     public class DateChangedEventArgs : EventArgs
     {
         public object NewValue { get; internal set; }
-        public object OldValue { get; internal set; }
     }
 
     public class TimeChangedEventArgs : EventArgs
     {
         public object NewValue { get; internal set; }
-        public object OldValue { get; internal set; }
     }
 }
