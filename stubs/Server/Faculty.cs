@@ -11,8 +11,6 @@ namespace ZensaVik.Server
 {
     public partial class SchoolServer
     {
-        JObject EmployeeOfUser(long? userId) => Rows("Employees").FirstOrDefault(e => (long?)e["User_Id"] == userId);
-
         string SubjectColor(JObject subject) =>
             (string)Rows("SubjectTypes").FirstOrDefault(t => (string)t["Subject_Type_Name"] == (string)subject["Subject_Type_Name"])?["ColorScheme_SubjectType"];
 
@@ -45,7 +43,7 @@ namespace ZensaVik.Server
         /// </summary>
         List<Custom_Lecture_Wise_Attendance_Summary> MobileApp_Api_TimeTable_GetFacultyTimeTable(Call call)
         {
-            var employee = EmployeeOfUser(call.Long("User_ID"));
+            var employee = Row("Employees", "User_Id", call.Long("User_ID"));
             var lectures = new List<Custom_Lecture_Wise_Attendance_Summary>();
             foreach (var lecture in Rows("Lectures").Where(l => (DateTime)l["Date"] == call.Date("Date") && YearOf((DateTime)l["Date"]) == call.Long("AY_ID")).OrderBy(l => (DateTime)l["From_Time"]))
             {
@@ -110,7 +108,7 @@ namespace ZensaVik.Server
         bool MobileApp_Api_TimeTable_UpdateAttendance(Call call)
         {
             var lecture = Row("Lectures", "Time_Table_ID", call.Long("Time_Table_ID"));
-            var employee = EmployeeOfUser(call.Long("UserID"));
+            var employee = Row("Employees", "User_Id", call.Long("UserID"));
             if (lecture == null || employee == null || (long?)Row("Subjects", "Subject_ID", (long?)lecture["Subject_ID"])["Employee_ID"] != (long?)employee["Employee_ID"])
                 return false;
             var absent = (call["AbsentSudents"] ?? "").Split(',').Select(g => g.Trim()).ToList();
@@ -124,7 +122,7 @@ namespace ZensaVik.Server
 
         List<Custom_AssignmentInfo> MobileApp_Api_Assignment_GetFacultyAssignments(Call call)
         {
-            var employee = EmployeeOfUser(call.Long("User_ID"));
+            var employee = Row("Employees", "User_Id", call.Long("User_ID"));
             return Rows("Assignments").Where(a => employee != null && (long?)a["Employee_ID"] == (long?)employee["Employee_ID"] && (long?)a["AY_ID"] == call.Long("AY_ID")).Select(a =>
             {
                 var info = a.ToObject<Custom_AssignmentInfo>();
@@ -173,7 +171,7 @@ namespace ZensaVik.Server
 
         List<Custom_Session_Plan_Details> MobileApp_Api_SessionPlan_GetSessionPlansFaculty(Call call)
         {
-            var employee = EmployeeOfUser(call.Long("User_ID"));
+            var employee = Row("Employees", "User_Id", call.Long("User_ID"));
             return Rows("SessionPlans").Where(p => employee != null && (long?)p["Employee_ID"] == (long?)employee["Employee_ID"] && (long?)p["AY_ID"] == call.Long("AY_ID")).Select(p =>
             {
                 var plan = p.ToObject<Custom_Session_Plan_Details>();
@@ -195,7 +193,7 @@ namespace ZensaVik.Server
         /// <summary>The students of the classes the user coordinates, in the year.</summary>
         List<StudentInfo> MobileApp_Api_CMR_GetStudentInfo_Coordinator(Call call)
         {
-            var employee = EmployeeOfUser(call.Long("User_Id"));
+            var employee = Row("Employees", "User_Id", call.Long("User_Id"));
             return Rows("Classes").Where(c => employee != null && (long?)c["Coordinator_Employee_ID"] == (long?)employee["Employee_ID"])
                 .SelectMany(c => ClassStudents((long?)c["Class_ID"], call.Long("AY_ID")).Select(s =>
                 {
@@ -247,7 +245,7 @@ namespace ZensaVik.Server
 
         List<CustomStatus> MobileApp_Api_ParentTeacherMessaging_SendParentTeacherMessage_fromFaculty(Call call)
         {
-            var employee = EmployeeOfUser(call.Long("From_User_ID"));
+            var employee = Row("Employees", "User_Id", call.Long("From_User_ID"));
             var student = Row("Students", "Allocation_ID", call.Long("Allocation_ID"));
             if (employee == null || student == null || (long?)student["Guardian_ID"] != call.Long("Guardian_ID") || call["Message"] == null)
                 return new List<CustomStatus> { new CustomStatus { Status = "Message Not Sent" } };

@@ -11,8 +11,6 @@ namespace ZensaVik.Server
 {
     public partial class SchoolServer
     {
-        JObject HrEmployee(long? employeeId) => Rows("Employees").FirstOrDefault(e => (long)e["Employee_ID"] == employeeId);
-
         static string HrDate(DateTime? date) => date?.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
 
         // ---- leaves ----
@@ -25,7 +23,7 @@ namespace ZensaVik.Server
         {
             var balance = allocation.ToObject<LeaveBalanceSummary>();
             var type = Rows("LeaveTypes").First(t => (long)t["Leave_Type_ID"] == balance.Leave_Type_ID);
-            var employee = HrEmployee(balance.Employee_ID);
+            var employee = Row("Employees", "Employee_ID", balance.Employee_ID);
             balance.Leave_Type = (string)type["Leave_Type"];
             balance.Leave_Type_Short_Name = (string)type["Leave_Type_Short_Name"];
             balance.Employee_Code = (string)employee["Employee_Code"];
@@ -132,7 +130,7 @@ namespace ZensaVik.Server
                 year = Today.Year;
                 month = Today.Month;
             }
-            var employee = HrEmployee(call.Long("Employee_ID"));
+            var employee = Row("Employees", "Employee_ID", call.Long("Employee_ID"));
             return Rows("EmployeeAttendance").Select(r => new AttendanceDay(r))
                 .Where(d => (long?)d.Row["Employee_ID"] == call.Long("Employee_ID") && d.Date.Year == year && d.Date.Month == month)
                 .OrderByDescending(d => d.Date)
@@ -162,7 +160,7 @@ namespace ZensaVik.Server
         List<CompOffApplications> MobileApp_Api_HRMS_GetEmpCompOffApplications(Call call)
         {
             var applications = As<CompOffApplications>(Rows("CompOffApplications").Where(c => (long?)c["Employee_ID"] == call.Long("Employee_ID")));
-            var employee = HrEmployee(call.Long("Employee_ID"));
+            var employee = Row("Employees", "Employee_ID", call.Long("Employee_ID"));
             applications.ForEach(c =>
             {
                 c.Employee_Code = (string)employee["Employee_Code"];
@@ -177,7 +175,7 @@ namespace ZensaVik.Server
         /// </summary>
         List<ApplicableCompOff> MobileApp_Api_HRMS_GetEmpCompOffApplicable(Call call)
         {
-            var employee = HrEmployee(call.Long("Employee_ID"));
+            var employee = Row("Employees", "Employee_ID", call.Long("Employee_ID"));
             var rule = Rows("CompOffRules").First(r => (long)r["Inst_ID"] == (long)employee["Inst_ID"]);
             int full = (int)rule["COFF_Applicable_Hours"], half = (int)rule["COFF_Applicable_Hours_Half_Day"];
             var applied = Rows("CompOffApplications").Select(c => (long?)c["Att_Employee_ID"]).ToList();
@@ -238,7 +236,7 @@ namespace ZensaVik.Server
                 request.To_Date_String = HrDate((DateTime?)r["To_Date"]);
                 request.From_Time24 = (string)r["From_Time"];
                 request.To_Time24 = (string)r["To_Time"];
-                request.Approved_By_Name = (string)HrEmployee((long?)r["Approved_By"])?["Employee_Name"];
+                request.Approved_By_Name = (string)Row("Employees", "Employee_ID", (long?)r["Approved_By"])?["Employee_Name"];
                 return request;
             }).ToList();
 
@@ -288,7 +286,7 @@ namespace ZensaVik.Server
             if (payslip == null)
                 return new Payroll_PaySlip_Info();
             var info = payslip.ToObject<Payroll_PaySlip_Info>();
-            var employee = HrEmployee(info.Employee_ID);
+            var employee = Row("Employees", "Employee_ID", info.Employee_ID);
             var month = PayMonth(payslip);
             info.Employee_Code = (string)employee["Employee_Code"];
             info.Employee_Name = (string)employee["Employee_Name"];
@@ -324,7 +322,7 @@ namespace ZensaVik.Server
                 lines.Add("No rows to print.");
                 return new Page(call["ReportName"], lines);
             }
-            var employee = HrEmployee(employeeId);
+            var employee = Row("Employees", "Employee_ID", employeeId);
             var institute = Rows("Institutes").First(i => (long)i["Inst_ID"] == (long)employee["Inst_ID"]);
             var month = PayMonth(payslip);
             lines.Add("Institute: " + institute["Inst_FullName"]);

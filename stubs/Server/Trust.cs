@@ -47,12 +47,12 @@ namespace ZensaVik.Server
 
         List<CustomEmployeeAttendance> MobileApp_Api_HRMS_GetEmployeeAttendance_Inst(Call call) =>
             Rows("EmployeeAttendance").Select(r => new AttendanceDay(r))
-                .Where(d => d.Date == call.Date("Date") && (long)HrEmployee((long)d.Row["Employee_ID"])["Inst_ID"] == call.Long("Inst_ID"))
+                .Where(d => d.Date == call.Date("Date") && (long)Row("Employees", "Employee_ID", (long)d.Row["Employee_ID"])["Inst_ID"] == call.Long("Inst_ID"))
                 .OrderBy(d => (long)d.Row["Employee_ID"])
                 .Select(d =>
                 {
                     var day = d.Row.ToObject<CustomEmployeeAttendance>();
-                    var employee = HrEmployee(day.Employee_ID);
+                    var employee = Row("Employees", "Employee_ID", day.Employee_ID);
                     day.Employee_Name = (string)employee["Employee_Name"];
                     day.Employee_Code = (string)employee["Employee_Code"];
                     day.From_Time_String = d.From?.ToString("HH:mm");
