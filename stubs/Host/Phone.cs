@@ -588,6 +588,8 @@ namespace ZensaVik.Host
                     text.AppendLine(label + "web " + (web.Source as UrlWebViewSource)?.Url);
                     break;
                 case SfChart chart:
+                    if (!string.IsNullOrEmpty(chart.Title?.Text))
+                        text.AppendLine(label + "title " + chart.Title.Text);
                     foreach (var series in chart.Series)
                         text.AppendLine(label + "chart " + string.Join(", ", Points(series)));
                     break;

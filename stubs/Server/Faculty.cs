@@ -28,8 +28,9 @@ namespace ZensaVik.Server
         JObject Mark(JObject lecture, JObject student) =>
             Rows("LectureAttendance").FirstOrDefault(a => (long)a["Time_Table_ID"] == (long)lecture["Time_Table_ID"] && (long)a["Student_ID"] == (long)student["Student_ID"]);
 
+        /// <summary>The subjects the employee teaches in the year: those whose class has students in it.</summary>
         List<SubjectInfo> MobileApp_Api_CMR_GetEmpSubjects(Call call) =>
-            Rows("Subjects").Where(s => (long?)s["Employee_ID"] == call.Long("Employee_ID")).Select(s => new SubjectInfo
+            Rows("Subjects").Where(s => (long?)s["Employee_ID"] == call.Long("Employee_ID") && ClassStudents((long?)s["Class_ID"], call.Long("AY_ID")).Any()).Select(s => new SubjectInfo
             {
                 Class_Name = (string)Row("Classes", "Class_ID", (long?)s["Class_ID"])["Class_Name"],
                 Sub_Subject_Code = (string)s["Subject_Code"],

@@ -207,7 +207,7 @@ namespace ZensaVik.Server
             return question;
         }
 
-        /// <summary>Stores the student's answer to a question (Option1..Option5, or Skip) while the quiz is in progress.</summary>
+        /// <summary>Stores the student's answer to a question (Option1..Option5, or Skip, which leaves an answer given as it is) while the quiz is in progress.</summary>
         string MobileApp_Api_Quiz_SubmitOption(Call call)
         {
             var student = StudentOfUser(call.Long("User_Id"), call.Long("AY_ID"));
@@ -221,7 +221,7 @@ namespace ZensaVik.Server
             var response = QuizResponse((long?)question["Quiz_Question_ID"], studentId);
             if (response == null)
                 Add("QuizResponses", new { Quiz_Question_ID = (long?)question["Quiz_Question_ID"], Student_ID = studentId, Response = call["Response"] });
-            else
+            else if (call["Response"] != "Skip")
                 response["Response"] = call["Response"];
             return "Success";
         }

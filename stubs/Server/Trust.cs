@@ -89,9 +89,9 @@ namespace ZensaVik.Server
                 };
             }).ToList();
 
-        /// <summary>The students admitted in the year, counted per institute.</summary>
+        /// <summary>The students admitted in the year, counted per institute; none for a year not held.</summary>
         List<Custom_Inst_AY_Student_Count> MobileApp_Api_Trust_Get_Inst_AY_STudent_Count(Call call) =>
-            Rows("Institutes").Select(i => new Custom_Inst_AY_Student_Count
+            Rows("Institutes").Where(_ => Row("AcademicYears", "AY_ID", call.Long("AY_ID")) != null).Select(i => new Custom_Inst_AY_Student_Count
             {
                 Inst_FullName = (string)i["Inst_FullName"],
                 Inst_Title = (string)i["Inst_ShortName"],

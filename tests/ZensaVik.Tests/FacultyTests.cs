@@ -15,6 +15,14 @@ namespace ZensaVik.Tests
             Assert.Contains("#EVS5 |", screen);
             Assert.Contains("Grade 5 - B", screen);
             Assert.DoesNotContain("Mathematics", screen);
+            app.Step("tap LogOut", "AY_Picker");
+            app.Do("pick AY_Picker 2025-26");
+            app.SignIn("neha", "neha@123");
+            app.Sees("(2025-26)");
+            screen = app.Step("tap Class Information", "Subjects_ListView: 2 rows");
+            Assert.Contains("#SCI8 |", screen);
+            Assert.Contains("#ENG8 |", screen);
+            Assert.DoesNotContain("EVS5", screen);
         }
 
         [Fact]
@@ -129,8 +137,10 @@ namespace ZensaVik.Tests
         {
             using var app = Session.As("neha");
             app.Step("tap Support Ticket", "ListView_Support_Tickets: 2 rows");
-            var swipe = Assert.Throws<ArgumentException>(() => app.Do("row ListView_Support_Tickets 0 btnReminder"));
-            Assert.Equal("row 0 has no btnReminder", swipe.Message);
+            Record.Exception(() => app.Do("row ListView_Support_Tickets 0 btnReminder"));
+            var screen = app.Do("show");
+            Assert.DoesNotContain("alert:", screen);
+            Assert.Contains("lblStatus: Closed", screen);
         }
 
         [Fact]

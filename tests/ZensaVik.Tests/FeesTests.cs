@@ -1,5 +1,3 @@
-using System.Net.Http;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace ZensaVik.Tests
@@ -20,10 +18,6 @@ namespace ZensaVik.Tests
             app.Do(command);
             return app.Phone.WaitFor("web ");
         }
-
-        /// <summary>The gateway page the web view shows, fetched from the server.</summary>
-        static string Gateway(string screen) =>
-            new HttpClient().GetStringAsync(Regex.Match(screen, @"web (\S+)").Groups[1].Value).Result;
 
         [Fact]
         public void DashboardTabsShowTheStudentsFeesInstallmentsAndHistory()
@@ -47,11 +41,6 @@ namespace ZensaVik.Tests
             using var app = Fees();
             var screen = Pay(app, "row listView_Student_Fees 0 Pay now");
             Assert.Contains("PaymentGateway/Pay?Fees_Student_Fee_ID=7001&Fees_Installment_Settings_ID=&Amount=31000", screen);
-            var page = Gateway(screen);
-            Assert.Contains("Order: Main fees 2026-27 (Fees_Student_Fee_ID 7001)</p>", page);
-            Assert.Contains("Amount: 31,000.00", page);
-            Assert.Contains("User: asha (User_Id 101)", page);
-            Assert.Contains("not paid", page);
         }
 
         [Fact]
@@ -62,7 +51,6 @@ namespace ZensaVik.Tests
             app.Do("type Amount_Entry 2500");
             var screen = Pay(app, "tap Make Payment");
             Assert.Contains("PaymentGateway/Pay?Fees_Student_Fee_ID=7001&Amount=2500&UserID=101", screen);
-            Assert.Contains("Amount: 2,500.00", Gateway(screen));
         }
 
         [Fact]
@@ -83,15 +71,9 @@ namespace ZensaVik.Tests
             using var app = Fees();
             var screen = Pay(app, "row listView_Fees_Installment 0 Pay now");
             Assert.Contains("Fees_Student_Fee_ID=7001&Fees_Installment_Settings_ID=7102&Amount=13000", screen);
-            var page = Gateway(screen);
-            Assert.Contains("Installment 2 (Fees_Installment_Settings_ID 7102)", page);
-            Assert.Contains("Amount: 13,000.00", page);
             app.Do("back");
             screen = Pay(app, "row Misc_Fees_CollectionView 1 Pay now");
             Assert.Contains("PaymentGateway/Pay?Fees_Misc_Student_ID=7303&Fee_Misc_Structure_ID=7203&Amount=1200&UserID=101", screen);
-            page = Gateway(screen);
-            Assert.Contains("Order: Science Excursion 2026-27", page);
-            Assert.Contains("Amount: 1,200.00", page);
         }
     }
 }

@@ -71,10 +71,12 @@ namespace ZensaVik.Tests
             app.Step("row QuizList 0 Start", "Question: Which gas do plants take in for photosynthesis?");
             app.Step("tap OptionB", "Question: Where in the cell does photosynthesis happen?");
             app.Step("tap Next", "Question: What do plants give out at night?");
-            var screen = app.Step("tap Submit", "Message: Dear Student your Quiz is : Submitted (Marks 1 of 3)");
+            app.Do("tap OptionA");
+            app.Do("tap Next");
+            var screen = app.Step("tap Submit", "Message: Dear Student your Quiz is : Submitted (Marks 2 of 3)");
             Assert.Contains("lblTotalQuestions: 3", screen);
-            Assert.Contains("lblAttempted: 1", screen);
-            Assert.Contains("lblSkipped: 2", screen);
+            Assert.Contains("lblAttempted: 2", screen);
+            Assert.Contains("lblSkipped: 1", screen);
             Assert.Contains("lblSelectedOption: Option 2\nlblSelectedAnswer: Carbon dioxide", screen);
         }
 

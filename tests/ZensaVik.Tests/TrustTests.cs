@@ -73,6 +73,7 @@ namespace ZensaVik.Tests
             var screen = app.Sees("Chart: chart ZPS=1");
             Assert.Contains("AYList: <2025-26>", screen);
             Assert.DoesNotContain("ZJC=", screen);
+            app.Step("pick AYList -1", "Chart: title NO DATA!");
         }
 
         [Fact]
