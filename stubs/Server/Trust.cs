@@ -90,14 +90,18 @@ namespace ZensaVik.Server
             }).ToList();
 
         /// <summary>The students admitted in the year, counted per institute; none for a year not held.</summary>
-        List<Custom_Inst_AY_Student_Count> MobileApp_Api_Trust_Get_Inst_AY_STudent_Count(Call call) =>
-            Rows("Institutes").Where(_ => Row("AcademicYears", "AY_ID", call.Long("AY_ID")) != null).Select(i => new Custom_Inst_AY_Student_Count
+        List<Custom_Inst_AY_Student_Count> MobileApp_Api_Trust_Get_Inst_AY_STudent_Count(Call call)
+        {
+            if (Row("AcademicYears", "AY_ID", call.Long("AY_ID")) == null)
+                return new List<Custom_Inst_AY_Student_Count>();
+            return Rows("Institutes").Select(i => new Custom_Inst_AY_Student_Count
             {
                 Inst_FullName = (string)i["Inst_FullName"],
                 Inst_Title = (string)i["Inst_ShortName"],
                 AY_Caption = FeeYear(call.Long("AY_ID")),
                 Count = Rows("Students").Count(s => (long)s["AY_ID"] == call.Long("AY_ID") && TrustInst((long)s["Student_ID"]) == (long)i["Inst_ID"])
             }).ToList();
+        }
 
         /// <summary>
         /// The day's income (the fees collected and the approved receipt vouchers) and expenses (the approved payment vouchers).
