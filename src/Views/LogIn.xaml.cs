@@ -38,48 +38,55 @@ namespace ZensaVik.Views
             }
             else
             {
-                // Create HttpClient
-                HttpClient httpClient = new HttpClient();
-                string PwdText = HttpUtility.UrlEncode(Password.Text, System.Text.Encoding.UTF8);
-                string UserNameText = HttpUtility.UrlEncode(User_Name.Text, System.Text.Encoding.UTF8);
-                // Make Request
-                string requestUrl = $"{App.ApiUrl}API/MobileApp_Api_Login/GetUserDetails?User_Name={UserNameText}&Password={PwdText}";
-                var response = await httpClient.GetAsync(requestUrl);
-                string responseString = response.Content.ReadAsStringAsync().Result;
-                User_Master Loginitems = new User_Master();
-
-                if (responseString != "")
+                try
                 {
-                    var AYitemsList = (CurrentAYList)AY_Picker.SelectedItem;
-                    Loginitems = JsonConvert.DeserializeObject<User_Master>(responseString);
-                    if (Loginitems.Is_Exception == false)
-                    {
-                        try
-                        {
-                            Application.Current.Properties["Role_ID"] = Loginitems.Role_ID;
-                            Application.Current.Properties["User_Name"] = Loginitems.User_Name;
-                            Application.Current.Properties["Role_Name"] = Loginitems.Role_Name;
-                            Application.Current.Properties["Name"] = Loginitems.Name;
-                            Application.Current.Properties["User_Id"] = Loginitems.User_Id;
-                            Application.Current.Properties["AY_ID"] = AY_Picker.SelectedValue;
-                            Application.Current.Properties["AY_Caption"] = AYitemsList.Academic_Year_Caption;
-                            Application.Current.Properties["Inst_ID"] = Loginitems.Inst_ID;
-                            Application.Current.Properties["Employee_ID"] = Loginitems.Employee_ID;
-                            Application.Current.Properties["Student_ID"] = Loginitems.Student_ID;
+                    // Create HttpClient
+                    HttpClient httpClient = new HttpClient();
+                    string PwdText = HttpUtility.UrlEncode(Password.Text, System.Text.Encoding.UTF8);
+                    string UserNameText = HttpUtility.UrlEncode(User_Name.Text, System.Text.Encoding.UTF8);
+                    // Make Request: the user name and password go in the body, not in the URL
+                    string requestUrl = $"{App.ApiUrl}API/MobileApp_Api_Login/GetUserDetails";
+                    var response = await httpClient.PostAsync(requestUrl, new StringContent($"User_Name={UserNameText}&Password={PwdText}", Encoding.UTF8, "application/x-www-form-urlencoded"));
+                    string responseString = response.Content.ReadAsStringAsync().Result;
+                    User_Master Loginitems = new User_Master();
 
-                            var MP = new Modules(Loginitems.Role_ID);
-                            await Navigation.PushModalAsync(MP);
-                        }
-                        catch (Exception exc)
-                        {
-                            await DisplayAlert("Error", exc.Message, "OK");
-                        }
-                    }
-                    else
+                    if (responseString != "")
                     {
-                        ErrorMessage.Text = "Dear User, the User Name or Password provided is invalid!";
-                    }
+                        var AYitemsList = (CurrentAYList)AY_Picker.SelectedItem;
+                        Loginitems = JsonConvert.DeserializeObject<User_Master>(responseString);
+                        if (Loginitems.Is_Exception == false)
+                        {
+                            try
+                            {
+                                Application.Current.Properties["Role_ID"] = Loginitems.Role_ID;
+                                Application.Current.Properties["User_Name"] = Loginitems.User_Name;
+                                Application.Current.Properties["Role_Name"] = Loginitems.Role_Name;
+                                Application.Current.Properties["Name"] = Loginitems.Name;
+                                Application.Current.Properties["User_Id"] = Loginitems.User_Id;
+                                Application.Current.Properties["AY_ID"] = AY_Picker.SelectedValue;
+                                Application.Current.Properties["AY_Caption"] = AYitemsList.Academic_Year_Caption;
+                                Application.Current.Properties["Inst_ID"] = Loginitems.Inst_ID;
+                                Application.Current.Properties["Employee_ID"] = Loginitems.Employee_ID;
+                                Application.Current.Properties["Student_ID"] = Loginitems.Student_ID;
+
+                                var MP = new Modules(Loginitems.Role_ID);
+                                await Navigation.PushModalAsync(MP);
+                            }
+                            catch (Exception exc)
+                            {
+                                await DisplayAlert("Error", exc.Message, "OK");
+                            }
+                        }
+                        else
+                        {
+                            ErrorMessage.Text = "Dear User, the User Name or Password provided is invalid!";
+                        }
                     
+                    }
+                }
+                catch (Exception)
+                {
+                    ErrorMessage.Text = "Dear User, please check your internet connection!";
                 }
 
             }
@@ -133,19 +140,26 @@ namespace ZensaVik.Views
         #region GetCurrentAY
         public async void GetCurrentAY()
         {
-            // Create HttpClient
-            List<CurrentAYList> DataList = new List<CurrentAYList>();
-            HttpClient httpClientAY = new HttpClient();
-            string requestUrl = $"{App.ApiUrl}API/MobileApp_Api_CMR/Get_AY_List";
-            var Resp = await httpClientAY.GetAsync(requestUrl);
-            var RespList = Resp.Content.ReadAsStringAsync().Result;
-            List<CurrentAYList> responseList = JsonConvert.DeserializeObject<List<CurrentAYList>>(RespList);
-            DataList = responseList.ToList();
-            this.AY_Picker.DataSource = DataList.ToList();
-            if (DataList.Count() > 0)
+            try
             {
-                this.AY_Picker.SelectedValue = DataList.First().AY_ID;
-                this.AY_Picker.SelectedItem = DataList.First();
+                // Create HttpClient
+                List<CurrentAYList> DataList = new List<CurrentAYList>();
+                HttpClient httpClientAY = new HttpClient();
+                string requestUrl = $"{App.ApiUrl}API/MobileApp_Api_CMR/Get_AY_List";
+                var Resp = await httpClientAY.GetAsync(requestUrl);
+                var RespList = Resp.Content.ReadAsStringAsync().Result;
+                List<CurrentAYList> responseList = JsonConvert.DeserializeObject<List<CurrentAYList>>(RespList);
+                DataList = responseList.ToList();
+                this.AY_Picker.DataSource = DataList.ToList();
+                if (DataList.Count() > 0)
+                {
+                    this.AY_Picker.SelectedValue = DataList.First().AY_ID;
+                    this.AY_Picker.SelectedItem = DataList.First();
+                }
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection.!" + ex.Message, "OK");
             }
         }
         #endregion GetCurrentAY

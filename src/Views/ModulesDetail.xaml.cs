@@ -81,7 +81,7 @@ namespace ZensaVik.Views
             {
                 if (await DisplayAlert("Do you really want to exit the application?", "", "Yes", "No").ConfigureAwait(false))
                 {
-                    Process.GetCurrentProcess().CloseMainWindow();
+                    Application.Current.Quit();
                 }
             });
             return true;

@@ -203,34 +203,41 @@ namespace ZensaVik.Views {
             // login branch.
             if (Role_ID > 0)
             {
-                HttpClient client = new HttpClient();
-                string url = App.ApiUrl + "API/MobileApp_Api_Modules/GetAccessibleModules?Role_ID=";
-                HttpResponseMessage response = await client.GetAsync(url + Role_ID.ToString());
-                string json = await response.Content.ReadAsStringAsync();
-
-                List<ModulesMenuItem> menuItems = new List<ModulesMenuItem>();
-                // Each module from the service becomes one row. Its Module_Icon feeds the Image in
-                // the item template.
-                foreach (Module_Master module in JsonConvert.DeserializeObject<List<Module_Master>>(json))
+                try
                 {
-                    // The service's icon name is mapped onto the image name bundled with the app.
-                    if (module.Module_Icon == "Student Feedback.png")
-                    {
-                        module.Module_Icon = "Feedback.png";
-                    }
-                    // The LogOut row always gets the bundled logout icon, whatever the service
-                    // sent.
-                    if (module.Module_Name == "LogOut")
-                    {
-                        module.Module_Icon = "LogOut.png";
-                    }
-                    menuItems.Add(new ModulesMenuItem { Title = module.Module_Name, Id = module.Module_Id, Module_Icon = module.Module_Icon });
-                }
+                    HttpClient client = new HttpClient();
+                    string url = App.ApiUrl + "API/MobileApp_Api_Modules/GetAccessibleModules?Role_ID=";
+                    HttpResponseMessage response = await client.GetAsync(url + Role_ID.ToString());
+                    string json = await response.Content.ReadAsStringAsync();
 
-                MenuItemsListView.ItemsSource = menuItems;
-                // This needs "User_Name" in Properties. It runs only after the modules have
-                // loaded.
-                Welcome.Text = "Welcome " + Application.Current.Properties["User_Name"].ToString() + "!!";
+                    List<ModulesMenuItem> menuItems = new List<ModulesMenuItem>();
+                    // Each module from the service becomes one row. Its Module_Icon feeds the Image in
+                    // the item template.
+                    foreach (Module_Master module in JsonConvert.DeserializeObject<List<Module_Master>>(json))
+                    {
+                        // The service's icon name is mapped onto the image name bundled with the app.
+                        if (module.Module_Icon == "Student Feedback.png")
+                        {
+                            module.Module_Icon = "Feedback.png";
+                        }
+                        // The LogOut row always gets the bundled logout icon, whatever the service
+                        // sent.
+                        if (module.Module_Name == "LogOut")
+                        {
+                            module.Module_Icon = "LogOut.png";
+                        }
+                        menuItems.Add(new ModulesMenuItem { Title = module.Module_Name, Id = module.Module_Id, Module_Icon = module.Module_Icon });
+                    }
+
+                    MenuItemsListView.ItemsSource = menuItems;
+                    // This needs "User_Name" in Properties. It runs only after the modules have
+                    // loaded.
+                    Welcome.Text = "Welcome " + Application.Current.Properties["User_Name"].ToString() + "!!";
+                }
+                catch (Exception)
+                {
+                    Welcome.Text = "Dear User, please check your internet connection";
+                }
             }
             else
             {
@@ -247,6 +254,9 @@ namespace ZensaVik.Views {
         public async void GetModuleDashboard (object sender, ItemTappedEventArgs e)
         {
             ModulesMenuItem item = e.Item as ModulesMenuItem;
+            // The sample groups' rows are submenus, which open nothing.
+            if (item == null)
+                return;
             IDictionary<string, object> properties = Application.Current.Properties;
             string roleName = properties["Role_Name"].ToString();
 

@@ -38,7 +38,7 @@ namespace ZensaVik.Host
         public MainLoop Loop { get; }
         public Application App { get; private set; }
 
-        /// <summary>Lines the phone says beside the screen: what it opens or plays, and errors.</summary>
+        /// <summary>Lines the phone says beside the screen: what it opens or plays, the app closing, and errors.</summary>
         public List<string> Said { get; } = new List<string>();
         public event Action<string> Says;
 
@@ -66,7 +66,7 @@ namespace ZensaVik.Host
                 phone.Says += says;
             phone.Loop.Invoke(() =>
             {
-                Device.PlatformServices = new PlatformServices(phone.Loop, uri => phone.Say("open " + uri));
+                Device.PlatformServices = new PlatformServices(phone.Loop, uri => phone.Say("open " + uri), () => phone.Say("quit"));
                 Device.Info = new PhoneInfo();
                 Device.SetIdiom(TargetIdiom.Phone);
                 DependencyService.Register<ISystemResourcesProvider, SystemResources>();
@@ -115,11 +115,13 @@ namespace ZensaVik.Host
             while (limit.ElapsedMilliseconds < 20000)
             {
                 var waitingForUser = alerts.Count > 0 || sheets.Count > 0 || filePick != null;
-                if (!Loop.Idle || Volatile.Read(ref HttpWatch.InFlight) > 0 || Loop.Pending > 0 && !waitingForUser)
+                if (!Loop.Idle || Volatile.Read(ref HttpWatch.InFlight) > 0)
                     quiet.Restart();
                 else if (quiet.ElapsedMilliseconds >= 60)
                 {
-                    if (!Loop.Invoke(ShowPages))
+                    // Pages come into view even while a handler awaits something, such as an alert
+                    // that a page sends only once it is on show.
+                    if (!Loop.Invoke(ShowPages) && !(Loop.Pending > 0 && !waitingForUser))
                         return;
                     quiet.Restart();
                 }

@@ -1,6 +1,6 @@
 // Stand-in for the phone platform that Xamarin.Forms needs under an app (no platform of Xamarin.Forms
 // runs on desktop .NET): one main thread with a loop that posted work and async continuations return
-// to, timers, named sizes and colours, and what the phone hands to other apps, printed as a line.
+// to, timers, named sizes and colours, and what the phone hands to other apps or closing the app, printed as a line.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -102,11 +102,13 @@ namespace ZensaVik.Host
     {
         readonly MainLoop loop;
         readonly Action<Uri> open;
+        readonly Action quit;
 
-        public PlatformServices(MainLoop loop, Action<Uri> open)
+        public PlatformServices(MainLoop loop, Action<Uri> open, Action quit)
         {
             this.loop = loop;
             this.open = open;
+            this.quit = quit;
         }
 
         public bool IsInvokeRequired => Thread.CurrentThread != loop.Thread;
@@ -121,7 +123,7 @@ namespace ZensaVik.Host
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => new System.Net.Http.HttpClient().GetStreamAsync(uri);
         public IIsolatedStorageFile GetUserStoreForApplication() => new EmptyStore();
         public void OpenUriAction(Uri uri) => open(uri);
-        public void QuitApplication() { }
+        public void QuitApplication() => quit();
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(0, 0));
 
         public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)

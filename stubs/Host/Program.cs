@@ -9,7 +9,7 @@ for (var i = 0; i < args.Length - 1; i++)
 var phone = Phone.Start(api, Console.WriteLine);
 Console.Write(phone.Screen());
 string line;
-while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+while (!phone.Said.Contains("quit") && (line = Console.ReadLine()) != null && line.Trim() != "quit")
 {
     if (line.Trim() == "")
         continue;

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
+using System.Net.Http;
 using Microsoft.AspNetCore.Builder;
 using Xunit;
 using ZensaVik.Host;
@@ -16,12 +19,50 @@ namespace ZensaVik.Tests
     public sealed class Session : IDisposable
     {
         readonly WebApplication server;
-        public Phone Phone { get; }
+        readonly string url;
+        public Phone Phone { get; private set; }
 
         public Session()
         {
             server = SchoolServer.Start("http://127.0.0.1:0");
-            Phone = Phone.Start(server.Urls.First() + "/");
+            url = server.Urls.First() + "/";
+            Phone = Phone.Start(url);
+        }
+
+        /// <summary>The server stops answering, as for a phone gone offline.</summary>
+        public void Offline() => server.StopAsync().GetAwaiter().GetResult();
+
+        /// <summary>Starts the app anew, as a tap on its icon.</summary>
+        public void Restart() => Phone = Phone.Start(url);
+
+        /// <summary>No exception escaped the app's handlers: on a phone, one would have closed the app.</summary>
+        public void NothingFailed() => Assert.DoesNotContain(Phone.Said, line => line.StartsWith("error: "));
+
+        /// <summary>The URLs of the requests the app sends while the returned list is in use.</summary>
+        public static Requests Watch() => new Requests();
+
+        public sealed class Requests : List<string>, IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>, IDisposable
+        {
+            readonly List<IDisposable> subscriptions = new List<IDisposable>();
+
+            public Requests() => subscriptions.Add(DiagnosticListener.AllListeners.Subscribe(this));
+
+            public void OnNext(DiagnosticListener listener)
+            {
+                if (listener.Name == "HttpHandlerDiagnosticListener")
+                    subscriptions.Add(listener.Subscribe(this));
+            }
+
+            public void OnNext(KeyValuePair<string, object> e)
+            {
+                if (e.Key == "System.Net.Http.HttpRequestOut.Start")
+                    lock (this)
+                        Add(((HttpRequestMessage)e.Value.GetType().GetProperty("Request").GetValue(e.Value)).RequestUri.ToString());
+            }
+
+            public void OnCompleted() { }
+            public void OnError(Exception error) { }
+            public void Dispose() => subscriptions.ForEach(s => s.Dispose());
         }
 
         /// <summary>A session signed in as a demo user of data.json (password: the name and "@123"), on the menu.</summary>

@@ -30,6 +30,39 @@ namespace ZensaVik.Tests
         }
 
         [Fact]
+        public void ThePasswordGoesInTheBodyNotInTheUrl()
+        {
+            using var app = new Session();
+            using var requests = Session.Watch();
+            Assert.Contains("Welcome asha!!", app.SignIn("asha", "asha@123"));
+            Assert.Contains(requests, url => url.Contains("GetUserDetails"));
+            Assert.DoesNotContain(requests, url => url.Contains("Password="));
+        }
+
+        [Fact]
+        public void OfflineTheSignInScreenSaysSoAndStays()
+        {
+            using var app = new Session();
+            app.Offline();
+            var screen = app.SignIn("asha", "asha@123");
+            Assert.Contains("ErrorMessage: Dear User, please check your internet connection!", screen);
+            app.NothingFailed();
+            app.Restart();
+            screen = app.Sees("alert: ERROR! | Dear User, please check your internet connection.!");
+            Assert.Contains("LogOn: Connect to Internet First!", screen);
+            app.NothingFailed();
+        }
+
+        [Fact]
+        public void BackOnTheMenuAndYesClosesTheApp()
+        {
+            using var app = Session.As("asha");
+            app.Step("back", "alert: Do you really want to exit the application?");
+            app.Do("answer Yes");
+            Assert.Contains("quit", app.Phone.Said);
+        }
+
+        [Fact]
         public void WrongPasswordOrNoYearKeepsTheUserOnSignIn()
         {
             using var app = new Session();
