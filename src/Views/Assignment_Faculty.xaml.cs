@@ -28,15 +28,23 @@ namespace ZensaVik.Views
 
         /// <summary>
         /// This is async void, so the constructor does not wait for it. The list stays empty until
-        /// the response arrives, and any exception here is not returned to the caller.
+        /// the response arrives, and any exception here is not returned to the caller, so it is
+        /// caught here and shown in an alert.
         /// </summary>
         public async void GetAssignmentInfo(int? User_Id, long? AY_ID)
         {
-            HttpClient httpClient = new HttpClient();
-            string Result = (await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Assignment/GetFacultyAssignments?User_ID=" + User_Id + "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
-            // If the body is the JSON literal null, deserializing gives null and ToList throws.
-            Custom_AssignmentInfo = JsonConvert.DeserializeObject<List<Custom_AssignmentInfo>>(Result).ToList();
-            lst_Assignments.ItemsSource = Custom_AssignmentInfo.OrderByDescending(d => d.Assignment_Date).ToList();
+            try
+            {
+                HttpClient httpClient = new HttpClient();
+                string Result = (await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Assignment/GetFacultyAssignments?User_ID=" + User_Id + "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
+                // If the body is the JSON literal null, deserializing gives null and ToList throws.
+                Custom_AssignmentInfo = JsonConvert.DeserializeObject<List<Custom_AssignmentInfo>>(Result).ToList();
+                lst_Assignments.ItemsSource = Custom_AssignmentInfo.OrderByDescending(d => d.Assignment_Date).ToList();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
 
         }
 

@@ -57,6 +57,8 @@ namespace ZensaVik.Views
 
         public async void UpdateAssignmentMarks(Nullable<long> Assignment_Marks_ID, Nullable<long> Assignment_ID, Nullable<int> Employee_ID)
         {
+            try
+            {
                 HttpClient httpClient = new HttpClient();
                 String url = App.ApiUrl + "API/MobileApp_Api_Assignment/UpdateAssignmentMarks?" +
                     "Assignment_Marks_ID=" + Assignment_Marks_ID + "&" + "Assignment_ID=" + Assignment_ID +
@@ -77,6 +79,11 @@ namespace ZensaVik.Views
                 {
                    await DisplayAlert("Failure!" ,"Failed to save the record!", "OK");
                 }
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("Failure!" ,"Failed to save the record!", "OK");
+            }
         }
 
         private void Marks_Entry_TextChanged(object sender, TextChangedEventArgs e)

@@ -28,18 +28,26 @@ namespace ZensaVik.Views
 
         /// <summary>
         /// Called from the constructor without being awaited, so the page shows empty until the
-        /// request returns, and exceptions here are not caught by the caller.
+        /// request returns, and exceptions here are not caught by the caller, so they are caught
+        /// here and shown in an alert.
         /// </summary>
         public async void GetSubmittedAssignments(int? Employee_ID, long? Assignment_ID)
         {
-            var client = new HttpClient();
-            var abc = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Assignment/GetSubmittedAssignments?Employee_ID=" + Employee_ID + "&Assignment_ID=" + Assignment_ID + " ")).Content.ReadAsStringAsync().Result;
+            try
+            {
+                var client = new HttpClient();
+                var abc = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Assignment/GetSubmittedAssignments?Employee_ID=" + Employee_ID + "&Assignment_ID=" + Assignment_ID + " ")).Content.ReadAsStringAsync().Result;
 
-            Submitted_Assignments = JsonConvert.DeserializeObject<List<Submitted_Assignments>>(abc).ToList();
+                Submitted_Assignments = JsonConvert.DeserializeObject<List<Submitted_Assignments>>(abc).ToList();
 
-            // Newest first; ordering is by the date string, so it follows text order, not calendar
-            // order, unless the server format sorts that way.
-            Submitted_Assignments_ListView.ItemsSource = Submitted_Assignments.OrderByDescending(d => d.Submission_DateString).ToList();
+                // Newest first; ordering is by the date string, so it follows text order, not calendar
+                // order, unless the server format sorts that way.
+                Submitted_Assignments_ListView.ItemsSource = Submitted_Assignments.OrderByDescending(d => d.Submission_DateString).ToList();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
 
         public void ViewAssignmentFiles(long? Assignment_Marks_ID)

@@ -23,28 +23,35 @@ namespace ZensaVik.Views
             // The date is sent as year-month-day with no zero padding, e.g. 5 March 2024 becomes
             // "2024-3-5".
             string DateValue = DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day;
-            var client = new System.Net.Http.HttpClient(); 
-            string Parameters = App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + DateValue; 
-            var responseValue = await client.GetAsync(Parameters); 
-            // The body is read only after GetAsync completes, and its status code is never checked
-            // before the JSON is parsed.
-            var Result_Content = responseValue.Content.ReadAsStringAsync().Result; 
-            List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Data = new List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(); 
-            Data = Newtonsoft.Json.JsonConvert.DeserializeObject<List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>>(Result_Content).ToList();
-            // The two passes cover every item: a zero entry count marks the lecture Pending, a
-            // positive count marks it Done.
-            foreach (var list in Data.Where(a => a.Attendance_Lecture_Entry_Count == 0))
+            try
             {
-                list.Status_Color = "#cc6f95";
-                list.Status = "Pending";
+                var client = new System.Net.Http.HttpClient(); 
+                string Parameters = App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + DateValue; 
+                var responseValue = await client.GetAsync(Parameters); 
+                // The body is read only after GetAsync completes, and its status code is never checked
+                // before the JSON is parsed.
+                var Result_Content = responseValue.Content.ReadAsStringAsync().Result; 
+                List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Data = new List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(); 
+                Data = Newtonsoft.Json.JsonConvert.DeserializeObject<List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>>(Result_Content).ToList();
+                // The two passes cover every item: a zero entry count marks the lecture Pending, a
+                // positive count marks it Done.
+                foreach (var list in Data.Where(a => a.Attendance_Lecture_Entry_Count == 0))
+                {
+                    list.Status_Color = "#cc6f95";
+                    list.Status = "Pending";
+                }
+                foreach (var list in Data.Where(a => a.Attendance_Lecture_Entry_Count > 0))
+                {
+                    list.Status_Color = "#87c389";
+                    list.Status = "Done";
+                }
+                // Assigning this list replaces whatever the XAML binding to LecturesDetails supplied.
+                TimeTableInfo_Faculty.ItemsSource = Data.ToList();
             }
-            foreach (var list in Data.Where(a => a.Attendance_Lecture_Entry_Count > 0))
+            catch (Exception)
             {
-                list.Status_Color = "#87c389";
-                list.Status = "Done";
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
-            // Assigning this list replaces whatever the XAML binding to LecturesDetails supplied.
-            TimeTableInfo_Faculty.ItemsSource = Data.ToList();
         }
         private void Date_PickerButton_Clicked(object sender, EventArgs e)
         {
@@ -62,23 +69,30 @@ namespace ZensaVik.Views
             // The date is read from DatePicker.Date, not e.NewValue, so it uses the same unpadded
             // year-month-day form as the initial load.
             string DateValue = DatePicker.Date.Year + "-" + DatePicker.Date.Month + "-" + DatePicker.Date.Day;
-            var client = new System.Net.Http.HttpClient();
-            string Parameters = App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_ID + "&AY_ID=" + AY_ID + "&Date=" + DateValue;
-            var responseValue = await client.GetAsync(Parameters);
-            var Result_Content = responseValue.Content.ReadAsStringAsync().Result;
-            List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Data = new List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>();
-            Data = Newtonsoft.Json.JsonConvert.DeserializeObject<List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>>(Result_Content).ToList();
-            foreach (var list in Data.Where(a => a.Attendance_Lecture_Entry_Count == 0))
+            try
             {
-                list.Status_Color = "#cc6f95";
-                list.Status = "Pending";
+                var client = new System.Net.Http.HttpClient();
+                string Parameters = App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_ID + "&AY_ID=" + AY_ID + "&Date=" + DateValue;
+                var responseValue = await client.GetAsync(Parameters);
+                var Result_Content = responseValue.Content.ReadAsStringAsync().Result;
+                List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Data = new List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>();
+                Data = Newtonsoft.Json.JsonConvert.DeserializeObject<List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>>(Result_Content).ToList();
+                foreach (var list in Data.Where(a => a.Attendance_Lecture_Entry_Count == 0))
+                {
+                    list.Status_Color = "#cc6f95";
+                    list.Status = "Pending";
+                }
+                foreach (var list in Data.Where(a => a.Attendance_Lecture_Entry_Count > 0))
+                {
+                    list.Status_Color = "#87c389";
+                    list.Status = "Done";
+                }
+                TimeTableInfo_Faculty.ItemsSource = Data.ToList();
             }
-            foreach (var list in Data.Where(a => a.Attendance_Lecture_Entry_Count > 0))
+            catch (Exception)
             {
-                list.Status_Color = "#87c389";
-                list.Status = "Done";
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
-            TimeTableInfo_Faculty.ItemsSource = Data.ToList();
         }
         private void TimeTableInfo_Faculty_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
         {

@@ -26,19 +26,26 @@ namespace ZensaVik.Views
 
         public async void GetTimeTableInfo(int? User_Id, long? AY_ID)
         {
-            // Every request sends this fixed date, whatever the current day is.
-            String ddate = "2021-12-31";
+            // Every request sends the current day.
+            String ddate = DateTime.Now.ToString("yyyy-MM-dd");
 
-            var client = new HttpClient();
-            // A null User_Id or AY_ID becomes an empty query value, because concatenating a null
-            // nullable adds nothing to the string.
-            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + ddate);
-            var jsonResult = response.Content.ReadAsStringAsync().Result;
+            try
+            {
+                var client = new HttpClient();
+                // A null User_Id or AY_ID becomes an empty query value, because concatenating a null
+                // nullable adds nothing to the string.
+                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + ddate);
+                var jsonResult = response.Content.ReadAsStringAsync().Result;
 
-            List<Custom_Lecture_Wise_Attendance_Summary> lectures = new List<Custom_Lecture_Wise_Attendance_Summary>();
-            lectures = JsonConvert.DeserializeObject<List<Custom_Lecture_Wise_Attendance_Summary>>(jsonResult).ToList();
+                List<Custom_Lecture_Wise_Attendance_Summary> lectures = new List<Custom_Lecture_Wise_Attendance_Summary>();
+                lectures = JsonConvert.DeserializeObject<List<Custom_Lecture_Wise_Attendance_Summary>>(jsonResult).ToList();
 
-            lst_Lectures.ItemsSource = lectures.ToList();
+                lst_Lectures.ItemsSource = lectures.ToList();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
 
         private async void lst_Lectures_ItemTapped(object sender, ItemTappedEventArgs e)

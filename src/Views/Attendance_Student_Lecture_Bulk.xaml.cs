@@ -20,27 +20,41 @@ namespace ZensaVik.Views
         }
         public async void Get_Students_TimeTable(int Time_Table_ID)
         {
-            var httpClient = new HttpClient();
-            var uri = App.ApiUrl + "API/MobileApp_Api_TimeTable/GetStudents_TimeTable?Time_Table_ID=" + Time_Table_ID;
-            var response = await httpClient.GetAsync(uri);
-            var jsonString = response.Content.ReadAsStringAsync();
-            Student_Attendance_Details = new ObservableCollection<Student_Attendance_Details>();
-            ObservableCollection<Student_Attendance_Details> list = Newtonsoft.Json.JsonConvert.DeserializeObject<ObservableCollection<Student_Attendance_Details>>(jsonString.Result);
-            list_Students.ItemsSource = (Student_Attendance_Details = list);
+            try
+            {
+                var httpClient = new HttpClient();
+                var uri = App.ApiUrl + "API/MobileApp_Api_TimeTable/GetStudents_TimeTable?Time_Table_ID=" + Time_Table_ID;
+                var response = await httpClient.GetAsync(uri);
+                var jsonString = response.Content.ReadAsStringAsync();
+                Student_Attendance_Details = new ObservableCollection<Student_Attendance_Details>();
+                ObservableCollection<Student_Attendance_Details> list = Newtonsoft.Json.JsonConvert.DeserializeObject<ObservableCollection<Student_Attendance_Details>>(jsonString.Result);
+                list_Students.ItemsSource = (Student_Attendance_Details = list);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
         public async void Update_Attendance(int? Time_Table_ID, string Absentees, int? User_ID)
         {
-            var httpClient = new HttpClient();
-            var uri = App.ApiUrl + "API/MobileApp_Api_TimeTable/UpdateAttendance?Time_Table_ID=" +Time_Table_ID+"&AbsentSudents="+Absentees+"&UserID="+User_ID;
-            var response = await httpClient.PostAsync(uri, null);
-            var jsonString = await response.Content.ReadAsStringAsync();
-            bool Success = Newtonsoft.Json.JsonConvert.DeserializeObject<bool>(jsonString);
-            if (Success)
+            try
             {
-                await DisplayAlert("Success!", "Attendance saved successfully.", "OK");
-                await this.Navigation.PopAsync();
+                var httpClient = new HttpClient();
+                var uri = App.ApiUrl + "API/MobileApp_Api_TimeTable/UpdateAttendance?Time_Table_ID=" +Time_Table_ID+"&AbsentSudents="+Absentees+"&UserID="+User_ID;
+                var response = await httpClient.PostAsync(uri, null);
+                var jsonString = await response.Content.ReadAsStringAsync();
+                bool Success = Newtonsoft.Json.JsonConvert.DeserializeObject<bool>(jsonString);
+                if (Success)
+                {
+                    await DisplayAlert("Success!", "Attendance saved successfully.", "OK");
+                    await this.Navigation.PopAsync();
+                }
+                else
+                {
+                    await DisplayAlert("Failure!", "Attendance could not be saved.", "OK");
+                }
             }
-            else
+            catch (Exception)
             {
                 await DisplayAlert("Failure!", "Attendance could not be saved.", "OK");
             }

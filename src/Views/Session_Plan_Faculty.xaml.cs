@@ -35,24 +35,31 @@ namespace ZensaVik.Views
         }
         public async void GetSessionPlansFaculty(int? User_Id, long? AY_ID)
         {
-            var httpClientObj = new HttpClient();
-
-
-            String URI = App.ApiUrl + "API/MobileApp_Api_SessionPlan/GetSessionPlansFaculty?User_ID=" + User_Id + "&" + "AY_ID=" + AY_ID + "";
-
-            var response = await httpClientObj.GetAsync(URI);
-
-            string JsonFileString = response.Content.ReadAsStringAsync().Result;
-            Custom_Session_Plan_Details = JsonConvert.DeserializeObject<List<Custom_Session_Plan_Details>>(JsonFileString).ToList();
-
-            if (Custom_Session_Plan_Details.Count() > 0)
+            try
             {
-                // The heading takes the name from the first plan; with no plans it keeps its bound
-                // text.
-                Employee_Name.Text = "Faculty : " + Custom_Session_Plan_Details.First().Employee_Name;
-            }
+                var httpClientObj = new HttpClient();
 
-            lst_SessionPlans.ItemsSource = Custom_Session_Plan_Details.ToList();
+
+                String URI = App.ApiUrl + "API/MobileApp_Api_SessionPlan/GetSessionPlansFaculty?User_ID=" + User_Id + "&" + "AY_ID=" + AY_ID + "";
+
+                var response = await httpClientObj.GetAsync(URI);
+
+                string JsonFileString = response.Content.ReadAsStringAsync().Result;
+                Custom_Session_Plan_Details = JsonConvert.DeserializeObject<List<Custom_Session_Plan_Details>>(JsonFileString).ToList();
+
+                if (Custom_Session_Plan_Details.Count() > 0)
+                {
+                    // The heading takes the name from the first plan; with no plans it keeps its bound
+                    // text.
+                    Employee_Name.Text = "Faculty : " + Custom_Session_Plan_Details.First().Employee_Name;
+                }
+
+                lst_SessionPlans.ItemsSource = Custom_Session_Plan_Details.ToList();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
 
 
@@ -63,9 +70,9 @@ namespace ZensaVik.Views
             lst_SessionPlans.ItemsSource = Custom_Session_Plan_Details.ToList();
 
 
-            // Clearing the box with the X button can give null instead of "", which skips this
-            // branch and reaches the filter.
-            if (txtAssignments_Search.Text == "")
+            // Clearing the box with the X button can give null instead of "", which takes this
+            // branch too.
+            if (string.IsNullOrEmpty(txtAssignments_Search.Text))
             {
                 lst_SessionPlans.ItemsSource = Custom_Session_Plan_Details.ToList();
             }
@@ -81,7 +88,7 @@ namespace ZensaVik.Views
         }
         private void TxtSession_Search_SearchButtonPressed(object sender, EventArgs e)
         {
-            if (txtAssignments_Search.Text == "")
+            if (string.IsNullOrEmpty(txtAssignments_Search.Text))
             {
                 // An empty search on submit restores every plan sorted by subject, unlike typing,
                 // which keeps server order.

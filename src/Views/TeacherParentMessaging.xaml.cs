@@ -21,16 +21,23 @@ namespace ZensaVik.Views
         }
         public async void GetStudentList(int? User_Id, long? AY_ID)
         { 
-            var client = new HttpClient();
-        string content11 = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_CMR/GetStudentInfo_Coordinator?User_Id=" + User_Id + "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
-        List<StudentInfo> obj = new List<StudentInfo>();
-        obj = JsonConvert.DeserializeObject<List<StudentInfo>>(content11);
-        StudentComboList.DataSource = obj.ToList();
-           
-        if (obj.Count() > 0)
+            try
             {
-                StudentComboList.SelectedItem = obj.First();
-            }  
+                var client = new HttpClient();
+                string content11 = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_CMR/GetStudentInfo_Coordinator?User_Id=" + User_Id + "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
+                List<StudentInfo> obj = new List<StudentInfo>();
+                obj = JsonConvert.DeserializeObject<List<StudentInfo>>(content11);
+                StudentComboList.DataSource = obj.ToList();
+
+                if (obj.Count() > 0)
+                {
+                    StudentComboList.SelectedItem = obj.First();
+                }
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
         public async void GetGuardain(object sender, Syncfusion.XForms.ComboBox.SelectionChangedEventArgs e)
         {
@@ -94,7 +101,9 @@ namespace ZensaVik.Views
             long? Allocation_ID = Convert.ToInt64(StudentComboList.SelectedValue);
             long? G_ID = Convert.ToInt64(GuardianInfoComboList.SelectedValue);
             string Topic = Application.Current.Properties["User_Id"].ToString();
-                var client = new HttpClient();
+            var client = new HttpClient();
+            try
+            {
                 string content3 = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_ParentTeacherMessaging/SendParentTeacherMessage_fromFaculty?Allocation_ID="
                     + Allocation_ID + "&Guardian_ID=" 
                     + G_ID + "&From_User_ID="
@@ -111,6 +120,11 @@ namespace ZensaVik.Views
                 {
                     Message.Text = "";
                 }
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
             try
             {
                 HistoricMessages.ItemsSource = null;

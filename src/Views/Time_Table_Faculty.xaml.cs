@@ -15,7 +15,7 @@ namespace ZensaVik.Views {
         
         /// <summary>
         /// Because this is async void, an exception from the request or from parsing is not
-        /// returned to a caller and can end the app.
+        /// returned to a caller, so it is caught here and shown in an alert.
         /// </summary>
         public async void GetTimeTableInfo(System.Nullable<int> User_Id, System.Nullable<long> AY_ID) {
             // The date is built without zero padding, so 5 March 2024 is sent as "2024-3-5".
@@ -23,18 +23,25 @@ namespace ZensaVik.Views {
             
             this.DateString.Text = System.Convert.ToDateTime(System.DateTime.Now).ToLongDateString();
             
-            var client = new System.Net.Http.HttpClient();
-            var uri = ((App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID="+ User_Id)+"&AY_ID="+ AY_ID) + "&Date="+ Today_Date;
+            try
+            {
+                var client = new System.Net.Http.HttpClient();
+                var uri = ((App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID="+ User_Id)+"&AY_ID="+ AY_ID) + "&Date="+ Today_Date;
 
-            // A non-success status is not checked here, so the body is parsed as JSON whatever
-            // code the service returns.
-            var Stu_Data = (await client.GetAsync(uri)).Content.ReadAsStringAsync().Result;
-            System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Customded_Drop = new System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>();
-            System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Tasks_Ref = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>>(Stu_Data);
-            // If the body is the JSON literal null, DeserializeObject returns null and ToList
-            // throws here.
-            Customded_Drop = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Tasks_Ref);
-            this.TimeTableInfo_Faculty.ItemsSource = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Customded_Drop);
+                // A non-success status is not checked here, so the body is parsed as JSON whatever
+                // code the service returns.
+                var Stu_Data = (await client.GetAsync(uri)).Content.ReadAsStringAsync().Result;
+                System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Customded_Drop = new System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>();
+                System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Tasks_Ref = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>>(Stu_Data);
+                // If the body is the JSON literal null, DeserializeObject returns null and ToList
+                // throws here.
+                Customded_Drop = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Tasks_Ref);
+                this.TimeTableInfo_Faculty.ItemsSource = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Customded_Drop);
+            }
+            catch (System.Exception)
+            {
+                await this.DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
             
         }
         
@@ -64,13 +71,20 @@ namespace ZensaVik.Views {
             
             this.DateString.Text = System.Convert.ToDateTime(this.Date.Date).ToLongDateString();
             
-            var client = new System.Net.Http.HttpClient();
-            var uri = ((App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_Id) + "&AY_ID=" + AY_ID) + "&Date=" + Today_Date;
-            var Stu_Data = (await client.GetAsync(uri)).Content.ReadAsStringAsync().Result;
-            System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Customded_Drop = new System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>();
-            System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Tasks_Ref = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>>(Stu_Data);
-            Customded_Drop = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Tasks_Ref);
-            this.TimeTableInfo_Faculty.ItemsSource = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Customded_Drop);
+            try
+            {
+                var client = new System.Net.Http.HttpClient();
+                var uri = ((App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_Id) + "&AY_ID=" + AY_ID) + "&Date=" + Today_Date;
+                var Stu_Data = (await client.GetAsync(uri)).Content.ReadAsStringAsync().Result;
+                System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Customded_Drop = new System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>();
+                System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Tasks_Ref = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>>(Stu_Data);
+                Customded_Drop = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Tasks_Ref);
+                this.TimeTableInfo_Faculty.ItemsSource = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Customded_Drop);
+            }
+            catch (System.Exception)
+            {
+                await this.DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
     }
 }

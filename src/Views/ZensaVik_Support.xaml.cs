@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net.Http;
+using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -112,23 +113,30 @@ namespace ZensaVik.Views
                 
             }
         }
-        public async void TicketClose(int? ZensaVik_Support_ID, int? User_ID)
+        public async Task TicketClose(int? ZensaVik_Support_ID, int? User_ID)
         {
-            HttpClient client = new HttpClient();
-            string API = App.ApiUrl + "API/MobileApp_API_CMR/TicketClose?ZensaVik_Support_ID=" + ZensaVik_Support_ID + "&User_Id=" + User_ID; 
-
-            // The close endpoint is requested twice, once as GET and once as POST; only the POST
-            // reply decides the message.
-            await client.GetAsync(API);
-            var response = await client.PostAsync(API, null);
-            string content = await response.Content.ReadAsStringAsync();
-            // Only the body "false" is reported as closed; any other body, including "true", shows
-            // the failure message.
-            if (content == "false")
+            try
             {
-                await DisplayAlert("Message", "The ticket has been closed!", "OK");
+                HttpClient client = new HttpClient();
+                string API = App.ApiUrl + "API/MobileApp_API_CMR/TicketClose?ZensaVik_Support_ID=" + ZensaVik_Support_ID + "&User_Id=" + User_ID; 
+
+                // The close endpoint is requested twice, once as GET and once as POST; only the POST
+                // reply decides the message.
+                await client.GetAsync(API);
+                var response = await client.PostAsync(API, null);
+                string content = await response.Content.ReadAsStringAsync();
+                // Only the body "true" is reported as closed; any other body shows the failure
+                // message.
+                if (content == "true")
+                {
+                    await DisplayAlert("Message", "The ticket has been closed!", "OK");
+                }
+                else
+                {
+                    await DisplayAlert("Message", "Ticket doesn't close!", "OK");
+                }
             }
-            else
+            catch (Exception)
             {
                 await DisplayAlert("Message", "Ticket doesn't close!", "OK");
             }
@@ -218,12 +226,12 @@ namespace ZensaVik.Views
             await Navigation.PushAsync(new ZensaVik_Add_Support_Ticket());
         }
 
-        private void btnCloseTicket_Clicked(object sender, EventArgs e)
+        private async void btnCloseTicket_Clicked(object sender, EventArgs e)
         {
             Custom_Support_Ticket support_Ticket = (sender as ImageButton).CommandParameter as Custom_Support_Ticket;
-            TicketClose(Convert.ToInt32(support_Ticket.ZensaVik_Support_ID), Convert.ToInt32(Application.Current.Properties["User_Id"]));
-            // TicketClose is not awaited, so this reload can run before the close request finishes
-            // and still list the ticket as open.
+            await TicketClose(Convert.ToInt32(support_Ticket.ZensaVik_Support_ID), Convert.ToInt32(Application.Current.Properties["User_Id"]));
+            // TicketClose is awaited, so this reload runs after the close request has finished
+            // and lists the ticket as closed.
             GetUserTickets(null, rgTickets.CheckedItem.Text);
             // ResetSwipe(false) closes the open swipe view without animation once the action has
             // been started.

@@ -162,7 +162,8 @@ namespace ZensaVik.Host
             {
                 case "type":
                     var entry = (InputView)Find(head);
-                    entry.SetValue(entry is Entry ? Entry.TextProperty : Editor.TextProperty, tail);
+                    // No text on a search bar is its X button, which leaves no text at all.
+                    entry.SetValue(entry is Entry ? Entry.TextProperty : Editor.TextProperty, entry is SearchBar && tail == "" ? null : tail);
                     break;
                 case "tap":
                     Tap(Find(rest));

@@ -257,8 +257,10 @@ namespace ZensaVik.Server
         List<Custom_Support_Ticket> MobileApp_Api_CMR_GetUserTickets(Call call) =>
             As<Custom_Support_Ticket>(Rows("SupportTickets").Where(t => (long?)t["User_Id"] == call.Long("User_ID")));
 
-        JObject OpenTicket(Call call) =>
-            Rows("SupportTickets").FirstOrDefault(t => (long?)t["ZensaVik_Support_ID"] == call.Long("ZensaVik_Support_ID") && (long?)t["User_Id"] == call.Long("User_Id") && (string)t["Status"] == "Open");
+        JObject OpenTicket(Call call) => Ticket(call, "Open");
+
+        JObject Ticket(Call call, string status) =>
+            Rows("SupportTickets").FirstOrDefault(t => (long?)t["ZensaVik_Support_ID"] == call.Long("ZensaVik_Support_ID") && (long?)t["User_Id"] == call.Long("User_Id") && (string)t["Status"] == status);
 
         /// <summary>Reminds the help desk of one of the user's open tickets.</summary>
         bool MobileApp_Api_CMR_SendReminder(Call call)
@@ -271,12 +273,12 @@ namespace ZensaVik.Server
             return true;
         }
 
-        /// <summary>Closes one of the user's open tickets: true when this call closed it.</summary>
+        /// <summary>Closes one of the user's tickets: true when it is closed, by this call or an earlier one.</summary>
         bool MobileApp_Api_CMR_TicketClose(Call call)
         {
             var ticket = OpenTicket(call);
             if (ticket == null)
-                return false;
+                return Ticket(call, "Closed") != null;
             ticket["Status"] = "Closed";
             ticket["Status_Date"] = ticket["Closed_Date"] = DateTime.Now;
             return true;

@@ -80,6 +80,52 @@ namespace ZensaVik.Tests
         }
 
         [Fact]
+        public void OfflineTheFacultyScreensSaySoAndStayOpen()
+        {
+            using var app = Session.As("neha");
+            app.Step("tap Attendance", "lbl_Status: Done");
+            app.Step("row TimeTableInfo_Faculty 1", "Meera Das");
+            app.Offline();
+            Assert.Contains("Attendance could not be saved.", app.Step("tap Submit", "alert:"));
+            app.Do("answer OK");
+            foreach (var step in new[] { "tap Attendance", "tap Date_PickerButton", "date DatePicker " + Session.Day(1), "tap Time Table", "date Date " + Session.Day(1),
+                "tap Assignment", "tap Session Planning", "tap Student's Diary" })
+            {
+                var screen = app.Do(step);
+                if (!step.StartsWith("tap Date"))
+                {
+                    Assert.Contains("alert: ERROR! | Dear User, please check your internet connection!", screen);
+                    app.Do("answer OK");
+                }
+            }
+            app.NothingFailed();
+        }
+
+        [Fact]
+        public void OfflineAMarkIsNotSavedAndStaysOnItsPage()
+        {
+            using (var app = Session.As("neha"))
+            {
+                app.Step("tap Assignment", "lst_Assignments: 3 rows");
+                app.Offline();
+                Assert.Contains("alert: ERROR!", app.Do("row lst_Assignments 1"));
+                app.NothingFailed();
+            }
+            using (var app = Session.As("neha"))
+            {
+                app.Step("tap Assignment", "lst_Assignments: 3 rows");
+                app.Step("row lst_Assignments 1", "Submitted_Assignments_ListView: 2 rows");
+                app.Do("row Submitted_Assignments_ListView 0");
+                app.Do("type Marks_Entry 18");
+                app.Offline();
+                var screen = app.Step("tap Save", "alert:");
+                Assert.Contains("Failed to save the record!", screen);
+                Assert.Contains("Marks_Entry: [18]", screen);
+                app.NothingFailed();
+            }
+        }
+
+        [Fact]
         public void MarksThatAreNoNumberAreNotSaved()
         {
             using var app = Session.As("neha");
@@ -102,6 +148,7 @@ namespace ZensaVik.Tests
             screen = app.Do("type txtAssignments_Search water");
             Assert.Contains("lst_SessionPlans: 1 rows", screen);
             Assert.Contains("Lists ways to save water", screen);
+            Assert.Contains("lst_SessionPlans: 3 rows", app.Do("type txtAssignments_Search"));
         }
 
         [Fact]
@@ -116,6 +163,11 @@ namespace ZensaVik.Tests
             screen = app.Step("tap Send", "HistoricMessages: 2 rows");
             Assert.Contains("Please sign the test paper.", screen);
             Assert.Contains("Message: []", screen);
+            app.Offline();
+            app.Do("type Message Thank you.");
+            screen = app.Step("tap Send", "alert: ERROR!");
+            Assert.Contains("Message: [Thank you.]", screen);
+            app.NothingFailed();
         }
 
         [Fact]
@@ -126,10 +178,20 @@ namespace ZensaVik.Tests
             Assert.Contains("The reminder has been sent!", app.Step("row ListView_Support_Tickets 1 btnReminder", "alert:"));
             app.Do("answer OK");
             Assert.Contains("The ticket has been closed!", app.Step("row ListView_Support_Tickets 1 btnCloseTicket", "alert:"));
-            app.Do("answer OK");
+            Assert.DoesNotContain("lblStatus: Open", app.Do("answer OK"));
             var screen = app.Step("tap Closed", "ListView_Support_Tickets: 2 rows");
             Assert.Contains("#TKT-0001", screen);
             Assert.DoesNotContain("lblStatus: Open", screen);
+        }
+
+        [Fact]
+        public void OfflineClosingATicketSaysItDidNotClose()
+        {
+            using var app = Session.As("neha");
+            app.Step("tap Support Ticket", "ListView_Support_Tickets: 2 rows");
+            app.Offline();
+            Assert.Contains("Ticket doesn't close!", app.Step("row ListView_Support_Tickets 1 btnCloseTicket", "alert:"));
+            app.NothingFailed();
         }
 
         [Fact]
