@@ -61,12 +61,18 @@ namespace ZensaVik.Views
         }
         public async void GetFeesInstallment(int? Student_Id, long? AY_ID)
         {
-            List<Models.Custom_Fees_Installment> Installment_Lst = new List<Models.Custom_Fees_Installment>();
-            var httpClient_Installment = new HttpClient();
-            var JSON_Installment = await httpClient_Installment.GetAsync(App.ApiUrl + "API//MobileApp_Api_Fees//Get_Student_FeesInstallment?Student_ID=" + Student_Id + "&AY_ID=" + AY_ID + " ");
-            var JSON_Data_Installment = JSON_Installment.Content.ReadAsStringAsync().Result;
-            Installment_Lst = JsonConvert.DeserializeObject<List<Models.Custom_Fees_Installment>>(JSON_Data_Installment).ToList();
-            listView_Fees_Installment.ItemsSource = Installment_Lst.ToList();
+            try
+            {
+                List<Models.Custom_Fees_Installment> Installment_Lst = new List<Models.Custom_Fees_Installment>();
+                var httpClient_Installment = new HttpClient();
+                var JSON_Installment = await httpClient_Installment.GetAsync(App.ApiUrl + "API//MobileApp_Api_Fees//Get_Student_FeesInstallment?Student_ID=" + Student_Id + "&AY_ID=" + AY_ID + " ");
+                var JSON_Data_Installment = JSON_Installment.Content.ReadAsStringAsync().Result;
+                Installment_Lst = JsonConvert.DeserializeObject<List<Models.Custom_Fees_Installment>>(JSON_Data_Installment).ToList();
+                listView_Fees_Installment.ItemsSource = Installment_Lst.ToList();
+            }
+            catch (Exception ex)
+            {
+            }
         }
 
         public async void GetFeesPaymentMisc_History(int? Student_Id, long? AY_ID)

@@ -40,22 +40,29 @@ namespace ZensaVik.Views
             // Month and day are not zero-padded, so month 3 and day 5 give "-3-5", not "-03-05".
             String Date_filter = Convert.ToDateTime(DatePicker.Date).Year.ToString() + "-" + Convert.ToDateTime(DatePicker.Date).Month.ToString() + "-" + Convert.ToDateTime(DatePicker.Date).Day.ToString();
 
-            HttpClient client = new HttpClient();
-
-            string URL_NoticeInfo = App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + Date_filter;
-            var content_NoticeInfo = await client.GetAsync(URL_NoticeInfo);
-            var jsonString_NoticeInfo = content_NoticeInfo.Content.ReadAsStringAsync();
-            var List_NoticeInfo = JsonConvert.DeserializeObject<List<CustomNotices>>(jsonString_NoticeInfo.Result).ToList();
-
-            // An empty result leaves the header labels and the list exactly as they were.
-            if (List_NoticeInfo.Count > 0)
+            try
             {
-                lbl_Institute.Text = List_NoticeInfo.OrderByDescending(c=>c.Notice_Issue_Date).First().Inst_FullName;
-                lbl_Date.Text = string.Format("{0:dd-MMM-yyyy}", List_NoticeInfo.First().Notice_Issue_Date);
-                lbl_Notice_Title.Text = List_NoticeInfo.First().Notice_Title;
-                lbl_AY.Text = List_NoticeInfo.First().Academic_Year_Caption;
-                lbl_Notice_Text.Text = List_NoticeInfo.First().Notice_Text;
-                NoticeInfo.ItemsSource = List_NoticeInfo;
+                HttpClient client = new HttpClient();
+
+                string URL_NoticeInfo = App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + Date_filter;
+                var content_NoticeInfo = await client.GetAsync(URL_NoticeInfo);
+                var jsonString_NoticeInfo = content_NoticeInfo.Content.ReadAsStringAsync();
+                var List_NoticeInfo = JsonConvert.DeserializeObject<List<CustomNotices>>(jsonString_NoticeInfo.Result).ToList();
+
+                // An empty result leaves the header labels and the list exactly as they were.
+                if (List_NoticeInfo.Count > 0)
+                {
+                    lbl_Institute.Text = List_NoticeInfo.OrderByDescending(c=>c.Notice_Issue_Date).First().Inst_FullName;
+                    lbl_Date.Text = string.Format("{0:dd-MMM-yyyy}", List_NoticeInfo.First().Notice_Issue_Date);
+                    lbl_Notice_Title.Text = List_NoticeInfo.First().Notice_Title;
+                    lbl_AY.Text = List_NoticeInfo.First().Academic_Year_Caption;
+                    lbl_Notice_Text.Text = List_NoticeInfo.First().Notice_Text;
+                    NoticeInfo.ItemsSource = List_NoticeInfo;
+                }
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
         }
 
@@ -83,16 +90,23 @@ namespace ZensaVik.Views
             var Role_Id = Convert.ToInt64(App.Current.Properties["Role_ID"]);
             var Inst_Id = Convert.ToInt64(App.Current.Properties["Inst_ID"]);
 
-            HttpClient client = new HttpClient();
+            try
+            {
+                HttpClient client = new HttpClient();
 
-            string URL_NoticeInfo = App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_Id + "&Inst_ID=" + Inst_Id + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + Date_filter;
-            var content_NoticeInfo = await client.GetAsync(URL_NoticeInfo);
-            var jsonString_NoticeInfo = content_NoticeInfo.Content.ReadAsStringAsync();
-            var List_NoticeInfo = JsonConvert.DeserializeObject<List<CustomNotices>>(jsonString_NoticeInfo.Result).ToList();
+                string URL_NoticeInfo = App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_Id + "&Inst_ID=" + Inst_Id + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + Date_filter;
+                var content_NoticeInfo = await client.GetAsync(URL_NoticeInfo);
+                var jsonString_NoticeInfo = content_NoticeInfo.Content.ReadAsStringAsync();
+                var List_NoticeInfo = JsonConvert.DeserializeObject<List<CustomNotices>>(jsonString_NoticeInfo.Result).ToList();
 
-            // Only the list is refreshed here; the header labels keep the notice from the previous
-            // load.
-            NoticeInfo.ItemsSource = List_NoticeInfo;
+                // Only the list is refreshed here; the header labels keep the notice from the previous
+                // load.
+                NoticeInfo.ItemsSource = List_NoticeInfo;
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
 
         private void Date_PickerButton_Clicked(object sender, EventArgs e)
@@ -121,17 +135,24 @@ namespace ZensaVik.Views
 			}
 			else
 			{
-                HttpClient client = new HttpClient();
+                try
+                {
+                    HttpClient client = new HttpClient();
 
-                string URL_Notice = App.ApiUrl + "API/MobileApp_Api_Notices/GetNoticeFile?Notice_ID=" + Notice_ID;
-                var content_NoticeInfo = await client.GetAsync(URL_Notice);
-                var jsonString_NoticeInfo = content_NoticeInfo.Content.ReadAsStringAsync();
-                var List_NoticeInfo = JsonConvert.DeserializeObject<List<NoticeFiles>>(jsonString_NoticeInfo.Result).ToList();
-                // Each attached file is handed to the system launcher in turn. Upload_File_Path
-                // must be an absolute URI, or the Uri constructor throws.
-                foreach (var item in List_NoticeInfo)
-				{
-                    await Launcher.OpenAsync(new Uri(item.Upload_File_Path));
+                    string URL_Notice = App.ApiUrl + "API/MobileApp_Api_Notices/GetNoticeFile?Notice_ID=" + Notice_ID;
+                    var content_NoticeInfo = await client.GetAsync(URL_Notice);
+                    var jsonString_NoticeInfo = content_NoticeInfo.Content.ReadAsStringAsync();
+                    var List_NoticeInfo = JsonConvert.DeserializeObject<List<NoticeFiles>>(jsonString_NoticeInfo.Result).ToList();
+                    // Each attached file is handed to the system launcher in turn. Upload_File_Path
+                    // must be an absolute URI, or the Uri constructor throws.
+                    foreach (var item in List_NoticeInfo)
+                    {
+                        await Launcher.OpenAsync(new Uri(item.Upload_File_Path));
+                    }
+                }
+                catch (Exception)
+                {
+                    await DisplayAlert("ERROR!", "Dear User, the file could not be downloaded!", "OK");
                 }
             }
            

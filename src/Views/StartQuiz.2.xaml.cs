@@ -107,6 +107,17 @@ namespace ZensaVik.Views
 			GetQuestion();
 
         }
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // Restarts the clock that OnDisappearing stopped.
+            this.aTimer?.Start();
+        }
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            this.aTimer?.Stop();
+        }
         public async void NavCloseButton_Clicked(object sender, EventArgs e)
         {
             var navigation = Navigation;
@@ -219,8 +230,8 @@ namespace ZensaVik.Views
         }
         /// <summary>
         /// Copies the loaded question into the labels, then sets the countdown limit from
-        /// question_time before SetQuestion starts the clock, because the tick handler compares
-        /// against SetTimer.
+        /// question_time before SetQuestion starts the clock, because SetQuestion reads the limit
+        /// from SetTimer.
         /// </summary>
         public async void INVISIBLE()
         {
@@ -247,9 +258,10 @@ namespace ZensaVik.Views
             this.suspend();
 
             this.Timer.Text = SetTimer.Text;
-            // Convert.ToInt32 throws a FormatException unless SetTimer holds a plain whole number
-            // at this point.
-            int time1 = Convert.ToInt32(Timer.Text);
+            // SetTimer holds the limit either as whole seconds or as "M:S" text. Both are turned
+            // into seconds here, which the tick handler compares with the elapsed count.
+            string[] timeParts = SetTimer.Text.Split(':');
+            int time1 = timeParts.Length > 1 ? Convert.ToInt32(timeParts[0]) * 60 + Convert.ToInt32(timeParts[1]) : Convert.ToInt32(timeParts[0]);
 
             this.QuestionStemType = question_stem_type;
             // Only an "IMAGE" stem that has data shows the picture frame. An IMAGE stem with null
@@ -330,12 +342,16 @@ namespace ZensaVik.Views
                     IsEnableOption4 = false;
                 }
 
-                // These indexes always read four options and one optionsId entry, whatever
-                // option_count says, so each question needs at least four options.
+                // Options 3 and 4 are read only when present, so each question needs at least two
+                // options and one optionsId entry.
                 Option1 = Lstquiz[0].options[0].option_content;
                 Option2 = Lstquiz[0].options[1].option_content;
-                Option3 = Lstquiz[0].options[2].option_content;
-                Option4 = Lstquiz[0].options[3].option_content;
+                Option3 = Lstquiz[0].options.ElementAtOrDefault(2)?.option_content;
+                Option4 = Lstquiz[0].options.ElementAtOrDefault(3)?.option_content;
+                OptionA.Text = Option1;
+                OptionB.Text = Option2;
+                OptionC.Text = Option3;
+                OptionD.Text = Option4;
 				imgName = Lstquiz[0].optionsId[0].ImageName;
 				// Quiz_Status holds the answer marker, "option_N||@||", that SetOption writes and
 				// the Next and Submit checks look for.
@@ -437,19 +453,21 @@ namespace ZensaVik.Views
             });
 			
             // Counts up once per second from MinuteCounter:SecondCounter. The text is not
-            // zero-padded; after 65 ticks it reads "1:5". It matches SetTimer only if SetTimer
-            // uses the same unpadded "M:S" form.
+            // zero-padded; after 65 ticks it reads "1:5". The limit check compares seconds, not
+            // this text. The clock of the previous question is disposed first.
+            this.aTimer?.Dispose();
             this.aTimer = new System.Timers.Timer(1000);
             this.aTimer.Elapsed += async (sender, args) =>
             {
-                this.Timer.Text = (MinuteCounter.ToString()) + ":" + (SecondCounter.ToString());
+                string clockText = (MinuteCounter.ToString()) + ":" + (SecondCounter.ToString());
+                Device.BeginInvokeOnMainThread(() => this.Timer.Text = clockText);
 
-                // When the clock text equals the limit, the handler calls suspend and returns
-                // before the counters move, so every later tick finds the same text and calls
+                // When the elapsed seconds equal the limit, the handler calls suspend and returns
+                // before the counters move, so every later tick finds the same count and calls
                 // suspend again.
-                if (this.Timer.Text == this.SetTimer.Text)
+                if (MinuteCounter * 60 + SecondCounter == time1)
                 {
-                    this.suspend();
+                    Device.BeginInvokeOnMainThread(() => this.suspend());
                     return;
                 }
                 // Seconds wrap at 60, and the minute only goes up on the tick where seconds roll
@@ -485,14 +503,15 @@ namespace ZensaVik.Views
 					instance.BorderColor = Color.Black;
 					instance.IsOptionImage = true;
 				}
-				OptionB.BackgroundColor = Color.FromHex("#75B9E6");
-				OptionC.BackgroundColor = Color.FromHex("#75B9E6");
-				OptionD.BackgroundColor = Color.FromHex("#75B9E6");
-				instance2.BackgroundColor = Color.FromHex("#75B9E6");
+				OptionA.BackgroundColor = Color.FromHex("#75B9E6");
+				OptionB.BackgroundColor = Color.White;
+				OptionC.BackgroundColor = Color.White;
+				OptionD.BackgroundColor = Color.White;
+				instance2.BackgroundColor = Color.White;
 				instance2.IsOptionImage = false;
-				instance3.BackgroundColor = Color.FromHex("#75B9E6");
+				instance3.BackgroundColor = Color.White;
 				instance3.IsOptionImage = false;
-				instance4.BackgroundColor = Color.FromHex("#75B9E6");
+				instance4.BackgroundColor = Color.White;
 				instance4.IsOptionImage = false;
 
                 // This marker is what btnNext and btnSubmit test to decide between storing an
@@ -511,14 +530,15 @@ namespace ZensaVik.Views
                     instance2.BorderColor = Color.Black;
 					instance2.IsOptionImage = true;
 				}
-                this.OptionA.BackgroundColor = Color.FromHex("#75B9E6");
-                this.OptionC.BackgroundColor = Color.FromHex("#75B9E6");
-                this.OptionD.BackgroundColor = Color.FromHex("#75B9E6");
-                instance.BackgroundColor = Color.FromHex("#75B9E6");
+                this.OptionB.BackgroundColor = Color.FromHex("#75B9E6");
+                this.OptionA.BackgroundColor = Color.White;
+                this.OptionC.BackgroundColor = Color.White;
+                this.OptionD.BackgroundColor = Color.White;
+                instance.BackgroundColor = Color.White;
 				instance.IsOptionImage = false;
-                instance3.BackgroundColor = Color.FromHex("#75B9E6");
+                instance3.BackgroundColor = Color.White;
 				instance3.IsOptionImage = false;
-                instance4.BackgroundColor = Color.FromHex("#75B9E6"); 
+                instance4.BackgroundColor = Color.White; 
 				instance4.IsOptionImage = false;
                 this.Quiz_Status.Text = "option_2" + "||@||";
             }
@@ -534,14 +554,14 @@ namespace ZensaVik.Views
 				}
                 this.OptionC.BackgroundColor = Color.FromHex("#75B9E6");
 
-                this.OptionA.BackgroundColor = Color.FromHex("#75B9E6");
-                this.OptionB.BackgroundColor = Color.FromHex("#75B9E6");
-                this.OptionD.BackgroundColor = Color.FromHex("#75B9E6");
-                instance.BackgroundColor = Color.FromHex("#75B9E6");
+                this.OptionA.BackgroundColor = Color.White;
+                this.OptionB.BackgroundColor = Color.White;
+                this.OptionD.BackgroundColor = Color.White;
+                instance.BackgroundColor = Color.White;
 				instance.IsOptionImage = false;
-				instance2.BackgroundColor = Color.FromHex("#75B9E6");
+				instance2.BackgroundColor = Color.White;
 				instance2.IsOptionImage = false;
-				instance4.BackgroundColor = Color.FromHex("#75B9E6");
+				instance4.BackgroundColor = Color.White;
 				instance4.IsOptionImage = false;
 				this.Quiz_Status.Text = "option_3" + "||@||";
             }
@@ -557,14 +577,14 @@ namespace ZensaVik.Views
 				}
                 OptionD.BackgroundColor = Color.FromHex("#75B9E6");
 
-                OptionA.BackgroundColor = Color.FromHex("#75B9E6");
-                OptionB.BackgroundColor = Color.FromHex("#75B9E6");
-                OptionC.BackgroundColor = Color.FromHex("#75B9E6");
-                instance.BackgroundColor = Color.FromHex("#75B9E6");
+                OptionA.BackgroundColor = Color.White;
+                OptionB.BackgroundColor = Color.White;
+                OptionC.BackgroundColor = Color.White;
+                instance.BackgroundColor = Color.White;
 				instance.IsOptionImage = false;
-				instance2.BackgroundColor = Color.FromHex("#75B9E6");
+				instance2.BackgroundColor = Color.White;
 				instance2.IsOptionImage = false;
-				instance3.BackgroundColor = Color.FromHex("#75B9E6");
+				instance3.BackgroundColor = Color.White;
 				instance3.IsOptionImage = false;
 				this.Quiz_Status.Text = "option_4" + "||@||";
             }
@@ -586,7 +606,7 @@ namespace ZensaVik.Views
             // tap guard is cleared and nothing is saved.
             if (this.Quiz_Status.Text != "option_1||@||" && this.Quiz_Status.Text != "option_2||@||" && this.Quiz_Status.Text != "option_3||@||" && this.Quiz_Status.Text != "option_4||@||")
             {
-				if(EssayRecorder.IsImageScanned && !String.IsNullOrEmpty(this.file_name))
+				if(EssayRecorder.IsImageScanned)
 				{
 					isUploadImage = true;
 				}
@@ -622,7 +642,7 @@ namespace ZensaVik.Views
             MessagingCenter.Subscribe<QuestionQuery>(this, "questionCount", async (sender) =>
             {
                 string dd = sender.lstReviewQuestanswered.ToString();
-                int recordNumber = dd.Count();
+                int recordNumber = Convert.ToInt32(dd);
                 Common.answeredQue = recordNumber;
                 // Finishes when the answered count equals the total shown in the header.
                 // Total_Questions must hold a whole number.
@@ -750,7 +770,7 @@ namespace ZensaVik.Views
 
             if (this.Quiz_Status.Text != "option_1||@||" && this.Quiz_Status.Text != "option_2||@||" && this.Quiz_Status.Text != "option_3||@||" && this.Quiz_Status.Text != "option_4||@||")
             {
-				if(EssayRecorder.IsImageScanned && !String.IsNullOrEmpty(this.file_name))
+				if(EssayRecorder.IsImageScanned)
 				{
 					isUploadImage = true;
 				}
@@ -768,6 +788,7 @@ namespace ZensaVik.Views
 				if (isUploadImage == true)
 				{
 					SaveQuestionImage($"{QuestionId}{Guid.NewGuid().ToString("N")}.png", EssayRecorder.MemStream);
+					ImageUploadingFunction(imagePath, file_name);
 				}			
             }
             else

@@ -72,6 +72,7 @@ namespace ZensaVik.Views
             {
                 QuizQuestions quiz = new QuizQuestions();
                 quiz.Quiz_Status = e.Message;
+                Quiz_Status.Text = e.Message;
             }
 
         }
@@ -147,6 +148,7 @@ namespace ZensaVik.Views
                 {
                     QuizQuestions quiz = new QuizQuestions();
                     quiz.Quiz_Status = ex.Message;
+                    Quiz_Status.Text = ex.Message;
                 }
             }
         }
@@ -181,6 +183,7 @@ namespace ZensaVik.Views
                 {
                     QuizQuestions quiz = new QuizQuestions();
                     quiz.Quiz_Status = ex.Message;
+                    Quiz_Status.Text = ex.Message;
                 }
             }
         }
@@ -215,6 +218,7 @@ namespace ZensaVik.Views
                 {
                     QuizQuestions quiz = new QuizQuestions();
                     quiz.Quiz_Status = ex.Message;
+                    Quiz_Status.Text = ex.Message;
                 }
             }
         }
@@ -250,6 +254,7 @@ namespace ZensaVik.Views
                 {
                     QuizQuestions quiz = new QuizQuestions();
                     quiz.Quiz_Status = ex.Message;
+                    Quiz_Status.Text = ex.Message;
                 }
             }
         }
@@ -290,12 +295,14 @@ namespace ZensaVik.Views
                 {
                     QuizQuestions quiz = new QuizQuestions();
                     quiz.Quiz_Status = ex.Message;
+                    Quiz_Status.Text = ex.Message;
                 }
             }
             catch (Exception ex)
             {
                 QuizQuestions quiz = new QuizQuestions();
                 quiz.Quiz_Status = ex.Message;
+                Quiz_Status.Text = ex.Message;
             }
         }
 

@@ -44,7 +44,7 @@ namespace ZensaVik.Views
                     var str = Data.First().Time_Taken;
                     // Only the ":000" suffix is removed, so "00:05:12:000" becomes "00:05:12". The
                     // XAML adds " Secs" after this value.
-                    string res = str.Replace(":000", "");
+                    string res = str?.Replace(":000", "");
                     lblTimeTaken.Text = res;
                     string Status = "Dear Student your Quiz is : " + Data.First().Quiz_Status;
                     if (Data.First().Status_Remarks != null)
@@ -61,6 +61,7 @@ namespace ZensaVik.Views
             }
             catch (Exception)
             {
+                Message.Text = "Dear Student, there is an error while submitting your Quiz!";
             }
         }
 

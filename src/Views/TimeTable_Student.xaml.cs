@@ -53,65 +53,72 @@ namespace ZensaVik.Views
             string convert = Convert.ToDateTime(Date.Date).Year + "-" + Convert.ToDateTime(Date.Date).Month + "-" + Convert.ToDateTime(Date.Date).Day;
             Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
 
-            HttpClient client = new HttpClient();
-            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_TimeTable/GetTimeTable_StudentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + convert);
-            var result = response.Content.ReadAsStringAsync().Result;
-            List<Custom_Lecture_Wise_Attendance_Summary_Student> obj = new List<Custom_Lecture_Wise_Attendance_Summary_Student>();
-            // Both groups come back in one list, tagged by Today_Tomorrow. The tags "Today" and
-            // "Tomorrow" are matched exactly and are case-sensitive.
-            obj = JsonConvert.DeserializeObject<List<Custom_Lecture_Wise_Attendance_Summary_Student>>(result).ToList();
-
-            if (obj.Count() > 0)
+            try
             {
-                // The list is sorted by Class_Name before it is filtered, so today's list appears
-                // in class-name order, not time order.
-                var Today_Data = obj.OrderBy(a => a.Class_Name).ToList().Where(a => a.Today_Tomorrow == "Today").ToList();
-                if (Today_Data.Count() > 0)
+                HttpClient client = new HttpClient();
+                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_TimeTable/GetTimeTable_StudentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + convert);
+                var result = response.Content.ReadAsStringAsync().Result;
+                List<Custom_Lecture_Wise_Attendance_Summary_Student> obj = new List<Custom_Lecture_Wise_Attendance_Summary_Student>();
+                // Both groups come back in one list, tagged by Today_Tomorrow. The tags "Today" and
+                // "Tomorrow" are matched exactly and are case-sensitive.
+                obj = JsonConvert.DeserializeObject<List<Custom_Lecture_Wise_Attendance_Summary_Student>>(result).ToList();
+
+                if (obj.Count() > 0)
                 {
-                    TimeTableInfo_Student.ItemsSource = Today_Data;
-                    lblGetTodayDate.Text = Today_Data.First().Date_String;
+                    // The list is sorted by Class_Name before it is filtered, so today's list appears
+                    // in class-name order, not time order.
+                    var Today_Data = obj.OrderBy(a => a.Class_Name).ToList().Where(a => a.Today_Tomorrow == "Today").ToList();
+                    if (Today_Data.Count() > 0)
+                    {
+                        TimeTableInfo_Student.ItemsSource = Today_Data;
+                        lblGetTodayDate.Text = Today_Data.First().Date_String;
+                    }
+                    // From_Time_String is sorted as text, not as a time. The "first" lecture is
+                    // therefore the lowest string, which matches time order only if every value uses
+                    // the same fixed-width format.
+                    var Tomorrow_Data = obj.Where(a => a.Today_Tomorrow == "Tomorrow").ToList().OrderBy(a => a.From_Time_String).ToList();
+
+                    if (Tomorrow_Data.Count() > 0)
+                    {
+                        var first = Tomorrow_Data.First();
+                        lblFirstLectureTomorrow.Text = "First Lecture Tomorrow," + first.Subject_Name + " at " + first.From_Time_String;
+                        lblGetTomorrowDate.Text = Tomorrow_Data.First().Date_String;
+                        int? Total = Tomorrow_Data.Count();
+
+                        // Three spellings count as theory. Practical has to match exactly. Any other
+                        // Schedule_Type still counts toward Total, so Theory plus Practical can be
+                        // less than Total.
+                        int? Theory = Tomorrow_Data.Where(a => a.Schedule_Type == "Theory" || a.Schedule_Type == "Lecture" || a.Schedule_Type == "LECTURE").Count();
+                        int? Practical = Tomorrow_Data.Where(a => a.Schedule_Type == "Practical").Count();
+
+
+                        // Each doughnut holds a single point, so its ring is always full. The count
+                        // shows only through the centre label, for example "Total/4".
+                        ObservableCollection<Timetable_Summary> chartData = new ObservableCollection<Timetable_Summary>() {
+                             new Timetable_Summary("Total", Total)
+
+                        };
+                        Subject_Name_Tomorrow.Text = "Total/" + Total;
+                        pieTimetable_Summary_Tomorrow.ItemsSource = chartData;
+
+                        ObservableCollection<Timetable_Summary> chartData_1 = new ObservableCollection<Timetable_Summary>() {
+                             new Timetable_Summary("Theory", Theory)
+
+                        };
+                        Subject_Name_Tomorrow_1.Text = "Theory/" + Theory;
+                        pieTimetable_Summary_Tomorrow_1.ItemsSource = chartData_1;
+
+                        ObservableCollection<Timetable_Summary> chartData_2 = new ObservableCollection<Timetable_Summary>() {
+                             new Timetable_Summary("Practical/",Practical)
+                        };
+                        Subject_Name_Tomorrow_2.Text = "Practical/" + Practical;
+                        pieTimetable_Summary_Tomorrow_2.ItemsSource = chartData_2;
+                    }
                 }
-                // From_Time_String is sorted as text, not as a time. The "first" lecture is
-                // therefore the lowest string, which matches time order only if every value uses
-                // the same fixed-width format.
-                var Tomorrow_Data = obj.Where(a => a.Today_Tomorrow == "Tomorrow").ToList().OrderBy(a => a.From_Time_String).ToList();
-
-                if (Tomorrow_Data.Count() > 0)
-                {
-                    var first = Tomorrow_Data.First();
-                    lblFirstLectureTomorrow.Text = "First Lecture Tomorrow," + first.Subject_Name + " at " + first.From_Time_String;
-                    lblGetTomorrowDate.Text = Tomorrow_Data.First().Date_String;
-                    int? Total = Tomorrow_Data.Count();
-
-                    // Three spellings count as theory. Practical has to match exactly. Any other
-                    // Schedule_Type still counts toward Total, so Theory plus Practical can be
-                    // less than Total.
-                    int? Theory = Tomorrow_Data.Where(a => a.Schedule_Type == "Theory" || a.Schedule_Type == "Lecture" || a.Schedule_Type == "LECTURE").Count();
-                    int? Practical = Tomorrow_Data.Where(a => a.Schedule_Type == "Practical").Count();
-
-
-                    // Each doughnut holds a single point, so its ring is always full. The count
-                    // shows only through the centre label, for example "Total/4".
-                    ObservableCollection<Timetable_Summary> chartData = new ObservableCollection<Timetable_Summary>() {
-                         new Timetable_Summary("Total", Total)
-
-                    };
-                    Subject_Name_Tomorrow.Text = "Total/" + Total;
-                    pieTimetable_Summary_Tomorrow.ItemsSource = chartData;
-
-                    ObservableCollection<Timetable_Summary> chartData_1 = new ObservableCollection<Timetable_Summary>() {
-                         new Timetable_Summary("Theory", Theory)
-
-                    };
-                    Subject_Name_Tomorrow_1.Text = "Theory/" + Theory;
-                    pieTimetable_Summary_Tomorrow_1.ItemsSource = chartData_1;
-
-                    ObservableCollection<Timetable_Summary> chartData_2 = new ObservableCollection<Timetable_Summary>() {
-                         new Timetable_Summary("Practical/",Practical)
-                    };
-                    Subject_Name_Tomorrow_2.Text = "Practical/" + Practical;
-                    pieTimetable_Summary_Tomorrow_2.ItemsSource = chartData_2;
-                }
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
 
         }
@@ -135,53 +142,63 @@ namespace ZensaVik.Views
             Inst_ID = Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["Inst_ID"]);
             Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
 
-            HttpClient client = new HttpClient();
-            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_TimeTable/GetTimeTable_StudentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + convert);
-            var result = response.Content.ReadAsStringAsync().Result;
-            List<Custom_Lecture_Wise_Attendance_Summary_Student> obj = new List<Custom_Lecture_Wise_Attendance_Summary_Student>();
-            obj = JsonConvert.DeserializeObject<List<Custom_Lecture_Wise_Attendance_Summary_Student>>(result).ToList();
-
-            if (obj.Count() > 0)
+            try
             {
-                var Today_Data = obj.ToList().OrderBy(a => a.Class_Name).ToList().Where(a => a.Today_Tomorrow == "Today").ToList();
-                if (Today_Data.Count() > 0)
+                HttpClient client = new HttpClient();
+                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_TimeTable/GetTimeTable_StudentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + convert);
+                var result = response.Content.ReadAsStringAsync().Result;
+                List<Custom_Lecture_Wise_Attendance_Summary_Student> obj = new List<Custom_Lecture_Wise_Attendance_Summary_Student>();
+                obj = JsonConvert.DeserializeObject<List<Custom_Lecture_Wise_Attendance_Summary_Student>>(result).ToList();
+
+                // A day with no lessons shows an empty list under its own date, not the previous day's.
+                TimeTableInfo_Student.ItemsSource = null;
+                lblGetTodayDate.Text = string.Format("{0:dd-MMM-yyyy}", Date.Date);
+                if (obj.Count() > 0)
                 {
-                    TimeTableInfo_Student.ItemsSource = Today_Data;
-                    lblGetTodayDate.Text = Today_Data.First().Date_String;
+                    var Today_Data = obj.ToList().OrderBy(a => a.Class_Name).ToList().Where(a => a.Today_Tomorrow == "Today").ToList();
+                    if (Today_Data.Count() > 0)
+                    {
+                        TimeTableInfo_Student.ItemsSource = Today_Data;
+                        lblGetTodayDate.Text = Today_Data.First().Date_String;
+                    }
+                    var Tomorrow_Data = obj.Where(a => a.Today_Tomorrow == "Tomorrow").ToList().OrderBy(a => a.From_Time_String).ToList();
+
+                    if (Tomorrow_Data.Count() > 0)
+                    {
+                        var first = Tomorrow_Data.First();
+                        lblFirstLectureTomorrow.Text = "First Lecture Tomorrow," + first.Subject_Name + " at " + first.From_Time_String;
+                        lblGetTomorrowDate.Text = Tomorrow_Data.First().Date_String;
+                        int? Total = Tomorrow_Data.Count();
+
+                        int? Theory = Tomorrow_Data.Where(a => a.Schedule_Type == "Theory" || a.Schedule_Type == "Lecture" || a.Schedule_Type == "LECTURE").Count();
+                        int? Practical = Tomorrow_Data.Where(a => a.Schedule_Type == "Practical").Count();
+
+
+                        ObservableCollection<Timetable_Summary> chartData = new ObservableCollection<Timetable_Summary>() {
+                             new Timetable_Summary("Total", Total)
+
+                        };
+                        Subject_Name_Tomorrow.Text = "Total/" + Total;
+                        pieTimetable_Summary_Tomorrow.ItemsSource = chartData;
+
+                        ObservableCollection<Timetable_Summary> chartData_1 = new ObservableCollection<Timetable_Summary>() {
+                             new Timetable_Summary("Theory", Theory)
+
+                        };
+                        Subject_Name_Tomorrow_1.Text = "Theory/" + Theory;
+                        pieTimetable_Summary_Tomorrow_1.ItemsSource = chartData_1;
+
+                        ObservableCollection<Timetable_Summary> chartData_2 = new ObservableCollection<Timetable_Summary>() {
+                             new Timetable_Summary("Practical/",Practical)
+                        };
+                        Subject_Name_Tomorrow_2.Text = "Practical/" + Practical;
+                        pieTimetable_Summary_Tomorrow_2.ItemsSource = chartData_2;
+                    }
                 }
-                var Tomorrow_Data = obj.Where(a => a.Today_Tomorrow == "Tomorrow").ToList().OrderBy(a => a.From_Time_String).ToList();
-
-                if (Tomorrow_Data.Count() > 0)
-                {
-                    var first = Tomorrow_Data.First();
-                    lblFirstLectureTomorrow.Text = "First Lecture Tomorrow," + first.Subject_Name + " at " + first.From_Time_String;
-                    lblGetTomorrowDate.Text = Tomorrow_Data.First().Date_String;
-                    int? Total = Tomorrow_Data.Count();
-
-                    int? Theory = Tomorrow_Data.Where(a => a.Schedule_Type == "Theory" || a.Schedule_Type == "Lecture" || a.Schedule_Type == "LECTURE").Count();
-                    int? Practical = Tomorrow_Data.Where(a => a.Schedule_Type == "Practical").Count();
-
-
-                    ObservableCollection<Timetable_Summary> chartData = new ObservableCollection<Timetable_Summary>() {
-                         new Timetable_Summary("Total", Total)
-
-                    };
-                    Subject_Name_Tomorrow.Text = "Total/" + Total;
-                    pieTimetable_Summary_Tomorrow.ItemsSource = chartData;
-
-                    ObservableCollection<Timetable_Summary> chartData_1 = new ObservableCollection<Timetable_Summary>() {
-                         new Timetable_Summary("Theory", Theory)
-
-                    };
-                    Subject_Name_Tomorrow_1.Text = "Theory/" + Theory;
-                    pieTimetable_Summary_Tomorrow_1.ItemsSource = chartData_1;
-
-                    ObservableCollection<Timetable_Summary> chartData_2 = new ObservableCollection<Timetable_Summary>() {
-                         new Timetable_Summary("Practical/",Practical)
-                    };
-                    Subject_Name_Tomorrow_2.Text = "Practical/" + Practical;
-                    pieTimetable_Summary_Tomorrow_2.ItemsSource = chartData_2;
-                }
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
         }
         /// <summary>

@@ -32,10 +32,17 @@ namespace ZensaVik.Views
                 AY_ID = Convert.ToInt64(Application.Current.Properties["AY_ID"]);
 
             NavigationPage.SetHasNavigationBar(this, false);
-            HttpClient Client = new HttpClient();
-            string API_Url = App.ApiUrl + "API/MobileApp_Api_ZensaVik_Meet_Student/GetLiveLEcturesToJoin?User_ID=" + User_Id + "&AY_ID=" + AY_ID;
-            List<Custom_Live_Lecture_Details> DT1 = JsonConvert.DeserializeObject<List<Custom_Live_Lecture_Details>>((await Client.GetAsync(API_Url)).Content.ReadAsStringAsync().Result).ToList();
-            LiveZensaVikMeet.ItemsSource = DT1;
+            try
+            {
+                HttpClient Client = new HttpClient();
+                string API_Url = App.ApiUrl + "API/MobileApp_Api_ZensaVik_Meet_Student/GetLiveLEcturesToJoin?User_ID=" + User_Id + "&AY_ID=" + AY_ID;
+                List<Custom_Live_Lecture_Details> DT1 = JsonConvert.DeserializeObject<List<Custom_Live_Lecture_Details>>((await Client.GetAsync(API_Url)).Content.ReadAsStringAsync().Result).ToList();
+                LiveZensaVikMeet.ItemsSource = DT1;
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
         public async void JoinZensaVikMeet(object sender, EventArgs e)
         {

@@ -51,6 +51,8 @@ namespace ZensaVik.Tests
             Assert.Contains("lblGetTodayDate: " + Shown(-1), screen);
             Assert.Contains("First Lecture Tomorrow,Science at 09:00", screen);
             Assert.Contains("chart Total=3", screen);
+            screen = app.Step("date Date " + Session.Day(10), "TimeTableInfo_Student: 0 rows");
+            Assert.Contains("lblGetTodayDate: " + Shown(10), screen);
         }
 
         [Fact]
@@ -78,6 +80,47 @@ namespace ZensaVik.Tests
             Assert.Contains("lblAttempted: 2", screen);
             Assert.Contains("lblSkipped: 1", screen);
             Assert.Contains("lblSelectedOption: Option 2\nlblSelectedAnswer: Carbon dioxide", screen);
+        }
+
+        [Fact]
+        public void OfflineTheQuizSaysItsAnswerQuestionOrSubmitFailed()
+        {
+            foreach (var button in new[] { "OptionB", "OptionC", "OptionD", "Next" })
+            {
+                using var app = Session.As("asha");
+                app.Step("tap Quiz", "QuizList: 2 rows");
+                app.Step("row QuizList 0 Start", "Question: Which gas do plants take in for photosynthesis?");
+                app.Offline();
+                Assert.Matches("Quiz_Status: .+", app.Do("tap " + button));
+                if (button == "Next")
+                    Assert.Contains("Message: Dear Student, there is an error while submitting your Quiz!", app.Do("tap Submit"));
+                app.NothingFailed();
+            }
+            using (var app = Session.As("asha"))
+            {
+                app.Step("tap Quiz", "QuizList: 2 rows");
+                app.Offline();
+                Assert.Matches("Quiz_Status: .+", app.Do("row QuizList 0 Start"));
+            }
+        }
+
+        [Fact]
+        public void OfflineTheStudentScreensSaySoAndStayOpen()
+        {
+            using var app = Session.As("asha");
+            app.Step("tap Notices", "NoticeInfo: 3 rows");
+            app.Offline();
+            Assert.Contains("alert: ERROR! | Dear User, please check your internet connection!", app.Do("date DatePicker " + Session.Day(-1)));
+            app.Do("answer OK");
+            Assert.Contains("alert: ERROR! | Dear User, the file could not be downloaded!", app.Do("row NoticeInfo 2 Download"));
+            app.Do("answer OK");
+            foreach (var item in new[] { "Notices", "Time Table", "ZensaVik Meet" })
+            {
+                Assert.Contains("alert: ERROR! | Dear User, please check your internet connection!", app.Do("tap " + item));
+                app.Do("answer OK");
+            }
+            Assert.Contains("listView_Student_Fees: 0 rows", app.Do("tap Fees"));
+            app.NothingFailed();
         }
 
         [Fact]
