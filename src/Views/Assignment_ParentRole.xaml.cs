@@ -24,13 +24,20 @@ namespace ZensaVik.Views
         /// </summary>
         public async void GetStudentList(int? User_Id, long? AY_ID)
         {
-            HttpClient client = new HttpClient();
-            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
-            List<StudentInfo> studentInfos = JsonConvert.DeserializeObject<List<StudentInfo>>(response.Content.ReadAsStringAsync().Result).ToList();
-            StudentComboList.DataSource = studentInfos.ToList();
-            if (studentInfos.Count > 0)
+            try
             {
-                StudentComboList.SelectedItem = studentInfos.First();
+                HttpClient client = new HttpClient();
+                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+                List<StudentInfo> studentInfos = JsonConvert.DeserializeObject<List<StudentInfo>>(response.Content.ReadAsStringAsync().Result).ToList();
+                StudentComboList.DataSource = studentInfos.ToList();
+                if (studentInfos.Count > 0)
+                {
+                    StudentComboList.SelectedItem = studentInfos.First();
+                }
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
         }
 
@@ -38,10 +45,17 @@ namespace ZensaVik.Views
         {
             long? Student_ID = Convert.ToInt64(StudentComboList.SelectedValue);
             long? AY_ID = Convert.ToInt64(Application.Current.Properties["AY_ID"]);
-            HttpClient httpClient = new HttpClient();
-            string Result = (await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Assignment/GetStudentAssignments?Student_ID=" + Student_ID + "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
-            List<Custom_AssignmentInfo> Custom_AssignmentInfo = JsonConvert.DeserializeObject<List<Custom_AssignmentInfo>>(Result).ToList();
-            lst_Assignments.ItemsSource = Custom_AssignmentInfo.OrderByDescending(d => d.Assignment_Date).ToList();
+            try
+            {
+                HttpClient httpClient = new HttpClient();
+                string Result = (await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Assignment/GetStudentAssignments?Student_ID=" + Student_ID + "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
+                List<Custom_AssignmentInfo> Custom_AssignmentInfo = JsonConvert.DeserializeObject<List<Custom_AssignmentInfo>>(Result).ToList();
+                lst_Assignments.ItemsSource = Custom_AssignmentInfo.OrderByDescending(d => d.Assignment_Date).ToList();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
 
         protected override bool OnBackButtonPressed()

@@ -41,22 +41,29 @@ namespace ZensaVik.Views
         /// </summary>
         public async void GetStudentList(int? User_Id, long? AY_ID)
         {
-            HttpClient client = new HttpClient(); 
-            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" +User_Id.ToString()+"&AY_ID="+AY_ID.ToString() );
-
-            var EmpleyeBioLstSource = response.Content.ReadAsStringAsync().Result;
-
-            List <StudentInfo> studentInfos = new List<StudentInfo> ();
-
-            studentInfos = (JsonConvert.DeserializeObject<List<StudentInfo>>(EmpleyeBioLstSource)).ToList ();
-
-            StudentComboList.DataSource = studentInfos.ToList();
-            
-            // With an empty list nothing is selected, and the pie and calendar keep what
-            // GetChildrenAttendanceInfo shows.
-            if (studentInfos.Count > 0)
+            try
             {
-                StudentComboList.SelectedItem = studentInfos.First();
+                HttpClient client = new HttpClient(); 
+                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" +User_Id.ToString()+"&AY_ID="+AY_ID.ToString() );
+
+                var EmpleyeBioLstSource = response.Content.ReadAsStringAsync().Result;
+
+                List <StudentInfo> studentInfos = new List<StudentInfo> ();
+
+                studentInfos = (JsonConvert.DeserializeObject<List<StudentInfo>>(EmpleyeBioLstSource)).ToList ();
+
+                StudentComboList.DataSource = studentInfos.ToList();
+            
+                // With an empty list nothing is selected, and the pie and calendar keep what
+                // GetChildrenAttendanceInfo shows.
+                if (studentInfos.Count > 0)
+                {
+                    StudentComboList.SelectedItem = studentInfos.First();
+                }
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
 
 
@@ -70,96 +77,103 @@ namespace ZensaVik.Views
 
             // SelectedValue comes from SelectedValuePath="Student_ID" in the XAML.
             long? Student_ID = Convert.ToInt64(StudentComboList.SelectedValue);
-            var client2 = new HttpClient();
-            var response2 = await client2.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + Xamarin.Forms.Application.Current.Properties["User_Id"]?.ToString() + "&AY_ID=" + Xamarin.Forms.Application.Current.Properties["AY_ID"]?.ToString() );
-            var EmpleyeBioLstSource2 = response2.Content.ReadAsStringAsync().Result;
-
-
-            
-            var client = new HttpClient();
-            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_ChildAttendance/GetStudentAttendance_Current_Month?Student_ID=" + Student_ID.ToString());
-            var EmpleyeBioLstSource = response.Content.ReadAsStringAsync().Result;
-            
-            
-            IEnumerable<custom_StudentAttendance_Stats> stats = new List<custom_StudentAttendance_Stats>();
-
-            // stats is a deferred query, so it is re-evaluated for the count loop and again for
-            // the calendar loop. It keeps only rows for the chosen Student_ID.
-            stats = (JsonConvert.DeserializeObject<List<custom_StudentAttendance_Stats>>(EmpleyeBioLstSource)).ToList().Where
-                (a=>a.Student_ID == Student_ID);
-            List <Student_Attendance_Count> counts = new List<Student_Attendance_Count>();
-
-            // A fresh collection here keeps earlier children's counts out of the pie.
-            MonthlyAttendance = new ObservableCollection<ChartDataPoint>();
-            
-            this.StudentAttendancePieView.ItemsSource = null;
-
-            // This counts one slice per distinct Status. For example, rows PRESENT, PRESENT,
-            // ABSENT give PRESENT=2 and ABSENT=1. Status matching is exact and case-sensitive.
-            foreach (var item in stats)
+            try
             {
-                if (counts.Where(a=>a.Status == item.Status).Count () == 0)
+                var client2 = new HttpClient();
+                var response2 = await client2.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + Xamarin.Forms.Application.Current.Properties["User_Id"]?.ToString() + "&AY_ID=" + Xamarin.Forms.Application.Current.Properties["AY_ID"]?.ToString() );
+                var EmpleyeBioLstSource2 = response2.Content.ReadAsStringAsync().Result;
+
+
+            
+                var client = new HttpClient();
+                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_ChildAttendance/GetStudentAttendance_Current_Month?Student_ID=" + Student_ID.ToString());
+                var EmpleyeBioLstSource = response.Content.ReadAsStringAsync().Result;
+            
+            
+                IEnumerable<custom_StudentAttendance_Stats> stats = new List<custom_StudentAttendance_Stats>();
+
+                // stats is a deferred query, so it is re-evaluated for the count loop and again for
+                // the calendar loop. It keeps only rows for the chosen Student_ID.
+                stats = (JsonConvert.DeserializeObject<List<custom_StudentAttendance_Stats>>(EmpleyeBioLstSource)).ToList().Where
+                    (a=>a.Student_ID == Student_ID);
+                List <Student_Attendance_Count> counts = new List<Student_Attendance_Count>();
+
+                // A fresh collection here keeps earlier children's counts out of the pie.
+                MonthlyAttendance = new ObservableCollection<ChartDataPoint>();
+            
+                this.StudentAttendancePieView.ItemsSource = null;
+
+                // This counts one slice per distinct Status. For example, rows PRESENT, PRESENT,
+                // ABSENT give PRESENT=2 and ABSENT=1. Status matching is exact and case-sensitive.
+                foreach (var item in stats)
                 {
-                    counts.Add(new Student_Attendance_Count()
+                    if (counts.Where(a=>a.Status == item.Status).Count () == 0)
                     {
-                        Status = item.Status,
-                        Count = 1
-                    });
+                        counts.Add(new Student_Attendance_Count()
+                        {
+                            Status = item.Status,
+                            Count = 1
+                        });
+                    }
+                    else
+                    {
+                        counts.Where(a => a.Status == item.Status).First().Count = counts.Where(a=>a.Status == item.Status).First().Count + 1;
+                    }
                 }
-                else
-                {
-                    counts.Where(a => a.Status == item.Status).First().Count = counts.Where(a=>a.Status == item.Status).First().Count + 1;
-                }
-            }
 
-            foreach (var item in counts)
+                foreach (var item in counts)
+                {
+                    MonthlyAttendance.Add(new ChartDataPoint(item.Status, item.Count));
+                }
+
+                this.StudentAttendancePieView.ItemsSource = MonthlyAttendance;
+                SudentAttendanceCaledarStatusList = new CalendarEventCollection();
+                SudentAttendanceCaledar.DataSource = null;
+                // Rows with Is_Exception true are counted in the pie but get no calendar marker.
+                foreach (var Item in stats.Where(a => a.Is_Exception == false || a.Is_Exception == null))
+                {
+                    CalendarInlineEvent newEvent = new CalendarInlineEvent();
+
+                    // With no From_Time the event starts at Attendance_Date and EndTime is left unset.
+                    if (Item.From_Time != null)
+                    {
+                        newEvent.StartTime = Convert.ToDateTime(Item.From_Time);
+                    }
+                    else
+                    {
+                        newEvent.StartTime = Convert.ToDateTime(Item.Attendance_Date);
+
+                    }
+                    if (Item.From_Time != null)
+                    {
+                        newEvent.EndTime = Convert.ToDateTime(Item.To_Time);
+                    }
+                    newEvent.Subject = Item.Status;
+                    // Only the exact strings "PRESENT" and "ABSENT" get green and red. Every other
+                    // status is shown in Fuchsia.
+                    if (Item.Status == "PRESENT")
+                    {
+                        newEvent.Color = Xamarin.Forms.Color.Green;
+                    }
+                    else if (Item.Status == "ABSENT")
+                    {
+                        newEvent.Color = Xamarin.Forms.Color.Red;
+                    }
+                    else
+                    {
+                        newEvent.Color = Xamarin.Forms.Color.Fuchsia;
+                    }
+                    SudentAttendanceCaledarStatusList.Add(newEvent);
+                }
+
+                // Clearing DataSource before reassigning makes the calendar take the new collection.
+                SudentAttendanceCaledar.DataSource = null;
+                SudentAttendanceCaledar.DataSource = SudentAttendanceCaledarStatusList;
+            }
+            catch (Exception)
             {
-                MonthlyAttendance.Add(new ChartDataPoint(item.Status, item.Count));
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
-
-            this.StudentAttendancePieView.ItemsSource = MonthlyAttendance;
-            SudentAttendanceCaledarStatusList = new CalendarEventCollection();
-            SudentAttendanceCaledar.DataSource = null;
-            // Rows with Is_Exception true are counted in the pie but get no calendar marker.
-            foreach (var Item in stats.Where(a => a.Is_Exception == false || a.Is_Exception == null))
-            {
-                CalendarInlineEvent newEvent = new CalendarInlineEvent();
-
-                // With no From_Time the event starts at Attendance_Date and EndTime is left unset.
-                if (Item.From_Time != null)
-                {
-                    newEvent.StartTime = Convert.ToDateTime(Item.From_Time);
-                }
-                else
-                {
-                    newEvent.StartTime = Convert.ToDateTime(Item.Attendance_Date);
-
-                }
-                if (Item.From_Time != null)
-                {
-                    newEvent.EndTime = Convert.ToDateTime(Item.To_Time);
-                }
-                newEvent.Subject = Item.Status;
-                // Only the exact strings "PRESENT" and "ABSENT" get green and red. Every other
-                // status is shown in Fuchsia.
-                if (Item.Status == "PRESENT")
-                {
-                    newEvent.Color = Xamarin.Forms.Color.Green;
-                }
-                else if (Item.Status == "ABSENT")
-                {
-                    newEvent.Color = Xamarin.Forms.Color.Red;
-                }
-                else
-                {
-                    newEvent.Color = Xamarin.Forms.Color.Fuchsia;
-                }
-                SudentAttendanceCaledarStatusList.Add(newEvent);
-            }
-
-            // Clearing DataSource before reassigning makes the calendar take the new collection.
-            SudentAttendanceCaledar.DataSource = null;
-            SudentAttendanceCaledar.DataSource = SudentAttendanceCaledarStatusList;
 
 
         }
@@ -171,69 +185,76 @@ namespace ZensaVik.Views
         /// </summary>
         public async void GetChildrenAttendanceInfo(int? User_Id, long? AY_ID, long? Student_ID)
         {
-            if (Student_ID == null)
+            try
             {
-                HttpClient client2 = new HttpClient();
-                var response2 = await client2.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id.ToString() + "&AY_ID=" + AY_ID.ToString());
-                var EmpleyeBioLstSource2 = response2.Content.ReadAsStringAsync().Result;
-
-                List<StudentInfo> studentInfos = new List<StudentInfo>();
-
-                studentInfos = (JsonConvert.DeserializeObject<List<StudentInfo>>(EmpleyeBioLstSource2)).ToList();
-
-                // The check only requires one non-exception child, yet First() can pick an
-                // exception row. With no match, Student_ID stays null and the request sends an
-                // empty Student_ID.
-                if (studentInfos.Where(a => a.Is_Exception != true).Count() > 0)
+                if (Student_ID == null)
                 {
-                    Student_ID = studentInfos.First().Student_ID;
-                }
+                    HttpClient client2 = new HttpClient();
+                    var response2 = await client2.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id.ToString() + "&AY_ID=" + AY_ID.ToString());
+                    var EmpleyeBioLstSource2 = response2.Content.ReadAsStringAsync().Result;
+
+                    List<StudentInfo> studentInfos = new List<StudentInfo>();
+
+                    studentInfos = (JsonConvert.DeserializeObject<List<StudentInfo>>(EmpleyeBioLstSource2)).ToList();
+
+                    // The check only requires one non-exception child, yet First() can pick an
+                    // exception row. With no match, Student_ID stays null and the request sends an
+                    // empty Student_ID.
+                    if (studentInfos.Where(a => a.Is_Exception != true).Count() > 0)
+                    {
+                        Student_ID = studentInfos.First().Student_ID;
+                    }
 
                 
-            }
+                }
 
-            Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
+                Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
 
             
-            var client = new HttpClient();
-            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_ChildAttendance/GetStudentAttendance_Current_Month?Student_ID=" + Student_ID.ToString());
-            var EmpleyeBioLstSource = response.Content.ReadAsStringAsync().Result;
+                var client = new HttpClient();
+                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_ChildAttendance/GetStudentAttendance_Current_Month?Student_ID=" + Student_ID.ToString());
+                var EmpleyeBioLstSource = response.Content.ReadAsStringAsync().Result;
             
 
-            IEnumerable<custom_StudentAttendance_Stats> stats = new List<custom_StudentAttendance_Stats>();
+                IEnumerable<custom_StudentAttendance_Stats> stats = new List<custom_StudentAttendance_Stats>();
 
-            stats = (JsonConvert.DeserializeObject<List<custom_StudentAttendance_Stats>>(EmpleyeBioLstSource)).ToList().Where
-            (a => a.Student_ID == Student_ID);
+                stats = (JsonConvert.DeserializeObject<List<custom_StudentAttendance_Stats>>(EmpleyeBioLstSource)).ToList().Where
+                (a => a.Student_ID == Student_ID);
 
-            List<Student_Attendance_Count> counts = new List<Student_Attendance_Count>();
+                List<Student_Attendance_Count> counts = new List<Student_Attendance_Count>();
            
-            foreach (var item in stats)
-            {
-                if (counts.Where(a => a.Status == item.Status).Count() == 0)
+                foreach (var item in stats)
                 {
-                    counts.Add(new Student_Attendance_Count()
+                    if (counts.Where(a => a.Status == item.Status).Count() == 0)
                     {
-                        Status = item.Status,
-                        Count = 1
-                    });
+                        counts.Add(new Student_Attendance_Count()
+                        {
+                            Status = item.Status,
+                            Count = 1
+                        });
+                    }
+                    else
+                    {
+                        counts.Where(a => a.Status == item.Status).First().Count = counts.Where(a => a.Status == item.Status).First().Count + 1;
+                    }
                 }
-                else
+
+                // A fresh collection here too: when CheckStudentAttendance has answered first, appending
+                // to its collection would count each status twice.
+                MonthlyAttendance = new ObservableCollection<ChartDataPoint>();
+                foreach (var item in counts)
                 {
-                    counts.Where(a => a.Status == item.Status).First().Count = counts.Where(a => a.Status == item.Status).First().Count + 1;
+                    MonthlyAttendance.Add(new ChartDataPoint(item.Status, item.Count));
                 }
-            }
 
-            // A fresh collection here too: when CheckStudentAttendance has answered first, appending
-            // to its collection would count each status twice.
-            MonthlyAttendance = new ObservableCollection<ChartDataPoint>();
-            foreach (var item in counts)
+                // Resetting to null first makes the pie series pick up the updated collection.
+                this.StudentAttendancePieView.ItemsSource = null;
+                this.StudentAttendancePieView.ItemsSource = MonthlyAttendance;
+            }
+            catch (Exception)
             {
-                MonthlyAttendance.Add(new ChartDataPoint(item.Status, item.Count));
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
-
-            // Resetting to null first makes the pie series pick up the updated collection.
-            this.StudentAttendancePieView.ItemsSource = null;
-            this.StudentAttendancePieView.ItemsSource = MonthlyAttendance;
         }
 
         /// <summary>

@@ -37,18 +37,25 @@ namespace ZensaVik.Views
             {
                 AY_ID = Convert.ToInt64(Application.Current.Properties["AY_ID"]);
             }
-            HttpClient client = new HttpClient();
-            var result = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Examination/GetResult_ParentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
-            string content = result.Content.ReadAsStringAsync().Result;
-            List<Custom_Examination_Result_Display_Settings> examresult = new List<Custom_Examination_Result_Display_Settings>();
-            examresult = JsonConvert.DeserializeObject<List<Custom_Examination_Result_Display_Settings>>(content).ToList();
-            Result.Text = "Results";
-            ResultParentRole.ItemsSource = examresult;
-            // The academic year caption comes from the first row only. An empty list keeps the
-            // plain "Results" heading.
-            if (examresult.Count() > 0)
+            try
             {
-                Result.Text = "Results " + examresult.First().Academic_Year_Caption;
+                HttpClient client = new HttpClient();
+                var result = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Examination/GetResult_ParentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+                string content = result.Content.ReadAsStringAsync().Result;
+                List<Custom_Examination_Result_Display_Settings> examresult = new List<Custom_Examination_Result_Display_Settings>();
+                examresult = JsonConvert.DeserializeObject<List<Custom_Examination_Result_Display_Settings>>(content).ToList();
+                Result.Text = "Results";
+                ResultParentRole.ItemsSource = examresult;
+                // The academic year caption comes from the first row only. An empty list keeps the
+                // plain "Results" heading.
+                if (examresult.Count() > 0)
+                {
+                    Result.Text = "Results " + examresult.First().Academic_Year_Caption;
+                }
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
         }
         public async void DownloadClicked(object sender, EventArgs e)

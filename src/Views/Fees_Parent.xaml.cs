@@ -28,57 +28,64 @@ namespace ZensaVik.Views
         {
             // With no child given, the first child returned for the user is used, so the timeline
             // matches the child the combo box selects first.
-            if (Student_ID == null)
+            try
             {
-                var client = new HttpClient();
-                // This call reads User_Id and AY_ID from Application.Properties instead of the
-                // parameters, so the stored keys must be present even when the parameters are
-                // passed.
-                var responseString = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["User_Id"]) + "&AY_ID=" + Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["AY_ID"]));
-                var result = responseString.Content.ReadAsStringAsync().Result;
-
-                List<StudentInfo> Information = new List<StudentInfo>();
-
-                Information = JsonConvert.DeserializeObject<List<StudentInfo>>(result).ToList();
-                if (Information.Count() > 0)
+                if (Student_ID == null)
                 {
-                    Student_ID = Information.First().Student_ID;
+                    var client = new HttpClient();
+                    // This call reads User_Id and AY_ID from Application.Properties instead of the
+                    // parameters, so the stored keys must be present even when the parameters are
+                    // passed.
+                    var responseString = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["User_Id"]) + "&AY_ID=" + Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["AY_ID"]));
+                    var result = responseString.Content.ReadAsStringAsync().Result;
+
+                    List<StudentInfo> Information = new List<StudentInfo>();
+
+                    Information = JsonConvert.DeserializeObject<List<StudentInfo>>(result).ToList();
+                    if (Information.Count() > 0)
+                    {
+                        Student_ID = Information.First().Student_ID;
+                    }
+
                 }
 
+                NavigationPage.SetHasNavigationBar(this, false);
+                var httpclient = new HttpClient();
+                // The service returns payments for all of the user's children. Filtering by Student_ID
+                // happens on the client after download.
+                var _responseString = await httpclient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+                var results = _responseString.Content.ReadAsStringAsync().Result;
+
+                List<Custom_Student_FeesPayment_History> CPD = new List<Custom_Student_FeesPayment_History>();
+
+                decimal? Balance = 0;
+                decimal? Total_Paid_Till_Date = 0;
+                string klm = "";
+                {
+                    CPD = JsonConvert.DeserializeObject<List<Custom_Student_FeesPayment_History>>(results).ToList().Where(a => a.Student_ID == Student_ID).OrderByDescending(d => d.Date).ToList();
+
+                    FeesDateCV.ItemsSource = CPD;
+
+                    if (CPD.Count > 0)
+                    {
+                        // The header shows the stored running total from the newest payment, not a sum
+                        // of Total_Paid over the rows. If the list is empty, the labels keep their
+                        // XAML defaults, "₹0.00" and "--".
+                        Total_Paid_Till_Date = CPD.FirstOrDefault().Total_Paid_Till_Date;
+                        // The format "#,0.#0" always gives two decimals with group separators, e.g.
+                        // 12500.5 becomes "₹12,500.50".
+                        Fees_Paid_Till_Date.Text = Convert.ToString(string.Format("₹{0:#,0.#0}", Total_Paid_Till_Date));
+
+                        Balance = CPD.FirstOrDefault().Balance;
+                        klm = Convert.ToString(string.Format("₹{0:#,0.#0}", Balance));
+                        TotalBalance.Text = klm;
+
+                    }
+                }
             }
-
-            NavigationPage.SetHasNavigationBar(this, false);
-            var httpclient = new HttpClient();
-            // The service returns payments for all of the user's children. Filtering by Student_ID
-            // happens on the client after download.
-            var _responseString = await httpclient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
-            var results = _responseString.Content.ReadAsStringAsync().Result;
-
-            List<Custom_Student_FeesPayment_History> CPD = new List<Custom_Student_FeesPayment_History>();
-
-            decimal? Balance = 0;
-            decimal? Total_Paid_Till_Date = 0;
-            string klm = "";
+            catch (Exception)
             {
-                CPD = JsonConvert.DeserializeObject<List<Custom_Student_FeesPayment_History>>(results).ToList().Where(a => a.Student_ID == Student_ID).OrderByDescending(d => d.Date).ToList();
-
-                FeesDateCV.ItemsSource = CPD;
-
-                if (CPD.Count > 0)
-                {
-                    // The header shows the stored running total from the newest payment, not a sum
-                    // of Total_Paid over the rows. If the list is empty, the labels keep their
-                    // XAML defaults, "₹0.00" and "--".
-                    Total_Paid_Till_Date = CPD.FirstOrDefault().Total_Paid_Till_Date;
-                    // The format "#,0.#0" always gives two decimals with group separators, e.g.
-                    // 12500.5 becomes "₹12,500.50".
-                    Fees_Paid_Till_Date.Text = Convert.ToString(string.Format("₹{0:#,0.#0}", Total_Paid_Till_Date));
-
-                    Balance = CPD.FirstOrDefault().Balance;
-                    klm = Convert.ToString(string.Format("₹{0:#,0.#0}", Balance));
-                    TotalBalance.Text = klm;
-
-                }
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
         }
         public async void GetFeesSummary(object sender, Syncfusion.XForms.ComboBox.SelectionChangedEventArgs e)
@@ -101,31 +108,38 @@ namespace ZensaVik.Views
 
 
             NavigationPage.SetHasNavigationBar(this, false);
-            var httpclient = new HttpClient();
-            var _responseString = await httpclient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
-            var results = _responseString.Content.ReadAsStringAsync().Result;
-
-            List<Custom_Student_FeesPayment_History> CPD = new List<Custom_Student_FeesPayment_History>();
-
-            decimal? Balance = 0;
-            decimal? Total_Paid_Till_Date = 0;
-            string klm = "";
+            try
             {
+                var httpclient = new HttpClient();
+                var _responseString = await httpclient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+                var results = _responseString.Content.ReadAsStringAsync().Result;
 
-                CPD = JsonConvert.DeserializeObject<List<Custom_Student_FeesPayment_History>>(results).ToList().Where(a => a.Student_ID == Student_ID).OrderByDescending(d => d.Date).ToList();
+                List<Custom_Student_FeesPayment_History> CPD = new List<Custom_Student_FeesPayment_History>();
 
-                FeesDateCV.ItemsSource = CPD;
-
-                if (CPD.Count > 0)
+                decimal? Balance = 0;
+                decimal? Total_Paid_Till_Date = 0;
+                string klm = "";
                 {
-                    Total_Paid_Till_Date = CPD.FirstOrDefault().Total_Paid_Till_Date;
-                    Fees_Paid_Till_Date.Text = Convert.ToString(string.Format("₹{0:#,0.#0}", Total_Paid_Till_Date));
 
-                    Balance = CPD.FirstOrDefault().Balance;
-                    klm = Convert.ToString(string.Format("₹{0:#,0.#0}", Balance));
-                    TotalBalance.Text = klm;
+                    CPD = JsonConvert.DeserializeObject<List<Custom_Student_FeesPayment_History>>(results).ToList().Where(a => a.Student_ID == Student_ID).OrderByDescending(d => d.Date).ToList();
 
+                    FeesDateCV.ItemsSource = CPD;
+
+                    if (CPD.Count > 0)
+                    {
+                        Total_Paid_Till_Date = CPD.FirstOrDefault().Total_Paid_Till_Date;
+                        Fees_Paid_Till_Date.Text = Convert.ToString(string.Format("₹{0:#,0.#0}", Total_Paid_Till_Date));
+
+                        Balance = CPD.FirstOrDefault().Balance;
+                        klm = Convert.ToString(string.Format("₹{0:#,0.#0}", Balance));
+                        TotalBalance.Text = klm;
+
+                    }
                 }
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
         }
 
@@ -139,16 +153,23 @@ namespace ZensaVik.Views
             {
                 User_Id = Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["User_Id"]);
             }
-            var client = new HttpClient();
-            var responseString = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
-            var result = responseString.Content.ReadAsStringAsync().Result;
+            try
+            {
+                var client = new HttpClient();
+                var responseString = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+                var result = responseString.Content.ReadAsStringAsync().Result;
 
-            List<StudentInfo> Information = new List<StudentInfo>();
+                List<StudentInfo> Information = new List<StudentInfo>();
 
-            Information = JsonConvert.DeserializeObject<List<StudentInfo>>(result).ToList();
-            StudentComboList.DataSource = Information.ToList();
-            // Setting the first child here also triggers GetFeesSummary through SelectionChanged.
-            StudentComboList.SelectedItem = Information.FirstOrDefault();
+                Information = JsonConvert.DeserializeObject<List<StudentInfo>>(result).ToList();
+                StudentComboList.DataSource = Information.ToList();
+                // Setting the first child here also triggers GetFeesSummary through SelectionChanged.
+                StudentComboList.SelectedItem = Information.FirstOrDefault();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
         /// <summary>
         /// Back opens the Modules page for the stored role as a modal page. Returning true cancels

@@ -25,58 +25,65 @@ namespace ZensaVik.Views
 
         /// <summary>
         /// async void: the constructor cannot await this, so the page appears before the list is
-        /// filled, and an exception thrown here is not returned to a caller.
+        /// filled, and an exception thrown here is not returned to a caller: it is caught here.
         /// </summary>
         public async void GetNoticeInfo(long? Role_ID , long? Inst_ID)
         {
             NavigationPage.SetHasNavigationBar(this, false);
-            var client = new HttpClient();
-            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id="+ Application.Current.Properties["User_Id"] +"&AY_ID="+ Application.Current.Properties["AY_ID"] + "");
-            var responseFormApi = response.Content.ReadAsStringAsync().Result;
-
-            List<CustomNotices> NoticeData = new List<CustomNotices>();
-            List<CustomNotices> RecentNotices = JsonConvert.DeserializeObject<List<CustomNotices>>(responseFormApi).ToList();
-
-            var NoticeFiles = new List<NoticeFiles>();
-            // A null Is_Exception counts like false, so only records flagged true are skipped. The
-            // list still binds every record, flagged ones included.
-            foreach (var a in RecentNotices.Where(a => a.Is_Exception == false || a.Is_Exception == null))
+            try
             {
-                try
+                var client = new HttpClient();
+                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id="+ Application.Current.Properties["User_Id"] +"&AY_ID="+ Application.Current.Properties["AY_ID"] + "");
+                var responseFormApi = response.Content.ReadAsStringAsync().Result;
+
+                List<CustomNotices> NoticeData = new List<CustomNotices>();
+                List<CustomNotices> RecentNotices = JsonConvert.DeserializeObject<List<CustomNotices>>(responseFormApi).ToList();
+
+                var NoticeFiles = new List<NoticeFiles>();
+                // A null Is_Exception counts like false, so only records flagged true are skipped. The
+                // list still binds every record, flagged ones included.
+                foreach (var a in RecentNotices.Where(a => a.Is_Exception == false || a.Is_Exception == null))
                 {
-                    String dt = Convert.ToDateTime(a.Notice_Issue_Date).ToLongDateString();
-                    a.Notice_Issue_DateString = dt;
-                    // When NoticeFiles is null, the Count call below throws, the empty catch
-                    // swallows it, and the "NO FILE!" text set here stays.
-                    if (a.NoticeFiles == null)
+                    try
                     {
-                        a.Download_Text = "NO FILE!";
+                        String dt = Convert.ToDateTime(a.Notice_Issue_Date).ToLongDateString();
+                        a.Notice_Issue_DateString = dt;
+                        // When NoticeFiles is null, the Count call below throws, the empty catch
+                        // swallows it, and the "NO FILE!" text set here stays.
+                        if (a.NoticeFiles == null)
+                        {
+                            a.Download_Text = "NO FILE!";
+                        }
+                        // With an empty, non-null list neither branch runs, so Download_Text keeps its
+                        // deserialized value.
+                        if (a.NoticeFiles.Count() > 0)
+                        {
+                            a.Download_Text = "Download " + a.NoticeFiles.Count() + " file(s)";
+                        }
+                        foreach (var b in a.NoticeFiles)
+                        {
+                            NoticeFiles.Add(new NoticeFiles { Notice_File_ID = b.Notice_File_ID, Notice_ID = b.Notice_ID, Upload_File = b.Upload_File, Upload_File_Path = b.Upload_File_Path, Notice_Title = a.Notice_Title });
+                        }
                     }
-                    // With an empty, non-null list neither branch runs, so Download_Text keeps its
-                    // deserialized value.
-                    if (a.NoticeFiles.Count() > 0)
+                    catch (Exception e)
                     {
-                        a.Download_Text = "Download " + a.NoticeFiles.Count() + " file(s)";
-                    }
-                    foreach (var b in a.NoticeFiles)
-                    {
-                        NoticeFiles.Add(new NoticeFiles { Notice_File_ID = b.Notice_File_ID, Notice_ID = b.Notice_ID, Upload_File = b.Upload_File, Upload_File_Path = b.Upload_File_Path, Notice_Title = a.Notice_Title });
                     }
                 }
-                catch (Exception e)
+                // With 101 or more notices, only the first 100 are shown. With 100 or fewer, all are
+                // shown.
+                if (RecentNotices.Count() > 100)
                 {
+                    NoticeInfo.ItemsSource = RecentNotices.Take(100).ToList();
                 }
+                else
+                {
+                    NoticeInfo.ItemsSource = RecentNotices;
+                }            
             }
-            // With 101 or more notices, only the first 10 are shown. With 100 or fewer, all are
-            // shown.
-            if (RecentNotices.Count() > 100)
+            catch (Exception)
             {
-                NoticeInfo.ItemsSource = RecentNotices.Take(10).ToList();
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
-            else
-            {
-                NoticeInfo.ItemsSource = RecentNotices;
-            }            
         }
 
         public async void DownloadClicked(object sender, EventArgs e)
@@ -97,37 +104,44 @@ namespace ZensaVik.Views
             else
             {
                 Int64? Notice_ID = Convert.ToInt64(btn.CommandParameter);
-                var client = new HttpClient();
-                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id="+ Application.Current.Properties["User_Id"] + "&AY_ID=" + Application.Current.Properties["AY_ID"] + "");
-                var responseFormApi = response.Content.ReadAsStringAsync().Result;
-
-                List<CustomNotices> NoticeData = new List<CustomNotices>();
-                // The full notice list is fetched again and filtered by the Notice_ID that came
-                // from the button's CommandParameter.
-                List<CustomNotices> RecentNotices = JsonConvert.DeserializeObject<List<CustomNotices>>(responseFormApi).ToList().Where(a => a.Notice_ID == Notice_ID).ToList();
-
-                var NoticeFiles = new List<NoticeFiles>();
-                foreach (var a in RecentNotices.Where(a => a.Is_Exception == false || a.Is_Exception == null))
+                try
                 {
-                    try
+                    var client = new HttpClient();
+                    var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id="+ Application.Current.Properties["User_Id"] + "&AY_ID=" + Application.Current.Properties["AY_ID"] + "");
+                    var responseFormApi = response.Content.ReadAsStringAsync().Result;
+
+                    List<CustomNotices> NoticeData = new List<CustomNotices>();
+                    // The full notice list is fetched again and filtered by the Notice_ID that came
+                    // from the button's CommandParameter.
+                    List<CustomNotices> RecentNotices = JsonConvert.DeserializeObject<List<CustomNotices>>(responseFormApi).ToList().Where(a => a.Notice_ID == Notice_ID).ToList();
+
+                    var NoticeFiles = new List<NoticeFiles>();
+                    foreach (var a in RecentNotices.Where(a => a.Is_Exception == false || a.Is_Exception == null))
                     {
-                        String dt = Convert.ToDateTime(a.Notice_Issue_Date).ToLongDateString();
-                        a.Notice_Issue_DateString = dt;
-                        foreach (var b in a.NoticeFiles)
+                        try
                         {
-                            NoticeFiles.Add(new NoticeFiles { Notice_File_ID = b.Notice_File_ID, Notice_ID = b.Notice_ID, Upload_File = b.Upload_File, Upload_File_Path = b.Upload_File_Path, Notice_Title = a.Notice_Title });
+                            String dt = Convert.ToDateTime(a.Notice_Issue_Date).ToLongDateString();
+                            a.Notice_Issue_DateString = dt;
+                            foreach (var b in a.NoticeFiles)
+                            {
+                                NoticeFiles.Add(new NoticeFiles { Notice_File_ID = b.Notice_File_ID, Notice_ID = b.Notice_ID, Upload_File = b.Upload_File, Upload_File_Path = b.Upload_File_Path, Notice_Title = a.Notice_Title });
+                            }
+                        }
+                        catch (Exception ex)
+                        {
                         }
                     }
-                    catch (Exception ex)
+
+                    // Each file with a path opens in its own external viewer, so a notice with 3 files
+                    // opens 3 URIs.
+                    foreach (var b in NoticeFiles.Where(a => a.Upload_File_Path != null))
                     {
+                        Device.OpenUri(new Uri(b.Upload_File_Path));
                     }
                 }
-
-                // Each file with a path opens in its own external viewer, so a notice with 3 files
-                // opens 3 URIs.
-                foreach (var b in NoticeFiles.Where(a => a.Upload_File_Path != null))
+                catch (Exception)
                 {
-                    Device.OpenUri(new Uri(b.Upload_File_Path));
+                    await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
                 }
 
             }

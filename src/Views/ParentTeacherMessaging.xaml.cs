@@ -20,16 +20,23 @@ namespace ZensaVik.Views
         }
         public async void GetStudentList(int? User_Id, long? AY_ID)
         {
-            HttpClient client = new HttpClient();
-            var GetStudent = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id.ToString() + "&AY_ID=" + AY_ID.ToString());
-            string serStudent = GetStudent.Content.ReadAsStringAsync().Result;
+            try
+            {
+                HttpClient client = new HttpClient();
+                var GetStudent = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id.ToString() + "&AY_ID=" + AY_ID.ToString());
+                string serStudent = GetStudent.Content.ReadAsStringAsync().Result;
 
-            List<StudentInfo> StudList = new List<StudentInfo>();
-            var StudentListDeserialize = JsonConvert.DeserializeObject<List<StudentInfo>>(serStudent);
-            StudList = StudentListDeserialize.ToList();
+                List<StudentInfo> StudList = new List<StudentInfo>();
+                var StudentListDeserialize = JsonConvert.DeserializeObject<List<StudentInfo>>(serStudent);
+                StudList = StudentListDeserialize.ToList();
 
-            StudentComboList.DataSource = StudList.ToList();
-            StudentComboList.SelectedItem = StudList.First();
+                StudentComboList.DataSource = StudList.ToList();
+                StudentComboList.SelectedItem = StudList.FirstOrDefault();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
 
         public async void GetClassCoordinator(object sender, Syncfusion.XForms.ComboBox.SelectionChangedEventArgs e)
@@ -108,26 +115,33 @@ namespace ZensaVik.Views
             long? Employee_ID = Convert.ToInt64(ClasCoordinatorComboList.SelectedValue);
             string Topic = Application.Current.Properties["User_Id"].ToString();
 
-            HttpClient client = new HttpClient();
-            var ChatMessageCheck = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_ParentTeacherMessaging/SendParentTeacherMessage_fromParent?Allocation_ID=" + Allocation_ID
-                                                                        + "&Employee_ID=" + Employee_ID
-                                                                        + "&From_User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"]).ToString()
-                                                                        + "&Message=" + Uri.EscapeDataString(Message.Text ?? "") + "&Topic="+ Topic);
-
-            string serPTMChat = ChatMessageCheck.Content.ReadAsStringAsync().Result;
-
-            List<CustomStatus> StatusList = new List<CustomStatus>();
-            var StatusDeserialize = JsonConvert.DeserializeObject<List<CustomStatus>>(serPTMChat);
-            StatusList = StatusDeserialize.ToList();
-
-            if (StatusList.Where(a => a.Status == "Message Sent").Count() == 1)
+            try
             {
-                Message.Text = "";
+                HttpClient client = new HttpClient();
+                var ChatMessageCheck = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_ParentTeacherMessaging/SendParentTeacherMessage_fromParent?Allocation_ID=" + Allocation_ID
+                                                                            + "&Employee_ID=" + Employee_ID
+                                                                            + "&From_User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"]).ToString()
+                                                                            + "&Message=" + Uri.EscapeDataString(Message.Text ?? "") + "&Topic="+ Topic);
+
+                string serPTMChat = ChatMessageCheck.Content.ReadAsStringAsync().Result;
+
+                List<CustomStatus> StatusList = new List<CustomStatus>();
+                var StatusDeserialize = JsonConvert.DeserializeObject<List<CustomStatus>>(serPTMChat);
+                StatusList = StatusDeserialize.ToList();
+
+                if (StatusList.Where(a => a.Status == "Message Sent").Count() == 1)
+                {
+                    Message.Text = "";
                
+                }
+                else if (StatusList.Where(a => a.Status == "Status Saved").Count() == 1)
+                {
+                    Message.Text = "";
+                }
             }
-            else if (StatusList.Where(a => a.Status == "Status Saved").Count() == 1)
+            catch (Exception)
             {
-                Message.Text = "";
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
             try
             {

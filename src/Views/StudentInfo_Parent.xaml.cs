@@ -27,47 +27,54 @@ namespace ZensaVik.Views
 		public async void GetChildrenInfo(int? User_Id, long? AY_ID)
         {
 
-            HttpClient http = new HttpClient();
-          
-            var uri = new Uri(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
-            var response = await http.GetAsync(uri);
-            var JsonString = response.Content.ReadAsStringAsync().Result;
-            // Rows with Is_Exception true are dropped; false or null are both kept. An empty JSON
-            // array gives an empty list and a blank page.
-            var Data = JsonConvert.DeserializeObject<List<StudentInfo>>(JsonString).ToList().Where(a => a.Is_Exception == false || a.Is_Exception == null);
-            var _StudentInfo = new List<StudentInfo>();
-            var BirthDate = "";
-            foreach (var item in Data)
+            try
             {
-                // Reset for each child so one child's date never carries over to the next child
-                // that has no DOB.
-                BirthDate = "";
-                if (item.DOB != null)
+                HttpClient http = new HttpClient();
+          
+                var uri = new Uri(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+                var response = await http.GetAsync(uri);
+                var JsonString = response.Content.ReadAsStringAsync().Result;
+                // Rows with Is_Exception true are dropped; false or null are both kept. An empty JSON
+                // array gives an empty list and a blank page.
+                var Data = JsonConvert.DeserializeObject<List<StudentInfo>>(JsonString).ToList().Where(a => a.Is_Exception == false || a.Is_Exception == null);
+                var _StudentInfo = new List<StudentInfo>();
+                var BirthDate = "";
+                foreach (var item in Data)
                 {
-                    // DOB is turned into a long date string here so the XAML label can bind to
-                    // BirthDate as plain text; a null DOB leaves it blank.
-                    BirthDate = Convert.ToDateTime(item.DOB).ToLongDateString();
+                    // Reset for each child so one child's date never carries over to the next child
+                    // that has no DOB.
+                    BirthDate = "";
+                    if (item.DOB != null)
+                    {
+                        // DOB is turned into a long date string here so the XAML label can bind to
+                        // BirthDate as plain text; a null DOB leaves it blank.
+                        BirthDate = Convert.ToDateTime(item.DOB).ToLongDateString();
+                    }
+
+                    _StudentInfo.Add(new Models.StudentInfo
+                    {
+                        Student_ID = item.Student_ID,
+                        Allocation_ID = item.Allocation_ID,
+                        Class_ID = item.Class_ID,
+                        Class_Name = item.Class_Name,
+                        Roll_No = item.Roll_No,
+                        Student_Name = item.Student_Name,
+                        GR_No = item.GR_No,
+                        Is_Exception = item.Is_Exception,
+                        Mobile_No = item.Mobile_No,
+                        Email_ID = item.Email_ID,
+                        DOB = item.DOB,
+                        Photo_Path = item.Photo_Path,
+                        BirthDate = BirthDate
+                    });
+
                 }
-
-                _StudentInfo.Add(new Models.StudentInfo
-                {
-                    Student_ID = item.Student_ID,
-                    Allocation_ID = item.Allocation_ID,
-                    Class_ID = item.Class_ID,
-                    Class_Name = item.Class_Name,
-                    Roll_No = item.Roll_No,
-                    Student_Name = item.Student_Name,
-                    GR_No = item.GR_No,
-                    Is_Exception = item.Is_Exception,
-                    Mobile_No = item.Mobile_No,
-                    Email_ID = item.Email_ID,
-                    DOB = item.DOB,
-                    Photo_Path = item.Photo_Path,
-                    BirthDate = BirthDate
-                });
-
+                ChildrenInfo.ItemsSource = _StudentInfo;
             }
-            ChildrenInfo.ItemsSource = _StudentInfo;
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
 
         }
 

@@ -76,6 +76,30 @@ namespace ZensaVik.Tests
         }
 
         [Fact]
+        public void ADiaryWithNoChildInTheYearOpensEmpty()
+        {
+            using var app = new Session();
+            app.Do("pick AY_Picker 2025-26");
+            app.SignIn("ravi", "ravi@123");
+            app.Sees("LogOut");
+            Assert.Contains("StudentComboList: <> of \n", app.Do("tap Student's Diary"));
+            app.NothingFailed();
+        }
+
+        [Fact]
+        public void OfflineTheParentScreensSaySoAndStayOpen()
+        {
+            using var app = Session.As("ravi");
+            app.Step("tap Student's Diary", "HistoricMessages: 2 rows");
+            app.Offline();
+            app.Do("type Message Asha will be late tomorrow.");
+            Assert.Contains("Message: [Asha will be late tomorrow.]", app.Alerts("tap Send", "ERROR! | Dear User, please check your internet connection!"));
+            foreach (var item in new[] { "Student Information", "Attendance", "Fees", "Time Table", "Assignment", "Examination" })
+                app.Alerts("tap " + item, "ERROR! | Dear User, please check your internet connection!");
+            app.NothingFailed();
+        }
+
+        [Fact]
         public void AssignmentListsThePickedChildsAssignments()
         {
             using var app = Session.As("ravi");

@@ -35,6 +35,16 @@ namespace ZensaVik.Tests
         /// <summary>Starts the app anew, as a tap on its icon.</summary>
         public void Restart() => Phone = Phone.Start(url);
 
+        /// <summary>Does the command, checks that an alert says the text, and answers OK to every alert; gives the screen.</summary>
+        public string Alerts(string command, string text)
+        {
+            var screen = Do(command);
+            Assert.Contains("alert: " + text, screen);
+            while (screen.Contains("alert: "))
+                screen = Do("answer OK");
+            return screen;
+        }
+
         /// <summary>No exception escaped the app's handlers: on a phone, one would have closed the app.</summary>
         public void NothingFailed() => Assert.DoesNotContain(Phone.Said, line => line.StartsWith("error: "));
 
