@@ -37,29 +37,36 @@ namespace ZensaVik.Views
         /// </summary>
         public async Task AddHR_Leave_Application(int? Leave_Allocation_ID)
         {
-            HttpClient httpClient = new HttpClient();
-
-            var response = await httpClient.PostAsync(App.ApiUrl + "api/MobileApp_Api_HRMS/AddHR_Leave_Application?Leave_Allocation_ID=" + Leave_Allocation_ID.ToString() +
-                "&Day_Session_From=" + cbDay_Session_From.Text +
-                "&Day_Session_To=" + cbDay_Session_To.Text +
-                "&Application_Content=" + Uri.EscapeDataString(Applicaton_Text_Editor.Text ?? "") +
-                "&From_Date=" + FromDate_PickerButton.Text +
-                "&To_Date=" + ToDate_PickerButton.Text +
-                "&User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"]) +
-
-                "&Half_Full_Day=", null);
-
-            var apiResponse = await response.Content.ReadAsStringAsync();
-            Custom_PostStatus _PostStatus = JsonConvert.DeserializeObject<Custom_PostStatus>(apiResponse);
-
-            if (_PostStatus.Status == true)
+            try
             {
-                await DisplayAlert("", "Leaves Applied!", "OK");
-                await Navigation.PopAsync(true);
+                HttpClient httpClient = new HttpClient();
+
+                var response = await httpClient.PostAsync(App.ApiUrl + "api/MobileApp_Api_HRMS/AddHR_Leave_Application?Leave_Allocation_ID=" + Leave_Allocation_ID.ToString() +
+                    "&Day_Session_From=" + cbDay_Session_From.Text +
+                    "&Day_Session_To=" + cbDay_Session_To.Text +
+                    "&Application_Content=" + Uri.EscapeDataString(Applicaton_Text_Editor.Text ?? "") +
+                    "&From_Date=" + FromDate_PickerButton.Text +
+                    "&To_Date=" + ToDate_PickerButton.Text +
+                    "&User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"]) +
+
+                    "&Half_Full_Day=", null);
+
+                var apiResponse = await response.Content.ReadAsStringAsync();
+                Custom_PostStatus _PostStatus = JsonConvert.DeserializeObject<Custom_PostStatus>(apiResponse);
+
+                if (_PostStatus.Status == true)
+                {
+                    await DisplayAlert("", "Leaves Applied!", "OK");
+                    await Navigation.PopAsync(true);
+                }
+                else
+                {
+                    await DisplayAlert("",_PostStatus.Message, "OK");
+                }
             }
-            else
+            catch (Exception)
             {
-                await DisplayAlert("",_PostStatus.Message, "OK");
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
         }
 

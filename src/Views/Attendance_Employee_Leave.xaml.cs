@@ -25,28 +25,43 @@ namespace ZensaVik.Views
 			NavigationPage.SetHasBackButton(this, true);
 		}
 		/// <summary>
-		/// Runs as async void, so the constructor cannot await it or catch its exceptions.
+		/// Runs as async void, so the constructor cannot await it or catch its exceptions; they are
+		/// caught here.
 		/// </summary>
 		public async void GetLeaveBalanceSummary(int? Employee_ID)
         {
             var Leave_Details = new List<LeaveBalanceSummary>();
 
-            var client = new System.Net.Http.HttpClient();
-            // A null Employee_ID adds nothing after "Employee_ID=", so the service receives an
-            // empty value.
-            var Result = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_HRMS/GetEmpLeaveBalanceSummary?Employee_ID=" + Employee_ID)).Content.ReadAsStringAsync().Result;
-            Leave_Details = Newtonsoft.Json.JsonConvert.DeserializeObject<List<LeaveBalanceSummary>>(Result).ToList();
-            Carousel_Leave_Type_Info.ItemsSource = Leave_Details.ToList();
+            try
+            {
+                var client = new System.Net.Http.HttpClient();
+                // A null Employee_ID adds nothing after "Employee_ID=", so the service receives an
+                // empty value.
+                var Result = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_HRMS/GetEmpLeaveBalanceSummary?Employee_ID=" + Employee_ID)).Content.ReadAsStringAsync().Result;
+                Leave_Details = Newtonsoft.Json.JsonConvert.DeserializeObject<List<LeaveBalanceSummary>>(Result).ToList();
+                Carousel_Leave_Type_Info.ItemsSource = Leave_Details.ToList();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
         public async void GetEmpLeaveApplications(int? Employee_ID)
         {
             var Leave_Details = new List<HR_Custom_LeaveApplications>();
-            var client = new System.Net.Http.HttpClient();
-            var Result = (await client.GetAsync(App.ApiUrl + "api/MobileApp_Api_HRMS/GetEmpLeaveApplications?Employee_ID=" + Employee_ID)).Content.ReadAsStringAsync().Result;
-            Leave_Details = Newtonsoft.Json.JsonConvert.DeserializeObject<List<HR_Custom_LeaveApplications>>(Result).ToList();
+            try
+            {
+                var client = new System.Net.Http.HttpClient();
+                var Result = (await client.GetAsync(App.ApiUrl + "api/MobileApp_Api_HRMS/GetEmpLeaveApplications?Employee_ID=" + Employee_ID)).Content.ReadAsStringAsync().Result;
+                Leave_Details = Newtonsoft.Json.JsonConvert.DeserializeObject<List<HR_Custom_LeaveApplications>>(Result).ToList();
 
-            // Sorted descending by Application_Date so the newest application appears first.
-            ListView_Applied_Leave_Status.ItemsSource = Leave_Details.ToList().OrderByDescending(leaves => leaves.Application_Date);
+                // Sorted descending by Application_Date so the newest application appears first.
+                ListView_Applied_Leave_Status.ItemsSource = Leave_Details.ToList().OrderByDescending(leaves => leaves.Application_Date);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
 
         private void AddButton_Clicked(object sender, EventArgs e)

@@ -25,48 +25,55 @@ namespace ZensaVik.Views
         }
         public async void GetMonthlyAttendance(int? User_Id)
         {
-            HttpClient client = new HttpClient();
-            string MonthlyAttendanceListString = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_HRMS/GetEmployeeAttendance_CurrentMonth?User_Id=" + User_Id)).Content.ReadAsStringAsync().Result;
-
-            List<Custom_Employee_Attendance> MonthlyAttendanceList = new List<Custom_Employee_Attendance>();
-
-            List<Custom_Employee_Attendance_Summary> ListData = new List<Custom_Employee_Attendance_Summary>();
-
-            // Records with Is_Exception null count as regular attendance. Only records where it is
-            // true are dropped.
-            MonthlyAttendanceList = JsonConvert.DeserializeObject<List<Custom_Employee_Attendance>>(MonthlyAttendanceListString).ToList().Where(a => a.Is_Exception == false || a.Is_Exception == null).ToList();
-            foreach (var item in MonthlyAttendanceList)
+            try
             {
-                // The title takes the employee name from the first kept record and is set once. If
-                // no record is kept, it stays unset.
-                if (Title.Text == null)
+                HttpClient client = new HttpClient();
+                string MonthlyAttendanceListString = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_HRMS/GetEmployeeAttendance_CurrentMonth?User_Id=" + User_Id)).Content.ReadAsStringAsync().Result;
+
+                List<Custom_Employee_Attendance> MonthlyAttendanceList = new List<Custom_Employee_Attendance>();
+
+                List<Custom_Employee_Attendance_Summary> ListData = new List<Custom_Employee_Attendance_Summary>();
+
+                // Records with Is_Exception null count as regular attendance. Only records where it is
+                // true are dropped.
+                MonthlyAttendanceList = JsonConvert.DeserializeObject<List<Custom_Employee_Attendance>>(MonthlyAttendanceListString).ToList().Where(a => a.Is_Exception == false || a.Is_Exception == null).ToList();
+                foreach (var item in MonthlyAttendanceList)
                 {
-                    Title.Text = "Monthly Attendance Summary - " + item.Employee_Name_FL;
-                }
-                // This counts records per status in first-seen order, which becomes the column
-                // order. For example, P, P, A gives P:2 and A:1.
-                if (ListData.Where(a => a.Status == item.Status).Count() == 0)
-                {
-                    ListData.Add(new Custom_Employee_Attendance_Summary()
+                    // The title takes the employee name from the first kept record and is set once. If
+                    // no record is kept, it stays unset.
+                    if (Title.Text == null)
                     {
-                        Status = item.Status,
-                        Count = 1,
-                    });
-                }
-                else
-                {
-                    foreach (var itemS in ListData.Where(a => a.Status == item.Status))
+                        Title.Text = "Monthly Attendance Summary - " + item.Employee_Name_FL;
+                    }
+                    // This counts records per status in first-seen order, which becomes the column
+                    // order. For example, P, P, A gives P:2 and A:1.
+                    if (ListData.Where(a => a.Status == item.Status).Count() == 0)
                     {
-                        itemS.Count = itemS.Count + 1;
+                        ListData.Add(new Custom_Employee_Attendance_Summary()
+                        {
+                            Status = item.Status,
+                            Count = 1,
+                        });
+                    }
+                    else
+                    {
+                        foreach (var itemS in ListData.Where(a => a.Status == item.Status))
+                        {
+                            itemS.Count = itemS.Count + 1;
+                        }
                     }
                 }
+                foreach (var item in ListData)
+                {
+                    MonthlyAttendance.Add(new ChartDataPoint(item.Status, item.Count));
+                }
+                // This assignment replaces the ItemsSource binding set in XAML.
+                StatusBarChart.ItemsSource = MonthlyAttendance;
             }
-            foreach (var item in ListData)
+            catch (Exception)
             {
-                MonthlyAttendance.Add(new ChartDataPoint(item.Status, item.Count));
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
-            // This assignment replaces the ItemsSource binding set in XAML.
-            StatusBarChart.ItemsSource = MonthlyAttendance;
         }
         #region OnBackButton_PressEvent
         protected override bool OnBackButtonPressed()

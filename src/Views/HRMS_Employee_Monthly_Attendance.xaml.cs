@@ -35,23 +35,30 @@ namespace ZensaVik.Views
         }
         public async void GetEmployeeAttendance(int? Employee_ID, string Month, int Year)
         {
-            var Employee_Attendance = new List<Custom_Attendance_Employee>();
-            HttpClient httpClient = new HttpClient();
-            Employee_Attendance = JsonConvert.DeserializeObject<List<Custom_Attendance_Employee>>((await httpClient.GetAsync($"{App.ApiUrl}API/MobileApp_Api_HRMS/GetEmployeeAttendance_CurrentMonth?Employee_ID={Employee_ID}&Month={Month}&Year={Year.ToString()} ")).Content.ReadAsStringAsync().Result).ToList();
-            Attendance_Grid.ItemsSource = Employee_Attendance.ToList();
-            // Matches only records whose Attendance_Date equals today at midnight, so a date
-            // carrying a time of day never fills the header.
-            var Today_Attendance = Employee_Attendance.Where(a => a.Attendance_Date == DateTime.Today).ToList();
-            // With no record for today the header labels are left unchanged, keeping whatever a
-            // previous load set.
-            if (Employee_Attendance.Count > 0 && Today_Attendance.Count > 0)
+            try
             {
-                lblDate_Today.Text = Convert.ToString($"{Today_Attendance[0].Attendance_Date:dd MMM, yyyy}");
-                lblStatus.Text = Today_Attendance[0].Status;
-                // A null time shows as "00:00".
-                lbl_In_Time.Text = Today_Attendance[0].From_Time_String ?? "00:00";
-                lbl_Out_Time.Text = Today_Attendance[0].To_Time_String ?? "00:00";
-                lbl_Total_Hours.Text = Today_Attendance[0].Total_Hours_Time_Format ?? "00:00";
+                var Employee_Attendance = new List<Custom_Attendance_Employee>();
+                HttpClient httpClient = new HttpClient();
+                Employee_Attendance = JsonConvert.DeserializeObject<List<Custom_Attendance_Employee>>((await httpClient.GetAsync($"{App.ApiUrl}API/MobileApp_Api_HRMS/GetEmployeeAttendance_CurrentMonth?Employee_ID={Employee_ID}&Month={Month}&Year={Year.ToString()} ")).Content.ReadAsStringAsync().Result).ToList();
+                Attendance_Grid.ItemsSource = Employee_Attendance.ToList();
+                // Matches only records whose Attendance_Date equals today at midnight, so a date
+                // carrying a time of day never fills the header.
+                var Today_Attendance = Employee_Attendance.Where(a => a.Attendance_Date == DateTime.Today).ToList();
+                // With no record for today the header labels are left unchanged, keeping whatever a
+                // previous load set.
+                if (Employee_Attendance.Count > 0 && Today_Attendance.Count > 0)
+                {
+                    lblDate_Today.Text = Convert.ToString($"{Today_Attendance[0].Attendance_Date:dd MMM, yyyy}");
+                    lblStatus.Text = Today_Attendance[0].Status;
+                    // A null time shows as "00:00".
+                    lbl_In_Time.Text = Today_Attendance[0].From_Time_String ?? "00:00";
+                    lbl_Out_Time.Text = Today_Attendance[0].To_Time_String ?? "00:00";
+                    lbl_Total_Hours.Text = Today_Attendance[0].Total_Hours_Time_Format ?? "00:00";
+                }
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
         }
         private void LoadMonths()

@@ -40,17 +40,24 @@ namespace ZensaVik.Views
         {
             List<CompOffApplications> Leave = new List<CompOffApplications>();
 
-            var client = new HttpClient();
-            var response = await client.GetAsync(App.ApiUrl + "api/MobileApp_Api_HRMS/GetEmpCompOffApplications?" +
-                "Employee_ID=" + Employee_ID.ToString());
+            try
+            {
+                var client = new HttpClient();
+                var response = await client.GetAsync(App.ApiUrl + "api/MobileApp_Api_HRMS/GetEmpCompOffApplications?" +
+                    "Employee_ID=" + Employee_ID.ToString());
 
-            var result = response.Content.ReadAsStringAsync().Result;
+                var result = response.Content.ReadAsStringAsync().Result;
 
-            Leave = JsonConvert.DeserializeObject<List<CompOffApplications>>(result).ToList();
-            // Applications are shown newest first by Application_Date; the ordering is applied
-            // when the list view enumerates the items.
-            ListView_Applied_CompOff_Status.ItemsSource =
-                Leave.ToList().OrderByDescending(leaves => leaves.Application_Date);
+                Leave = JsonConvert.DeserializeObject<List<CompOffApplications>>(result).ToList();
+                // Applications are shown newest first by Application_Date; the ordering is applied
+                // when the list view enumerates the items.
+                ListView_Applied_CompOff_Status.ItemsSource =
+                    Leave.ToList().OrderByDescending(leaves => leaves.Application_Date);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
 
         }
 
@@ -58,15 +65,22 @@ namespace ZensaVik.Views
         {
             List<ApplicableCompOff> Leave = new List<ApplicableCompOff>();
 
-            var client = new HttpClient();
-            var response = await client.GetAsync(App.ApiUrl + "api/MobileApp_Api_HRMS/GetEmpCompOffApplicable?" +
-                "Employee_ID=" + Employee_ID.ToString());
+            try
+            {
+                var client = new HttpClient();
+                var response = await client.GetAsync(App.ApiUrl + "api/MobileApp_Api_HRMS/GetEmpCompOffApplicable?" +
+                    "Employee_ID=" + Employee_ID.ToString());
 
-            var result = response.Content.ReadAsStringAsync().Result;
+                var result = response.Content.ReadAsStringAsync().Result;
 
-            Leave = JsonConvert.DeserializeObject<List<ApplicableCompOff>>(result).ToList();
-            ListView_Applicable_Comp_Off.ItemsSource =
-                Leave.ToList();
+                Leave = JsonConvert.DeserializeObject<List<ApplicableCompOff>>(result).ToList();
+                ListView_Applicable_Comp_Off.ItemsSource =
+                    Leave.ToList();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
 
         }
 

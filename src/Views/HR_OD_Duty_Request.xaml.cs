@@ -19,16 +19,24 @@ namespace ZensaVik.Views
         }
         /// <summary>
         /// async void: the constructor cannot await this, so the page shows an empty list until the
-        /// response arrives, and an exception here is not returned to any caller.
+        /// response arrives, and an exception here is not returned to any caller, so it is caught
+        /// here and shown in an alert.
         /// </summary>
         public async void GetEmpODApplications(int? Employee_ID)
         {
             List<Custom_HR_OD_Requests> OD_Applications = new List<Custom_HR_OD_Requests>();
-            HttpClient client = new HttpClient();
-            // A null Employee_ID concatenates as an empty string, sending an empty query value.
-            var response = await client.GetAsync(App.ApiUrl + "api/MobileApp_Api_HRMS/GetEmpODApplications?Employee_ID=" + Employee_ID + "");
-            OD_Applications = Newtonsoft.Json.JsonConvert.DeserializeObject<List<Custom_HR_OD_Requests>>(response.Content.ReadAsStringAsync().Result).ToList();
-            this.ListView_OD_Applications.ItemsSource = OD_Applications.ToList();
+            try
+            {
+                HttpClient client = new HttpClient();
+                // A null Employee_ID concatenates as an empty string, sending an empty query value.
+                var response = await client.GetAsync(App.ApiUrl + "api/MobileApp_Api_HRMS/GetEmpODApplications?Employee_ID=" + Employee_ID + "");
+                OD_Applications = Newtonsoft.Json.JsonConvert.DeserializeObject<List<Custom_HR_OD_Requests>>(response.Content.ReadAsStringAsync().Result).ToList();
+                this.ListView_OD_Applications.ItemsSource = OD_Applications.ToList();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
         private async void Button_Add_OD_Clicked(object sender, EventArgs e)
         {

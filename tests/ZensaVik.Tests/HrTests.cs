@@ -38,6 +38,24 @@ namespace ZensaVik.Tests
         }
 
         [Fact]
+        public void OfflineTheHrScreensSaySoAndStayOpen()
+        {
+            using var app = Tile("tap Leaves");
+            app.Sees("Earned Leave");
+            app.Do("row Carousel_Leave_Type_Info 0 +");
+            app.Offline();
+            Assert.Contains("== Apply Leave ==", app.Alerts("tap Apply", "ERROR! | Dear User, please check your internet connection!"));
+            app.Do("back");
+            app.Do("back");
+            foreach (var tile in new[] { "tap Leaves", "row ModuleDetail 1", "tap Comp. Off", "tap OD Request" })
+            {
+                app.Alerts(tile, "ERROR! | Dear User, please check your internet connection!");
+                app.Do("back");
+            }
+            app.NothingFailed();
+        }
+
+        [Fact]
         public void ALeaveLongerThanTheBalanceIsRefusedWithTheServersMessage()
         {
             using var app = Tile("tap Leaves");
