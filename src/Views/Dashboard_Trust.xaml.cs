@@ -26,7 +26,7 @@ namespace ZensaVik.Views
 
         /// <summary>
         /// This is async void, so the constructor cannot await it and any network or JSON exception
-        /// is not seen by a caller. The page shows before the labels are filled.
+        /// is not seen by a caller; it is caught here. The page shows before the labels are filled.
         /// </summary>
         public async void GetDailyCollection(DateTime? Date)
         {
@@ -38,57 +38,64 @@ namespace ZensaVik.Views
             // institution summary gets a string built the same way, so keep the two formats in
             // step.
             string SelectedDate = Convert.ToDateTime(Date).Year + "-" + Convert.ToDateTime(Date).Month + "-" + Convert.ToDateTime(Date).Day;
-            var httpClient = new HttpClient();
-            var json1 = await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Financial_Statistics_Date?Date=" + SelectedDate);
-            var json = json1.Content.ReadAsStringAsync().Result;
-            Financial_Statistics_Date Selected_Date = JsonConvert.DeserializeObject<Financial_Statistics_Date>(json);
-            // The symbol is set here after deserializing, so any value from the server is
-            // replaced.
-            Selected_Date.Currency_Symbol = "Rs. ";
-            Header_01.Text = "Fees Collection - " + Convert.ToDateTime(Date).ToLongDateString();
-            // Math.Round to one decimal uses banker's rounding, so 12.25 gives 12.2 and 12.35
-            // gives 12.4. ToString follows the device culture for the decimal separator.
-            Fees_Collection_Main_Date.Text = Selected_Date.Currency_Symbol + Math.Round(Convert.ToDecimal(Selected_Date.Fees_Collection_Main_Date),1).ToString();
-            Fees_Collection_Misc_Date.Text = Selected_Date.Currency_Symbol + Math.Round(Convert.ToDecimal(Selected_Date.Fees_Collection_Misc_Date),1).ToString();
-            Fees_Collection_OA_Date.Text = Selected_Date.Currency_Symbol + Math.Round(Convert.ToDecimal(Selected_Date.Fees_Collection_OA_Date),1).ToString();
-            // Forms sold are shown as a whole number with no currency symbol.
-            OA_Form_Sold_Date.Text = Math.Round(Convert.ToDecimal(Selected_Date.OA_Form_Sold_Date),0).ToString();
-            // Registrations are shown as received, without rounding.
-            OA_Registrations_Date.Text = Selected_Date.OA_Registrations_Date.ToString();
-
-            Fees_Collection_Open_Date.Text = Selected_Date.Currency_Symbol + Math.Round(Convert.ToDecimal(Selected_Date.Fees_Collection_Open_Date),1).ToString();
-            Fees_Collection_Hostel_Date.Text = Selected_Date.Currency_Symbol + Math.Round(Convert.ToDecimal(Selected_Date.Fees_Collection_Hostel_Date),1).ToString();
-            Fees_Collection_Trasnport_Date.Text = Selected_Date.Currency_Symbol + Math.Round(Convert.ToDecimal(Selected_Date.Fees_Collection_Trasnport_Date),1).ToString();
-
-
-            //Getting All Institutioon Wise Data.
-
-            var httpClient_Inst = new HttpClient();
-            var json1_Inst = await httpClient_Inst.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Financial_Statistics_Date_Inst?Date=" + SelectedDate);
-            var json_Inst = json1_Inst.Content.ReadAsStringAsync().Result;
-            // Each institution record carries its own amounts, which are summed below.
-            List<Financial_Statistics_Date_Inst> Selected_Date_Inst = JsonConvert.DeserializeObject<List<Financial_Statistics_Date_Inst>>(json_Inst).ToList();
-
-            foreach (Financial_Statistics_Date_Inst One_Inst in Selected_Date_Inst)
+            try
             {
-                // The total is reset on each pass so it holds only this institution's figures.
-                decimal Open_Sum = 0;
-                One_Inst.Summation = Open_Sum;
-                One_Inst.Currency_Symbol = "Rs. "; //Based On the Currency, This value can be changed
-                One_Inst.Summation = One_Inst.Summation + One_Inst.Fees_Collection_Main_Date_Inst;
-                One_Inst.Summation = One_Inst.Summation + One_Inst.Fees_Collection_Misc_Date_Inst;
-                One_Inst.Summation = One_Inst.Summation + One_Inst.Fees_Collection_OA_Date_Inst;
-                // The form and registration counts are added into the same total as the money
-                // amounts.
-                One_Inst.Summation = One_Inst.Summation + One_Inst.OA_Form_Sold_Date_Inst;
-                One_Inst.Summation = One_Inst.Summation + One_Inst.OA_Registrations_Date_Inst;
-                One_Inst.Summation = One_Inst.Summation + One_Inst.Fees_Collection_Open_Date_Inst;
-                One_Inst.Summation = One_Inst.Summation + One_Inst.Fees_Collection_Hostel_Date_Inst;
-                One_Inst.Summation = One_Inst.Summation + One_Inst.Fees_Collection_Trasnport_Date_Inst;
+                var httpClient = new HttpClient();
+                var json1 = await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Financial_Statistics_Date?Date=" + SelectedDate);
+                var json = json1.Content.ReadAsStringAsync().Result;
+                Financial_Statistics_Date Selected_Date = JsonConvert.DeserializeObject<Financial_Statistics_Date>(json);
+                // The symbol is set here after deserializing, so any value from the server is
+                // replaced.
+                Selected_Date.Currency_Symbol = "Rs. ";
+                Header_01.Text = "Fees Collection - " + Convert.ToDateTime(Date).ToLongDateString();
+                // Math.Round to one decimal uses banker's rounding, so 12.25 gives 12.2 and 12.35
+                // gives 12.4. ToString follows the device culture for the decimal separator.
+                Fees_Collection_Main_Date.Text = Selected_Date.Currency_Symbol + Math.Round(Convert.ToDecimal(Selected_Date.Fees_Collection_Main_Date),1).ToString();
+                Fees_Collection_Misc_Date.Text = Selected_Date.Currency_Symbol + Math.Round(Convert.ToDecimal(Selected_Date.Fees_Collection_Misc_Date),1).ToString();
+                Fees_Collection_OA_Date.Text = Selected_Date.Currency_Symbol + Math.Round(Convert.ToDecimal(Selected_Date.Fees_Collection_OA_Date),1).ToString();
+                // Forms sold are shown as a whole number with no currency symbol.
+                OA_Form_Sold_Date.Text = Math.Round(Convert.ToDecimal(Selected_Date.OA_Form_Sold_Date),0).ToString();
+                // Registrations are shown as received, without rounding.
+                OA_Registrations_Date.Text = Selected_Date.OA_Registrations_Date.ToString();
+
+                Fees_Collection_Open_Date.Text = Selected_Date.Currency_Symbol + Math.Round(Convert.ToDecimal(Selected_Date.Fees_Collection_Open_Date),1).ToString();
+                Fees_Collection_Hostel_Date.Text = Selected_Date.Currency_Symbol + Math.Round(Convert.ToDecimal(Selected_Date.Fees_Collection_Hostel_Date),1).ToString();
+                Fees_Collection_Trasnport_Date.Text = Selected_Date.Currency_Symbol + Math.Round(Convert.ToDecimal(Selected_Date.Fees_Collection_Trasnport_Date),1).ToString();
+
+
+                //Getting All Institutioon Wise Data.
+
+                var httpClient_Inst = new HttpClient();
+                var json1_Inst = await httpClient_Inst.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Financial_Statistics_Date_Inst?Date=" + SelectedDate);
+                var json_Inst = json1_Inst.Content.ReadAsStringAsync().Result;
+                // Each institution record carries its own amounts, which are summed below.
+                List<Financial_Statistics_Date_Inst> Selected_Date_Inst = JsonConvert.DeserializeObject<List<Financial_Statistics_Date_Inst>>(json_Inst).ToList();
+
+                foreach (Financial_Statistics_Date_Inst One_Inst in Selected_Date_Inst)
+                {
+                    // The total is reset on each pass so it holds only this institution's figures.
+                    decimal Open_Sum = 0;
+                    One_Inst.Summation = Open_Sum;
+                    One_Inst.Currency_Symbol = "Rs. "; //Based On the Currency, This value can be changed
+                    One_Inst.Summation = One_Inst.Summation + One_Inst.Fees_Collection_Main_Date_Inst;
+                    One_Inst.Summation = One_Inst.Summation + One_Inst.Fees_Collection_Misc_Date_Inst;
+                    One_Inst.Summation = One_Inst.Summation + One_Inst.Fees_Collection_OA_Date_Inst;
+                    // The form and registration counts are added into the same total as the money
+                    // amounts.
+                    One_Inst.Summation = One_Inst.Summation + One_Inst.OA_Form_Sold_Date_Inst;
+                    One_Inst.Summation = One_Inst.Summation + One_Inst.OA_Registrations_Date_Inst;
+                    One_Inst.Summation = One_Inst.Summation + One_Inst.Fees_Collection_Open_Date_Inst;
+                    One_Inst.Summation = One_Inst.Summation + One_Inst.Fees_Collection_Hostel_Date_Inst;
+                    One_Inst.Summation = One_Inst.Summation + One_Inst.Fees_Collection_Trasnport_Date_Inst;
+                }
+                // Sorts institutions by their combined total, largest first, and keeps only those
+                // above zero. An institution with nothing recorded for the day drops out.
+                Selected_Date_Inst = Selected_Date_Inst.OrderByDescending(a => a.Summation).Where(a => a.Summation > 0).ToList();
             }
-            // Sorts institutions by their combined total, largest first, and keeps only those
-            // above zero. An institution with nothing recorded for the day drops out.
-            Selected_Date_Inst = Selected_Date_Inst.OrderByDescending(a => a.Summation).Where(a => a.Summation > 0).ToList();
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
 
         public void Get_InstituteWiseSummary(object sender, EventArgs args)
@@ -140,22 +147,29 @@ namespace ZensaVik.Views
         {
             var Date_Value = Date.Date;
             string SelectedDate = Convert.ToDateTime(Date.Date).Year + "-" + Convert.ToDateTime(Date.Date).Month + "-" + Convert.ToDateTime(Date.Date).Day;
-            var httpClient = new HttpClient();
-            var json = (await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Financial_Statistics_Date?Date=" + SelectedDate)).Content.ReadAsStringAsync().Result;
-            // This collection is created but never filled.
-            ObservableCollection<string> Items_Date = new ObservableCollection<string>();
-            Financial_Statistics_Date Selected_Date = JsonConvert.DeserializeObject<Financial_Statistics_Date>(json);
-            Selected_Date.Currency_Symbol = "Rs. ";
-            Header_01.Text = "Fees Collection - " + Convert.ToDateTime(Date.Date).ToLongDateString();
-            Fees_Collection_Main_Date.Text =Selected_Date.Currency_Symbol+Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_Main_Date),1).ToString();
-            Fees_Collection_Misc_Date.Text =Selected_Date.Currency_Symbol+ Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_Misc_Date),1).ToString();
-            Fees_Collection_OA_Date.Text =Selected_Date.Currency_Symbol+ Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_OA_Date),1).ToString();
-            OA_Form_Sold_Date.Text = Math.Round(Convert.ToDecimal(Selected_Date.OA_Form_Sold_Date), 0).ToString();
-            OA_Registrations_Date.Text = Selected_Date.OA_Registrations_Date.ToString();
+            try
+            {
+                var httpClient = new HttpClient();
+                var json = (await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Financial_Statistics_Date?Date=" + SelectedDate)).Content.ReadAsStringAsync().Result;
+                // This collection is created but never filled.
+                ObservableCollection<string> Items_Date = new ObservableCollection<string>();
+                Financial_Statistics_Date Selected_Date = JsonConvert.DeserializeObject<Financial_Statistics_Date>(json);
+                Selected_Date.Currency_Symbol = "Rs. ";
+                Header_01.Text = "Fees Collection - " + Convert.ToDateTime(Date.Date).ToLongDateString();
+                Fees_Collection_Main_Date.Text =Selected_Date.Currency_Symbol+Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_Main_Date),1).ToString();
+                Fees_Collection_Misc_Date.Text =Selected_Date.Currency_Symbol+ Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_Misc_Date),1).ToString();
+                Fees_Collection_OA_Date.Text =Selected_Date.Currency_Symbol+ Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_OA_Date),1).ToString();
+                OA_Form_Sold_Date.Text = Math.Round(Convert.ToDecimal(Selected_Date.OA_Form_Sold_Date), 0).ToString();
+                OA_Registrations_Date.Text = Selected_Date.OA_Registrations_Date.ToString();
 
-            Fees_Collection_Open_Date.Text =Selected_Date.Currency_Symbol+ Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_Open_Date),1).ToString();
-            Fees_Collection_Hostel_Date.Text =Selected_Date.Currency_Symbol+ Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_Hostel_Date),1).ToString();
-            Fees_Collection_Trasnport_Date.Text =Selected_Date.Currency_Symbol+ Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_Trasnport_Date),1).ToString();
+                Fees_Collection_Open_Date.Text =Selected_Date.Currency_Symbol+ Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_Open_Date),1).ToString();
+                Fees_Collection_Hostel_Date.Text =Selected_Date.Currency_Symbol+ Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_Hostel_Date),1).ToString();
+                Fees_Collection_Trasnport_Date.Text =Selected_Date.Currency_Symbol+ Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_Trasnport_Date),1).ToString();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
 
 
 

@@ -23,11 +23,18 @@ namespace ZensaVik.Views
 
         public async void GetInsList(int? User_ID, long? Inst_ID)
         {
-            var client = new HttpClient();
-            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_CMR/GetInsList?User_ID=" + User_ID);
-            var result = response.Content.ReadAsStringAsync().Result;
-            InstList.DataSource = JsonConvert.DeserializeObject<List<InstituteInfo>>(result).ToList();
-            InstList.SelectedValue = Inst_ID;
+            try
+            {
+                var client = new HttpClient();
+                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_CMR/GetInsList?User_ID=" + User_ID);
+                var result = response.Content.ReadAsStringAsync().Result;
+                InstList.DataSource = JsonConvert.DeserializeObject<List<InstituteInfo>>(result).ToList();
+                InstList.SelectedValue = Inst_ID;
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
 
         private void InstList_SelectionChanged(object sender, Syncfusion.XForms.ComboBox.SelectionChangedEventArgs e)
@@ -38,10 +45,17 @@ namespace ZensaVik.Views
         public async void GetEmployeeAttendance(long? Inst_ID)
         {
             string SelectedDate = DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day;
-            var client = new HttpClient();
-            var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_HRMS/GetEmployeeAttendance_Inst?Inst_ID=" + Inst_ID + "&AY_ID=" + AY_ID + "&Date=" + SelectedDate);
-            var result = response.Content.ReadAsStringAsync().Result;
-            EmployeeAttendanceList.ItemsSource = JsonConvert.DeserializeObject<List<CustomEmployeeAttendance>>(result).ToList();
+            try
+            {
+                var client = new HttpClient();
+                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_HRMS/GetEmployeeAttendance_Inst?Inst_ID=" + Inst_ID + "&AY_ID=" + AY_ID + "&Date=" + SelectedDate);
+                var result = response.Content.ReadAsStringAsync().Result;
+                EmployeeAttendanceList.ItemsSource = JsonConvert.DeserializeObject<List<CustomEmployeeAttendance>>(result).ToList();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
 
         protected override bool OnBackButtonPressed()

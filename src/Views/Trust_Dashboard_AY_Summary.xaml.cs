@@ -60,34 +60,41 @@ namespace ZensaVik.Views
             long? AY_ID = Convert.ToInt64(AYList.SelectedValue);
 
 
-            HttpClient client = new HttpClient();
-
-            var response = await client.GetAsync($"{App.ApiUrl}API/MobileApp_Api_Trust/Get_Inst_AY_STudent_Count?AY_ID=" + AY_ID);
-            var json = response.Content.ReadAsStringAsync().Result;
-            var data = JsonConvert.DeserializeObject<List<Custom_Inst_AY_Student_Count>>(json).ToList();
-
-            Header_Main.Text = "Confirmed Admission Count";
-
-            if (data.Count() > 0)
+            try
             {
-                Title.Text = data.First().AY_Caption;
-                foreach (var i in data)
+                HttpClient client = new HttpClient();
+
+                var response = await client.GetAsync($"{App.ApiUrl}API/MobileApp_Api_Trust/Get_Inst_AY_STudent_Count?AY_ID=" + AY_ID);
+                var json = response.Content.ReadAsStringAsync().Result;
+                var data = JsonConvert.DeserializeObject<List<Custom_Inst_AY_Student_Count>>(json).ToList();
+
+                Header_Main.Text = "Confirmed Admission Count";
+
+                if (data.Count() > 0)
                 {
-                    double l1 = Convert.ToDouble(i.Count);
-                    // Institutes with zero admissions are dropped, so an all-zero year shows an
-                    // empty chart rather than "NO DATA!".
-                    if (l1 > 0)
-                        AYWiseCount.Add(new ChartDataPoint(i.Inst_Title, l1));
+                    Title.Text = data.First().AY_Caption;
+                    foreach (var i in data)
+                    {
+                        double l1 = Convert.ToDouble(i.Count);
+                        // Institutes with zero admissions are dropped, so an all-zero year shows an
+                        // empty chart rather than "NO DATA!".
+                        if (l1 > 0)
+                            AYWiseCount.Add(new ChartDataPoint(i.Inst_Title, l1));
+                    }
                 }
+                else
+                {
+                    Title.Text = "NO DATA!";
+                    // A single zero point keeps the category axis labelled when the service returns no
+                    // rows.
+                    AYWiseCount.Add(new ChartDataPoint("No Data", 0));
+                }
+                StatusBarChart.ItemsSource = AYWiseCount;
             }
-            else
+            catch (Exception)
             {
-                Title.Text = "NO DATA!";
-                // A single zero point keeps the category axis labelled when the service returns no
-                // rows.
-                AYWiseCount.Add(new ChartDataPoint("No Data", 0));
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
-            StatusBarChart.ItemsSource = AYWiseCount;
         }
     }
 }

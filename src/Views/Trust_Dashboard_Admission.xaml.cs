@@ -61,29 +61,35 @@ namespace ZensaVik.Views
 
         public async void GetAdmissionInfo(int? User_Id, long? AY_ID, long? Inst_ID)
         {
-            var client = new HttpClient();
-            // Unlike the institute list, this call has no try/catch, so a failed request or bad
-            // JSON escapes the async void method.
-            var content = await client.GetAsync(ApiBaseUrl + "MobileApp_Api_Trust/AdmissionCount?User_ID=" + User_Id + "&AY_ID=" + AY_ID);
-            var admissionCount = JsonConvert.DeserializeObject<List<CustomAdmissionCount>>(content.Content.ReadAsStringAsync().Result).ToList();
-            //Filter admission counts based on Inst ID
-            if (Inst_ID > 0)
+            try
             {
-                admissionCount = admissionCount.Where(a => a.Inst_ID == Inst_ID).ToList();
-            }
-            // Rows with no registrations are dropped after the institute filter, so neither the
-            // chart nor the table shows a program with a zero count.
-            admissionCount = admissionCount.Where(a => a.Admission_Count > 0).ToList();
-            admissionCount = admissionCount.OrderBy(a => a.Program_Name).ToList();
+                var client = new HttpClient();
+                // A failed request or bad JSON is caught below and shown in an alert.
+                var content = await client.GetAsync(ApiBaseUrl + "MobileApp_Api_Trust/AdmissionCount?User_ID=" + User_Id + "&AY_ID=" + AY_ID);
+                var admissionCount = JsonConvert.DeserializeObject<List<CustomAdmissionCount>>(content.Content.ReadAsStringAsync().Result).ToList();
+                //Filter admission counts based on Inst ID
+                if (Inst_ID > 0)
+                {
+                    admissionCount = admissionCount.Where(a => a.Inst_ID == Inst_ID).ToList();
+                }
+                // Rows with no registrations are dropped after the institute filter, so neither the
+                // chart nor the table shows a program with a zero count.
+                admissionCount = admissionCount.Where(a => a.Admission_Count > 0).ToList();
+                admissionCount = admissionCount.OrderBy(a => a.Program_Name).ToList();
          
-            foreach (var adm in admissionCount)
-            {
-                // Rounds to a whole amount for display, e.g. 1250.5 becomes 1250 (banker's
-                // rounding), 1251.5 becomes 1252; a null amount becomes 0.
-                adm.Prospectus_Amount_DateRange = Math.Round(Convert.ToDecimal(adm.Prospectus_Amount_DateRange), 0);
+                foreach (var adm in admissionCount)
+                {
+                    // Rounds to a whole amount for display, e.g. 1250.5 becomes 1250 (banker's
+                    // rounding), 1251.5 becomes 1252; a null amount becomes 0.
+                    adm.Prospectus_Amount_DateRange = Math.Round(Convert.ToDecimal(adm.Prospectus_Amount_DateRange), 0);
+                }
+                    lstProgram_Wise_Admission.ItemsSource = admissionCount;
+                    sfChart.ItemsSource = admissionCount;
             }
-                lstProgram_Wise_Admission.ItemsSource = admissionCount;
-                sfChart.ItemsSource = admissionCount;
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
 
         protected override bool OnBackButtonPressed()

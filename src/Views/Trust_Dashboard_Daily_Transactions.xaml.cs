@@ -28,13 +28,20 @@ namespace ZensaVik.Views
             // "2024-3-5"; both handlers must send the same form.
             string dt_s = Convert.ToDateTime(date).Year + "-" + Convert.ToDateTime(date).Month + "-" + Convert.ToDateTime(date).Day;
             Date_String.Text= Convert.ToDateTime(dt_s).ToLongDateString();
-            HttpClient client = new HttpClient();
-            var json = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Transation_History?Date=" + dt_s);
-            var fromuri = json.Content.ReadAsStringAsync().Result;
-            var list = JsonConvert.DeserializeObject<List<Custom_Table_History>>(fromuri).ToList<Custom_Table_History>();
-            // Replaces the whole list on each load rather than merging, so rows from the previous
-            // date never remain.
-            lst.ItemsSource = list;
+            try
+            {
+                HttpClient client = new HttpClient();
+                var json = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Transation_History?Date=" + dt_s);
+                var fromuri = json.Content.ReadAsStringAsync().Result;
+                var list = JsonConvert.DeserializeObject<List<Custom_Table_History>>(fromuri).ToList<Custom_Table_History>();
+                // Replaces the whole list on each load rather than merging, so rows from the previous
+                // date never remain.
+                lst.ItemsSource = list;
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
         public async void Get_Daily_Transaction_Date (object sender, DateChangedEventArgs e)
         {
@@ -42,11 +49,18 @@ namespace ZensaVik.Views
             // service, as in the opening load.
             string dt_s = Convert.ToDateTime(Date.Date).Year + "-" + Convert.ToDateTime(Date.Date).Month + "-" + Convert.ToDateTime(Date.Date).Day;
             Date_String.Text = Convert.ToDateTime(dt_s).ToLongDateString();
-            HttpClient client = new HttpClient();
-            var json = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Transation_History?Date=" + dt_s);
-            var fromuri = json.Content.ReadAsStringAsync().Result;
-            var list = JsonConvert.DeserializeObject<List<Custom_Table_History>>(fromuri).ToList<Custom_Table_History>();
-            lst.ItemsSource = list;
+            try
+            {
+                HttpClient client = new HttpClient();
+                var json = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Transation_History?Date=" + dt_s);
+                var fromuri = json.Content.ReadAsStringAsync().Result;
+                var list = JsonConvert.DeserializeObject<List<Custom_Table_History>>(fromuri).ToList<Custom_Table_History>();
+                lst.ItemsSource = list;
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
     }
 }

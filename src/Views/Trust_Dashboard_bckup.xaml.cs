@@ -51,45 +51,52 @@ namespace ZensaVik.Views
 
             NavigationPage.SetHasNavigationBar(this, false);
 
-            HttpClient client = new HttpClient();
-            var Url = App.ApiUrl + "API/MobileApp_Api_Trust/GetTimeTableDPR?User_ID=" + User_Id + "&AY_ID=" + AY_ID + "&Inst_ID=" + Inst_ID + "&Date=" + Date_Value;
-            var content = await client.GetAsync(Url);
-            var data = content.Content.ReadAsStringAsync().Result;
-            var APIResult = JsonConvert.DeserializeObject<List<Custom_Lecture_Wise_Attendance_Summary>>(data).ToList();
-
-            // Lectures with the most recorded students come first; slots with no entries (shown as
-            // T-0, not conducted) sink to the bottom.
-            APIResult = APIResult.OrderByDescending(a => a.Attendance_Lecture_Entry_Count).ToList();
-
-
-
-            foreach (Custom_Lecture_Wise_Attendance_Summary item in APIResult)
+            try
             {
-                // Absent is derived, not fetched: 40 recorded with 34 present gives 6 absent. A
-                // lecture with no entries shows 0 in all three columns.
-                item.Total_Absent = item.Attendance_Lecture_Entry_Count - item.Present_Count_Lecture;
-                item.Time_String = item.From_Time_String + "-" + item.To_Time_String;
-                if (item.Class_Batch_Name != null)
+                HttpClient client = new HttpClient();
+                var Url = App.ApiUrl + "API/MobileApp_Api_Trust/GetTimeTableDPR?User_ID=" + User_Id + "&AY_ID=" + AY_ID + "&Inst_ID=" + Inst_ID + "&Date=" + Date_Value;
+                var content = await client.GetAsync(Url);
+                var data = content.Content.ReadAsStringAsync().Result;
+                var APIResult = JsonConvert.DeserializeObject<List<Custom_Lecture_Wise_Attendance_Summary>>(data).ToList();
+
+                // Lectures with the most recorded students come first; slots with no entries (shown as
+                // T-0, not conducted) sink to the bottom.
+                APIResult = APIResult.OrderByDescending(a => a.Attendance_Lecture_Entry_Count).ToList();
+
+
+
+                foreach (Custom_Lecture_Wise_Attendance_Summary item in APIResult)
                 {
-                    // Appends the batch to the subject for display, e.g. "Physics | B1"; the
-                    // concatenation changes Subject_Name on the item itself.
-                    item.Subject_Name = item.Subject_Name + " | " + item.Class_Batch_Name;
+                    // Absent is derived, not fetched: 40 recorded with 34 present gives 6 absent. A
+                    // lecture with no entries shows 0 in all three columns.
+                    item.Total_Absent = item.Attendance_Lecture_Entry_Count - item.Present_Count_Lecture;
+                    item.Time_String = item.From_Time_String + "-" + item.To_Time_String;
+                    if (item.Class_Batch_Name != null)
+                    {
+                        // Appends the batch to the subject for display, e.g. "Physics | B1"; the
+                        // concatenation changes Subject_Name on the item itself.
+                        item.Subject_Name = item.Subject_Name + " | " + item.Class_Batch_Name;
+                    }
+
+                    // Text colour binds to this string, so a null scheme falls back to green.
+                    if (item.ColorScheme_SubjectType == null)
+                    {
+                        item.ColorScheme_SubjectType = "green";
+                    }
                 }
 
-                // Text colour binds to this string, so a null scheme falls back to green.
-                if (item.ColorScheme_SubjectType == null)
+                // The heading only updates when rows come back, so an empty day keeps the previous
+                // date text.
+                if (APIResult.Count() > 0)
                 {
-                    item.ColorScheme_SubjectType = "green";
+                    DateShowing.Text = APIResult.First().Date_String;
                 }
+                AttendanceList.ItemsSource = APIResult;
             }
-
-            // The heading only updates when rows come back, so an empty day keeps the previous
-            // date text.
-            if (APIResult.Count() > 0)
+            catch (Exception)
             {
-                DateShowing.Text = APIResult.First().Date_String;
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
             }
-            AttendanceList.ItemsSource = APIResult;
         }
 
         protected override bool OnBackButtonPressed()

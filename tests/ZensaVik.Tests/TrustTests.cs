@@ -77,6 +77,28 @@ namespace ZensaVik.Tests
         }
 
         [Fact]
+        public void OfflineTheDashboardItsTilesAndHrmSaySoAndStayOpen()
+        {
+            const string Offline = "ERROR! | Dear User, please check your internet connection!";
+            using var app = SignedIn("sunil", "Dashboard");
+            app.Do("tap Academic Year Wise");
+            app.Sees("Chart: chart ZPS=5, ZJC=1");
+            app.Offline();
+            app.Alerts("pick AYList 1", Offline);
+            app.Do("back");
+            app.Alerts("date Date " + Session.Day(-1), Offline);
+            foreach (var tile in new[] { "Institute Wise", "Income and Expenses", "Transactions" })
+            {
+                app.Alerts("tap " + tile, Offline);
+                app.Alerts("date Date " + Session.Day(-2), Offline);
+                app.Do("back");
+            }
+            app.Alerts("tap Dashboard", Offline);
+            app.Alerts("tap HRM", Offline);
+            app.NothingFailed();
+        }
+
+        [Fact]
         public void TheIncomeTileShowsIncomeExpensesAndProfitOfThePickedDay()
         {
             using var app = SignedIn("sunil", "Dashboard");
