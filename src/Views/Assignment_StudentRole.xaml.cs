@@ -22,10 +22,17 @@ namespace ZensaVik.Views
 
         public async void GetAssignmentInfo(int? Student_ID, long? AY_ID)
         {
-            HttpClient httpClient = new HttpClient();
-            string Result = (await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Assignment/GetStudentAssignments?Student_ID=" + Student_ID + "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
-            List<Custom_AssignmentInfo> Custom_AssignmentInfo = JsonConvert.DeserializeObject<List<Custom_AssignmentInfo>>(Result).ToList();
-            lst_Assignments.ItemsSource = Custom_AssignmentInfo.OrderByDescending(d => d.Assignment_Date).ToList();
+            try
+            {
+                HttpClient httpClient = new HttpClient();
+                string Result = (await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Assignment/GetStudentAssignments?Student_ID=" + Student_ID + "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
+                List<Custom_AssignmentInfo> Custom_AssignmentInfo = JsonConvert.DeserializeObject<List<Custom_AssignmentInfo>>(Result).ToList();
+                lst_Assignments.ItemsSource = Custom_AssignmentInfo.OrderByDescending(d => d.Assignment_Date).ToList();
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
 
         protected override bool OnBackButtonPressed()

@@ -17,48 +17,56 @@ namespace ZensaVik.Views
 	{
         /// <summary>
         /// Runs as async void from the constructor, so the page is shown first and the list fills
-        /// in once the request finishes. Exceptions here are not observed by the caller.
+        /// in once the request finishes. Exceptions here are not observed by the caller, so they
+        /// are caught here and shown in an alert.
         /// </summary>
         public async void GetVideoLectures(int? User_Id, long? AY_ID)
         {
-            var httpClient = new HttpClient();
-            var text = await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Online_Class_Room/GetVideoLectures_Student?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "");
-            var result = text.Content.ReadAsStringAsync().Result;
-            var videolectures = new List<Custom_Online_Class_Room_Files>();
-            // Newest lectures come first. Sorting is on Date, not on the Date_String that the row
-            // shows.
-            var GetFiles = JsonConvert.DeserializeObject<List<Custom_Online_Class_Room_Files>>(result).ToList().OrderByDescending(a => a.Date).ToList();
-            var count = GetFiles.Count();
-            foreach (var asd in GetFiles)
+            try
             {
-                // Each item is copied with Active_Status set to "NO", so whatever the server sends
-                // for that field is replaced.
-                videolectures.Add(new Custom_Online_Class_Room_Files
+                var httpClient = new HttpClient();
+                var text = await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Online_Class_Room/GetVideoLectures_Student?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "");
+                var result = text.Content.ReadAsStringAsync().Result;
+                var videolectures = new List<Custom_Online_Class_Room_Files>();
+                // Newest lectures come first. Sorting is on Date, not on the Date_String that the row
+                // shows.
+                var GetFiles = JsonConvert.DeserializeObject<List<Custom_Online_Class_Room_Files>>(result).ToList().OrderByDescending(a => a.Date).ToList();
+                var count = GetFiles.Count();
+                foreach (var asd in GetFiles)
                 {
-                    Active_Status = "NO",
-                    Class_Name = asd.Class_Name,
-                    Date = asd.Date,
-                    Date_String = asd.Date_String,
-                    Employee_Name = asd.Employee_Name,
-                    File_Count = asd.File_Count,
-                    File_Number=asd.File_Number,
-                    File_Upload = asd.File_Upload,
-                    Inst_FullName = asd.Inst_FullName,
-                    Lecture_No = asd.Lecture_No,
-                    Number=asd.Number,
-                    OC_Code = asd.OC_Code,
-                    OC_Lecture_File_ID=asd.OC_Lecture_File_ID,
-                    OC_Room_Lecture_ID=asd.OC_Room_Lecture_ID,
-                    Program_Name = asd.Program_Name,
-                    Subject_Name = asd.Subject_Name,
-                    Sub_Subject_ID=asd.Sub_Subject_ID,
-                    Topic_Covered = asd.Topic_Covered
-                });
+                    // Each item is copied with Active_Status set to "NO", so whatever the server sends
+                    // for that field is replaced.
+                    videolectures.Add(new Custom_Online_Class_Room_Files
+                    {
+                        Active_Status = "NO",
+                        Class_Name = asd.Class_Name,
+                        Date = asd.Date,
+                        Date_String = asd.Date_String,
+                        Employee_Name = asd.Employee_Name,
+                        File_Count = asd.File_Count,
+                        File_Number=asd.File_Number,
+                        File_Upload = asd.File_Upload,
+                        Inst_FullName = asd.Inst_FullName,
+                        Lecture_No = asd.Lecture_No,
+                        Number=asd.Number,
+                        OC_Code = asd.OC_Code,
+                        OC_Lecture_File_ID=asd.OC_Lecture_File_ID,
+                        OC_Room_Lecture_ID=asd.OC_Room_Lecture_ID,
+                        Program_Name = asd.Program_Name,
+                        Subject_Name = asd.Subject_Name,
+                        Sub_Subject_ID=asd.Sub_Subject_ID,
+                        Topic_Covered = asd.Topic_Covered
+                    });
+                }
+                var GetFilesList = videolectures.ToList();
+                // Setting ItemsSource replaces the whole list in one step. With no lectures the list
+                // is simply empty.
+                StudentLecture.ItemsSource = GetFilesList;
             }
-            var GetFilesList = videolectures.ToList();
-            // Setting ItemsSource replaces the whole list in one step. With no lectures the list
-            // is simply empty.
-            StudentLecture.ItemsSource = GetFilesList;
+            catch (Exception)
+            {
+                await DisplayAlert("ERROR!", "Dear User, please check your internet connection!", "OK");
+            }
         }
 
 

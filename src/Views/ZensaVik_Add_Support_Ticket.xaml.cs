@@ -49,16 +49,23 @@ namespace ZensaVik.Views
         /// </summary>
         async void Button_Raise_Ticket_Clicked(System.Object sender, System.EventArgs e)
         {
-            HttpClient client = new HttpClient();
-            string API = App.ApiUrl + "API/MobileApp_API_CMR/AddTicket?Severity=" + Severity_Picker.Text + "&Priority=" + Priority_Picker.Text + "&Issue_Details=" + Uri.EscapeDataString(Issue_Details_Text_Editor.Text ?? "") + "&User_Id=" + Convert.ToInt32(Application.Current.Properties["User_Id"]);
-            var response = await client.PostAsync(API, null);
-            string content = await response.Content.ReadAsStringAsync();
-            if (content == "true")
+            try
             {
-                await DisplayAlert("Success", "The ticket has been raised!", "OK");
-                await Navigation.PopAsync();
+                HttpClient client = new HttpClient();
+                string API = App.ApiUrl + "API/MobileApp_API_CMR/AddTicket?Severity=" + Severity_Picker.Text + "&Priority=" + Priority_Picker.Text + "&Issue_Details=" + Uri.EscapeDataString(Issue_Details_Text_Editor.Text ?? "") + "&User_Id=" + Convert.ToInt32(Application.Current.Properties["User_Id"]);
+                var response = await client.PostAsync(API, null);
+                string content = await response.Content.ReadAsStringAsync();
+                if (content == "true")
+                {
+                    await DisplayAlert("Success", "The ticket has been raised!", "OK");
+                    await Navigation.PopAsync();
+                }
+                else
+                {
+                    await DisplayAlert("Failure", "The ticket could not be raised!", "OK");
+                }
             }
-            else
+            catch (Exception)
             {
                 await DisplayAlert("Failure", "The ticket could not be raised!", "OK");
             }

@@ -185,12 +185,16 @@ namespace ZensaVik.Tests
         }
 
         [Fact]
-        public void OfflineClosingATicketSaysItDidNotClose()
+        public void OfflineClosingOrRaisingATicketSaysItFailed()
         {
             using var app = Session.As("neha");
             app.Step("tap Support Ticket", "ListView_Support_Tickets: 2 rows");
             app.Offline();
             Assert.Contains("Ticket doesn't close!", app.Step("row ListView_Support_Tickets 1 btnCloseTicket", "alert:"));
+            app.Do("answer OK");
+            app.Do("tap Button_Add_Support_Ticket");
+            app.Do("type Issue_Details_Text_Editor Projector not working.");
+            app.Alerts("tap Raise Ticket", "Failure | The ticket could not be raised!");
             app.NothingFailed();
         }
 

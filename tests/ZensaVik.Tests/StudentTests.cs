@@ -114,11 +114,8 @@ namespace ZensaVik.Tests
             app.Do("answer OK");
             Assert.Contains("alert: ERROR! | Dear User, the file could not be downloaded!", app.Do("row NoticeInfo 2 Download"));
             app.Do("answer OK");
-            foreach (var item in new[] { "Notices", "Time Table", "ZensaVik Meet" })
-            {
-                Assert.Contains("alert: ERROR! | Dear User, please check your internet connection!", app.Do("tap " + item));
-                app.Do("answer OK");
-            }
+            foreach (var step in new[] { "tap Notices", "tap Time Table", "tap ZensaVik Meet", "tap Assignment", "tap Online Class Room", "tap Attendance", "date Date " + Session.Day(-1) })
+                app.Alerts(step, "ERROR! | Dear User, please check your internet connection!");
             Assert.Contains("listView_Student_Fees: 0 rows", app.Do("tap Fees"));
             app.NothingFailed();
         }
