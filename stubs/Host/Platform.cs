@@ -1,6 +1,7 @@
 // Stand-in for the phone platform that Xamarin.Forms needs under an app (no platform of Xamarin.Forms
 // runs on desktop .NET): one main thread with a loop that posted work and async continuations return
-// to, timers, named sizes and colours, and what the phone hands to other apps or closing the app, printed as a line.
+// to, timers, named sizes and colours, and, printed as a line, what the phone hands to other apps and
+// the app closing itself.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
