@@ -88,16 +88,11 @@ namespace ZensaVik.Tests
             app.Offline();
             Assert.Contains("Attendance could not be saved.", app.Step("tap Submit", "alert:"));
             app.Do("answer OK");
-            foreach (var step in new[] { "tap Attendance", "tap Date_PickerButton", "date DatePicker " + Session.Day(1), "tap Time Table", "date Date " + Session.Day(1),
+            app.Alerts("tap Attendance", "ERROR! | Dear User, please check your internet connection!");
+            app.Do("tap Date_PickerButton");
+            foreach (var step in new[] { "date DatePicker " + Session.Day(1), "tap Time Table", "date Date " + Session.Day(1),
                 "tap Assignment", "tap Session Planning", "tap Student's Diary" })
-            {
-                var screen = app.Do(step);
-                if (!step.StartsWith("tap Date"))
-                {
-                    Assert.Contains("alert: ERROR! | Dear User, please check your internet connection!", screen);
-                    app.Do("answer OK");
-                }
-            }
+                app.Alerts(step, "ERROR! | Dear User, please check your internet connection!");
             app.NothingFailed();
         }
 
