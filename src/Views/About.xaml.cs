@@ -27,11 +27,7 @@ namespace ZensaVik.Views
 
             try
             {
-                string appName = AppInfo.Name;
-                string packageName = AppInfo.PackageName;
-                string versionNumber = AppInfo.VersionString;
-                Installed_Version.Text = versionNumber;
-                string versionBuild = AppInfo.BuildString;
+                Installed_Version.Text = AppInfo.VersionString;
             }
             catch (Exception ex)
             { }
@@ -50,14 +46,14 @@ namespace ZensaVik.Views
 
                 var client = new System.Net.Http.HttpClient();
                 var response = await client.GetAsync(reqUrl);
-                var details = response.Content.ReadAsStringAsync().Result;
-                List<Custom_App_Details> Details = JsonConvert.DeserializeObject<List<Custom_App_Details>>(details);
+                var responseString = response.Content.ReadAsStringAsync().Result;
+                List<Custom_App_Details> Details = JsonConvert.DeserializeObject<List<Custom_App_Details>>(responseString);
 
                 // An empty list leaves the label blank; only the first entry is shown when several
                 // are returned.
                 if (Details.Count() > 0)
                 {
-                    Custom_App_Details Detail = Details.ToList().First();
+                    Custom_App_Details Detail = Details.First();
                     Play_Version_Name.Text = Detail.Version_Name;
                 }
                     
@@ -82,7 +78,6 @@ namespace ZensaVik.Views
 
         public async void UpdateClicked(object sender, EventArgs e)
         {
-            string appName = AppInfo.Name;
             string packageName = AppInfo.PackageName;
 
             // The store link is built from this app's own package name, so it always targets the

@@ -52,7 +52,7 @@ namespace ZensaVik.Views
 
                     if (responseString != "")
                     {
-                        var AYitemsList = (CurrentAYList)AY_Picker.SelectedItem;
+                        var selectedAY = (CurrentAYList)AY_Picker.SelectedItem;
                         Loginitems = JsonConvert.DeserializeObject<User_Master>(responseString);
                         if (Loginitems.Is_Exception == false)
                         {
@@ -64,7 +64,7 @@ namespace ZensaVik.Views
                                 Application.Current.Properties["Name"] = Loginitems.Name;
                                 Application.Current.Properties["User_Id"] = Loginitems.User_Id;
                                 Application.Current.Properties["AY_ID"] = AY_Picker.SelectedValue;
-                                Application.Current.Properties["AY_Caption"] = AYitemsList.Academic_Year_Caption;
+                                Application.Current.Properties["AY_Caption"] = selectedAY.Academic_Year_Caption;
                                 Application.Current.Properties["Inst_ID"] = Loginitems.Inst_ID;
                                 Application.Current.Properties["Employee_ID"] = Loginitems.Employee_ID;
                                 Application.Current.Properties["Student_ID"] = Loginitems.Student_ID;
@@ -147,8 +147,8 @@ namespace ZensaVik.Views
                 HttpClient httpClientAY = new HttpClient();
                 string requestUrl = $"{App.ApiUrl}API/MobileApp_Api_CMR/Get_AY_List";
                 var Resp = await httpClientAY.GetAsync(requestUrl);
-                var RespList = Resp.Content.ReadAsStringAsync().Result;
-                List<CurrentAYList> responseList = JsonConvert.DeserializeObject<List<CurrentAYList>>(RespList);
+                var responseString = Resp.Content.ReadAsStringAsync().Result;
+                List<CurrentAYList> responseList = JsonConvert.DeserializeObject<List<CurrentAYList>>(responseString);
                 DataList = responseList.ToList();
                 this.AY_Picker.DataSource = DataList.ToList();
                 if (DataList.Count() > 0)

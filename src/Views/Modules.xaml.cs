@@ -83,12 +83,12 @@ namespace ZensaVik.Views
                     // in the order they are returned. A body of "null" gives a null list, which
                     // makes the foreach throw, and the catch below reports that as a connection
                     // problem.
-                    var MyDocs = JsonConvert.DeserializeObject<List<Module_Master>>(Result);
+                    var modules = JsonConvert.DeserializeObject<List<Module_Master>>(Result);
 
                     // Only these five names get a local icon. Every other module keeps whatever
                     // Module_Icon the server sent. The names must match the server text exactly,
                     // including case and the apostrophe.
-                    foreach (var item in MyDocs)
+                    foreach (var item in modules)
                     {
                         if (item.Module_Name == "LogOut")
                         {

@@ -39,18 +39,18 @@ namespace ZensaVik.Views
                     var response = (await hc.GetAsync(App.ApiUrl + "API/MobileApp_Api_Home/GetHomePageContents?Role_ID=" + Role_ID)).Content.ReadAsStringAsync().Result;
                     
                     List<Custom_App_Home_Settings> lst = new List<Custom_App_Home_Settings>();
-                    var contacts = JsonConvert.DeserializeObject<List<Custom_App_Home_Settings>>(response);
-                    foreach (var contact in contacts)
+                    var homeSettings = JsonConvert.DeserializeObject<List<Custom_App_Home_Settings>>(response);
+                    foreach (var setting in homeSettings)
                     {
                         lst.Add(new Custom_App_Home_Settings()
                         {
-                            App_Header_Settings_ID = contact.App_Header_Settings_ID,
-                            Exception_Message = contact.Exception_Message,
-                            Header_Image = contact.Header_Image,
-                            Header_Image_FullPath = contact.Header_Image_FullPath,
-                            Header_Text = contact.Header_Text,
-                            Is_Exception = contact.Is_Exception,
-                            Role_ID = contact.Role_ID
+                            App_Header_Settings_ID = setting.App_Header_Settings_ID,
+                            Exception_Message = setting.Exception_Message,
+                            Header_Image = setting.Header_Image,
+                            Header_Image_FullPath = setting.Header_Image_FullPath,
+                            Header_Text = setting.Header_Text,
+                            Is_Exception = setting.Is_Exception,
+                            Role_ID = setting.Role_ID
                         });
                     }                    
                     // First() throws on an empty list, and the catch then shows the connection
