@@ -26,7 +26,7 @@ namespace ZensaVik.Models
         public int? Attempted_Questions { get; set; }
         public string Status { get; set; }
         /// <summary>
-        /// Long here but int in QuizTopics, so totals from the two shapes need a cast to compare.
+        /// Long here but int in QuizTopics.
         /// </summary>
         public long? Total_Questions { get; set; }
         public long? Quiz_Result_ID { get; set; }

@@ -1,7 +1,10 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
 namespace ZensaVik.Styles
 {
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class FrameStyles : global::Xamarin.Forms.ResourceDictionary
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FrameStyles : ResourceDictionary
     {
         /// <summary>
         /// Loads the XAML styles, including FrameStyle; without it the dictionary stays empty.
