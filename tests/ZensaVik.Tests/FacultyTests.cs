@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ZensaVik.Tests
 {
-    /// <summary>Jobs F1-F7: the faculty employee's screens, and support tickets for every role but Student.</summary>
+    /// <summary>The faculty employee's screens, and support tickets for every role but Student.</summary>
     public class FacultyTests
     {
         [Fact]

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace ZensaVik.Tests
 {
-    /// <summary>Jobs D1-D4: the student's fees dashboard, and paying through the payment gateway's stand-in.</summary>
+    /// <summary>The student's fees dashboard, and paying through the payment gateway's stand-in.</summary>
     public class FeesTests
     {
         static Session Fees()

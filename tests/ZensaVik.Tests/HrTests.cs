@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ZensaVik.Tests
 {
-    /// <summary>Jobs G1-G6: the employee's HRMS tiles, as Neha (Employee 501).</summary>
+    /// <summary>The employee's HRMS tiles, as Neha (Employee 501).</summary>
     public class HrTests
     {
         static readonly DateTime LastMonth = DateTime.Today.AddMonths(-1);

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ZensaVik.Tests
 {
-    /// <summary>Jobs E1-E7: the parent's screens for the two children, Asha (Grade 8 - A) and Karan (Grade 5 - B).</summary>
+    /// <summary>The parent's screens for the two children, Asha (Grade 8 - A) and Karan (Grade 5 - B).</summary>
     public class ParentTests
     {
         /// <summary>The marks (days from today, status) that fall in this month, as the calendar and the pie show them.</summary>

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace ZensaVik.Tests
 {
-    /// <summary>Jobs B1-B5: the sign-in screen, signing in, the menu, About, LogOut and back.</summary>
+    /// <summary>The sign-in screen, signing in, the menu, About, LogOut and back.</summary>
     public class StartTests
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ZensaVik.Tests
 {
-    /// <summary>Jobs C1-C8: the student's screens, and the notice board of every role.</summary>
+    /// <summary>The student's screens, and the notice board of every role.</summary>
     public class StudentTests
     {
         static string Shown(int days) => DateTime.Today.AddDays(days).ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);

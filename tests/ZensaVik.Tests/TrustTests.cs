@@ -3,7 +3,7 @@ using Xunit;
 
 namespace ZensaVik.Tests
 {
-    /// <summary>Jobs H1-H6: the HR-Head's and the Trust's employee attendance, and the Trust dashboard with its tiles.</summary>
+    /// <summary>The HR-Head's and the Trust's employee attendance, and the Trust dashboard with its tiles.</summary>
     public class TrustTests
     {
         static Session SignedIn(string user, string menuItem)
