@@ -1,4 +1,4 @@
-// The school server's answers for the faculty's jobs (class information, timetable, lecture attendance,
+// The school server's answers for the faculty's screens (class information, timetable, lecture attendance,
 // assignments and marks, session plans, the student's diary) and for support tickets.
 using System;
 using System.Collections.Generic;

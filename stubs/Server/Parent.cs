@@ -1,4 +1,4 @@
-// The school server's answers for the parent's jobs: the children, a child's attendance this month, the
+// The school server's answers for the parent's screens: the children, a child's attendance this month, the
 // children's payment history, their time table, the class coordinator and the messages sent to them, and
 // the published examination results with their report.
 using System;
@@ -16,7 +16,7 @@ namespace ZensaVik.Server
         IEnumerable<JObject> ChildrenOfUser(long? userId, long? ayId) =>
             Rows("Students").Where(s => userId != null && (long?)s["AY_ID"] == ayId && (long?)Row("Guardians", "Guardian_ID", (long?)s["Guardian_ID"])?["User_Id"] == userId);
 
-        // ---- E1 Student Information (and the child pickers of E2, E3, E5, E6) ----
+        // ---- Student Information (and the child picker of Attendance, Fees, Student's Diary and Assignment) ----
 
         List<StudentInfo> MobileApp_Api_User_ChildInfo_GetUserChildren(Call call) =>
             ChildrenOfUser(call.Long("User_Id"), call.Long("AY_ID")).Select(s =>
@@ -26,7 +26,7 @@ namespace ZensaVik.Server
                 return info;
             }).ToList();
 
-        // ---- E2 Attendance: the child's marks in the lectures of this month ----
+        // ---- Attendance: the child's marks in the lectures of this month ----
 
         List<custom_StudentAttendance_Stats> MobileApp_Api_ChildAttendance_GetStudentAttendance_Current_Month(Call call)
         {
@@ -51,7 +51,7 @@ namespace ZensaVik.Server
                 }).ToList();
         }
 
-        // ---- E3 Fees: every payment of the children in the year, with the total paid by then and the balance ----
+        // ---- Fees: every payment of the children in the year, with the total paid by then and the balance ----
 
         List<Custom_Student_FeesPayment_History> MobileApp_Api_Fees_GetPaymentHistory(Call call)
         {
@@ -85,7 +85,7 @@ namespace ZensaVik.Server
             return history;
         }
 
-        // ---- E4 Time Table: the lectures of the children's classes on the day ----
+        // ---- Time Table: the lectures of the children's classes on the day ----
 
         List<Custom_TimeTableInfo> MobileApp_Api_TimeTable_GetTimeTable_Parent(Call call)
         {
@@ -112,7 +112,7 @@ namespace ZensaVik.Server
             }).ToList();
         }
 
-        // ---- E5 Student's Diary: the coordinator of the child's class, and the parent's message to them ----
+        // ---- Student's Diary: the coordinator of the child's class, and the parent's message to them ----
 
         List<Custom_Employee> MobileApp_Api_CMR_GetClassCoordinators_Allocation_ID(Call call)
         {
@@ -132,7 +132,7 @@ namespace ZensaVik.Server
             return new List<CustomStatus> { new CustomStatus { Status = "Message Sent" } };
         }
 
-        // ---- E7 Examination: the children's results published today, each with its report ----
+        // ---- Examination: the children's results published today, each with its report ----
 
         List<Custom_Examination_Result_Display_Settings> MobileApp_Api_Examination_GetResult_ParentRole(Call call)
         {

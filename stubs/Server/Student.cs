@@ -1,4 +1,4 @@
-// The school server's answers for the student's jobs: information, lecture attendance, time table, recorded
+// The school server's answers for the student's screens: information, lecture attendance, time table, recorded
 // lectures, quizzes, live lectures (Meet), assignments, and the notice board of every role.
 using System;
 using System.Collections.Generic;
@@ -67,7 +67,7 @@ namespace ZensaVik.Server
             };
         }
 
-        // ---- C1 Student Information ----
+        // ---- Student Information ----
 
         List<StudentInfo> MobileApp_Api_User_ChildInfo_GetStudent_Details(Call call)
         {
@@ -75,7 +75,7 @@ namespace ZensaVik.Server
             return student == null ? new List<StudentInfo>() : new List<StudentInfo> { StudentDetails(student) };
         }
 
-        // ---- C2 Attendance: the day's lectures with the student's status, NA where none is taken ----
+        // ---- Attendance: the day's lectures with the student's status, NA where none is taken ----
 
         List<Custom_Lecture_Wise_Attendance_Summary_Student> MobileApp_Api_Attendance_Get_Student_Lecture_Attendance(Call call)
         {
@@ -91,7 +91,7 @@ namespace ZensaVik.Server
             }).ToList();
         }
 
-        // ---- C3 Time Table: the picked day ("Today") and the day after it ("Tomorrow") ----
+        // ---- Time Table: the picked day ("Today") and the day after it ("Tomorrow") ----
 
         List<Custom_Lecture_Wise_Attendance_Summary_Student> MobileApp_Api_TimeTable_GetTimeTable_StudentRole(Call call)
         {
@@ -110,7 +110,7 @@ namespace ZensaVik.Server
             return rows;
         }
 
-        // ---- C4 Online Class Room: the recorded lectures of the student's class ----
+        // ---- Online Class Room: the recorded lectures of the student's class ----
 
         List<Custom_Online_Class_Room_Files> MobileApp_Api_Online_Class_Room_GetVideoLectures_Student(Call call)
         {
@@ -131,7 +131,7 @@ namespace ZensaVik.Server
                 }).ToList();
         }
 
-        // ---- C5 Quiz: list, next question, an answer or a skip, submit and summary ----
+        // ---- Quiz: list, next question, an answer or a skip, submit and summary ----
 
         List<QuizInfo> MobileApp_Api_Quiz_getQuizList(Call call)
         {
@@ -261,7 +261,7 @@ namespace ZensaVik.Server
             return results;
         }
 
-        // ---- C6 ZensaVik Meet: today's lectures of the class that have a meeting; joining marks the student present ----
+        // ---- ZensaVik Meet: today's lectures of the class that have a meeting; joining marks the student present ----
 
         List<Custom_Live_Lecture_Details> MobileApp_Api_ZensaVik_Meet_Student_GetLiveLEcturesToJoin(Call call)
         {
@@ -306,7 +306,7 @@ namespace ZensaVik.Server
             return Rows("LectureAttendance").Count(a => (long?)a["Time_Table_ID"] == (long?)lecture["Time_Table_ID"] && (string)a["Status"] == "P");
         }
 
-        // ---- C7 Assignment: the class's assignments with the student's submission ----
+        // ---- Assignment: the class's assignments with the student's submission ----
 
         /// <summary>An assignment with its subject, class and teacher joined.</summary>
         Custom_AssignmentInfo AssignmentInfo(JObject row)
@@ -348,7 +348,7 @@ namespace ZensaVik.Server
             }).ToList();
         }
 
-        // ---- C8 Notices: the notices of the user's role, institute and year issued up to the date, newest first ----
+        // ---- Notices: the notices of the user's role, institute and year issued up to the date, newest first ----
 
         List<CustomNotices> MobileApp_Api_Notices_GetNotice_Role(Call call)
         {
