@@ -69,14 +69,14 @@ namespace ZensaVik.Tests
             using var app = Session.As("neha");
             Assert.Contains("Submitted by 2/3", app.Step("tap Assignment", "lst_Assignments: 3 rows"));
             Assert.Contains("lst_Assignments: 1 rows", app.Do("type txtAssignments_Search homework"));
-            var screen = app.Step("row lst_Assignments 0", "Submitted_Assignments_ListView: 2 rows");
+            app.Step("row lst_Assignments 0", "Submitted_Assignments_ListView: 2 rows");
             Assert.Contains("== Diya Menon ==", app.Do("row Submitted_Assignments_ListView 0"));
             app.Do("type Marks_Entry 18");
             Assert.Contains("Record Saved!", app.Step("tap Save", "alert:"));
             app.Do("answer OK");
             app.Do("back");
             app.Step("tap Assignment", "lst_Assignments: 3 rows");
-            screen = app.Step("row lst_Assignments 1", "lbl_Marks_Obtained: 18");
+            app.Step("row lst_Assignments 1", "lbl_Marks_Obtained: 18");
         }
 
         [Fact]
