@@ -73,10 +73,8 @@ namespace ZensaVik.Host
                 MessagingCenter.Subscribe<Page, AlertArguments>(phone, Page.AlertSignalName, (page, args) => phone.alerts.Add(args));
                 MessagingCenter.Subscribe<Page, ActionSheetArguments>(phone, Page.ActionSheetSignalName, (page, args) => phone.sheets.Add(args));
                 var version = typeof(ZensaVik.App).Assembly.GetName().Version;
-                Xamarin.Essentials.PhoneHost.AppName = typeof(ZensaVik.App).Assembly.GetName().Name;
                 Xamarin.Essentials.PhoneHost.PackageName = PackageName;
                 Xamarin.Essentials.PhoneHost.VersionString = version.ToString(3);
-                Xamarin.Essentials.PhoneHost.BuildString = version.Revision.ToString();
                 Xamarin.Essentials.PhoneHost.OpenUri = uri =>
                 {
                     phone.Say("open " + uri);

@@ -8,17 +8,15 @@ namespace Xamarin.Essentials
 {
     internal static class PhoneHost
     {
-        internal static string AppName, PackageName, VersionString, BuildString;
+        internal static string PackageName, VersionString;
         internal static Func<Uri, Task> OpenUri;
         internal static Func<Task<string>> PickFile;
     }
 
     public static class AppInfo
     {
-        public static string Name => PhoneHost.AppName;
         public static string PackageName => PhoneHost.PackageName;
         public static string VersionString => PhoneHost.VersionString;
-        public static string BuildString => PhoneHost.BuildString;
     }
 
     public static class Launcher
