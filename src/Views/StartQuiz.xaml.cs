@@ -20,9 +20,9 @@ namespace ZensaVik.Views
             try
             {
                 var client = new HttpClient();
-                var getsubjectlist = App.ApiUrl + "API/MobileApp_Api_Quiz/StartQuiz?Quiz_ID="
+                var url = App.ApiUrl + "API/MobileApp_Api_Quiz/StartQuiz?Quiz_ID="
                 + Quiz_ID + "&Quiz_Question_ID=" + Quiz_Question_ID + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID;
-                var contentresponse = await client.GetAsync(getsubjectlist);
+                var contentresponse = await client.GetAsync(url);
                 var getcontent = contentresponse.Content.ReadAsStringAsync().Result;
                 var datapast = JsonConvert.DeserializeObject<QuizQuestions>(getcontent);
 
@@ -92,9 +92,9 @@ namespace ZensaVik.Views
                     var User_Id = Convert.ToInt64(Application.Current.Properties["User_Id"]);
                     NavigationPage.SetHasNavigationBar(this, false);
                     var client = new HttpClient();
-                    var getsubjectlist = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
+                    var url = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
                   + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Response=" + "Option1";
-                    var contentresponse = await client.GetAsync(getsubjectlist);
+                    var contentresponse = await client.GetAsync(url);
                     var getcontent = contentresponse.Content.ReadAsStringAsync().Result;
                     var data = JsonConvert.DeserializeObject<string>(getcontent);
                     if (data == "Success")
@@ -129,9 +129,9 @@ namespace ZensaVik.Views
                     var User_Id = Convert.ToInt64(Application.Current.Properties["User_Id"]);
                     NavigationPage.SetHasNavigationBar(this, false);
                     var client = new HttpClient();
-                    var getsubjectlist = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
+                    var url = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
                    + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Response=" + "Option2";
-                    var contentresponse = await client.GetAsync(getsubjectlist);
+                    var contentresponse = await client.GetAsync(url);
                     var getcontent = contentresponse.Content.ReadAsStringAsync().Result;
                     var data = JsonConvert.DeserializeObject<string>(getcontent);
                     if (data == "Success")
@@ -164,9 +164,9 @@ namespace ZensaVik.Views
                     var User_Id = Convert.ToInt64(Application.Current.Properties["User_Id"]);
                     NavigationPage.SetHasNavigationBar(this, false);
                     var client = new HttpClient();
-                    var getsubjectlist = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
+                    var url = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
                    + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Response=" + "Option3";
-                    var contentresponse = await client.GetAsync(getsubjectlist);
+                    var contentresponse = await client.GetAsync(url);
                     var getcontent = contentresponse.Content.ReadAsStringAsync().Result;
                     var data = JsonConvert.DeserializeObject<string>(getcontent);
                     if (data == "Success")
@@ -199,9 +199,9 @@ namespace ZensaVik.Views
                     var User_Id = Convert.ToInt64(Application.Current.Properties["User_Id"]);
                     NavigationPage.SetHasNavigationBar(this, false);
                     var client = new HttpClient();
-                    var getsubjectlist = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
+                    var url = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
                    + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Response=" + "Option4";
-                    var contentresponse = await client.GetAsync(getsubjectlist);
+                    var contentresponse = await client.GetAsync(url);
                     var getcontent = contentresponse.Content.ReadAsStringAsync().Result;
                     var data = JsonConvert.DeserializeObject<string>(getcontent);
                     if (data == "Success")
@@ -235,9 +235,9 @@ namespace ZensaVik.Views
                     var User_Id = Convert.ToInt64(Application.Current.Properties["User_Id"]);
                     NavigationPage.SetHasNavigationBar(this, false);
                     var client = new HttpClient();
-                    var getsubjectlist = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
+                    var url = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + Quiz_Question_ID
                    + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Response=" + "Option5";
-                    var contentresponse = await client.GetAsync(getsubjectlist);
+                    var contentresponse = await client.GetAsync(url);
                     var getcontent = contentresponse.Content.ReadAsStringAsync().Result;
                     var data = JsonConvert.DeserializeObject<string>(getcontent);
                     if (data == "Success")
@@ -277,9 +277,9 @@ namespace ZensaVik.Views
                 {
                     NavigationPage.SetHasNavigationBar(this, false);
                     var client = new HttpClient();
-                    var getsubjectlist = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + QuizQuestion_ID.Text
+                    var url = App.ApiUrl + "API/MobileApp_Api_Quiz/SubmitOption?Quiz_Question_ID=" + QuizQuestion_ID.Text
                    + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Response=" + "Skip";
-                    var contentresponse = await client.GetAsync(getsubjectlist);
+                    var contentresponse = await client.GetAsync(url);
                     var getcontent = contentresponse.Content.ReadAsStringAsync().Result;
                     var data = JsonConvert.DeserializeObject<string>(getcontent);
                     if (data == "Success")
