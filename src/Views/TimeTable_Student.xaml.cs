@@ -50,13 +50,13 @@ namespace ZensaVik.Views
         {
             // The date is built without zero padding. For example, year 2000, month 3, day 5 gives
             // "2000-3-5". The server has to accept this form.
-            string convert = Convert.ToDateTime(Date.Date).Year + "-" + Convert.ToDateTime(Date.Date).Month + "-" + Convert.ToDateTime(Date.Date).Day;
+            string current_date = Convert.ToDateTime(Date.Date).Year + "-" + Convert.ToDateTime(Date.Date).Month + "-" + Convert.ToDateTime(Date.Date).Day;
             Xamarin.Forms.NavigationPage.SetHasNavigationBar(this, false);
 
             try
             {
                 HttpClient client = new HttpClient();
-                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_TimeTable/GetTimeTable_StudentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + convert);
+                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_TimeTable/GetTimeTable_StudentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + current_date);
                 var result = response.Content.ReadAsStringAsync().Result;
                 List<Custom_Lecture_Wise_Attendance_Summary_Student> obj = new List<Custom_Lecture_Wise_Attendance_Summary_Student>();
                 // Both groups come back in one list, tagged by Today_Tomorrow. The tags "Today" and
@@ -135,7 +135,7 @@ namespace ZensaVik.Views
             long? AY_ID = 0;
             long? Role_ID = 0;
             long? Inst_ID = 0;
-            string convert = Convert.ToDateTime(Date.Date).Year + "-" + Convert.ToDateTime(Date.Date).Month + "-" + Convert.ToDateTime(Date.Date).Day;
+            string current_date = Convert.ToDateTime(Date.Date).Year + "-" + Convert.ToDateTime(Date.Date).Month + "-" + Convert.ToDateTime(Date.Date).Day;
             User_Id = Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["User_Id"]);
             AY_ID = Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["AY_ID"]);
             Role_ID = Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["Role_ID"]);
@@ -145,7 +145,7 @@ namespace ZensaVik.Views
             try
             {
                 HttpClient client = new HttpClient();
-                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_TimeTable/GetTimeTable_StudentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + convert);
+                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_TimeTable/GetTimeTable_StudentRole?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "&Date=" + current_date);
                 var result = response.Content.ReadAsStringAsync().Result;
                 List<Custom_Lecture_Wise_Attendance_Summary_Student> obj = new List<Custom_Lecture_Wise_Attendance_Summary_Student>();
                 obj = JsonConvert.DeserializeObject<List<Custom_Lecture_Wise_Attendance_Summary_Student>>(result).ToList();
