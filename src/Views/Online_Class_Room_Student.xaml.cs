@@ -25,13 +25,12 @@ namespace ZensaVik.Views
             try
             {
                 var httpClient = new HttpClient();
-                var text = await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Online_Class_Room/GetVideoLectures_Student?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "");
-                var result = text.Content.ReadAsStringAsync().Result;
+                var response = await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Online_Class_Room/GetVideoLectures_Student?User_Id=" + User_Id + "&AY_ID=" + AY_ID + "");
+                var result = response.Content.ReadAsStringAsync().Result;
                 var videolectures = new List<Custom_Online_Class_Room_Files>();
                 // Newest lectures come first. Sorting is on Date, not on the Date_String that the row
                 // shows.
                 var GetFiles = JsonConvert.DeserializeObject<List<Custom_Online_Class_Room_Files>>(result).ToList().OrderByDescending(a => a.Date).ToList();
-                var count = GetFiles.Count();
                 foreach (var asd in GetFiles)
                 {
                     // Each item is copied with Active_Status set to "NO", so whatever the server sends
