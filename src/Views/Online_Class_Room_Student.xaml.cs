@@ -31,30 +31,30 @@ namespace ZensaVik.Views
                 // Newest lectures come first. Sorting is on Date, not on the Date_String that the row
                 // shows.
                 var GetFiles = JsonConvert.DeserializeObject<List<Custom_Online_Class_Room_Files>>(result).ToList().OrderByDescending(a => a.Date).ToList();
-                foreach (var asd in GetFiles)
+                foreach (var lecture in GetFiles)
                 {
                     // Each item is copied with Active_Status set to "NO", so whatever the server sends
                     // for that field is replaced.
                     videolectures.Add(new Custom_Online_Class_Room_Files
                     {
                         Active_Status = "NO",
-                        Class_Name = asd.Class_Name,
-                        Date = asd.Date,
-                        Date_String = asd.Date_String,
-                        Employee_Name = asd.Employee_Name,
-                        File_Count = asd.File_Count,
-                        File_Number=asd.File_Number,
-                        File_Upload = asd.File_Upload,
-                        Inst_FullName = asd.Inst_FullName,
-                        Lecture_No = asd.Lecture_No,
-                        Number=asd.Number,
-                        OC_Code = asd.OC_Code,
-                        OC_Lecture_File_ID=asd.OC_Lecture_File_ID,
-                        OC_Room_Lecture_ID=asd.OC_Room_Lecture_ID,
-                        Program_Name = asd.Program_Name,
-                        Subject_Name = asd.Subject_Name,
-                        Sub_Subject_ID=asd.Sub_Subject_ID,
-                        Topic_Covered = asd.Topic_Covered
+                        Class_Name = lecture.Class_Name,
+                        Date = lecture.Date,
+                        Date_String = lecture.Date_String,
+                        Employee_Name = lecture.Employee_Name,
+                        File_Count = lecture.File_Count,
+                        File_Number=lecture.File_Number,
+                        File_Upload = lecture.File_Upload,
+                        Inst_FullName = lecture.Inst_FullName,
+                        Lecture_No = lecture.Lecture_No,
+                        Number=lecture.Number,
+                        OC_Code = lecture.OC_Code,
+                        OC_Lecture_File_ID=lecture.OC_Lecture_File_ID,
+                        OC_Room_Lecture_ID=lecture.OC_Room_Lecture_ID,
+                        Program_Name = lecture.Program_Name,
+                        Subject_Name = lecture.Subject_Name,
+                        Sub_Subject_ID=lecture.Sub_Subject_ID,
+                        Topic_Covered = lecture.Topic_Covered
                     });
                 }
                 var GetFilesList = videolectures.ToList();
