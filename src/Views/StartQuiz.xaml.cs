@@ -24,39 +24,39 @@ namespace ZensaVik.Views
                 + Quiz_ID + "&Quiz_Question_ID=" + Quiz_Question_ID + "&User_Id=" + User_Id + "&AY_ID=" + AY_ID;
                 var contentresponse = await client.GetAsync(url);
                 var getcontent = contentresponse.Content.ReadAsStringAsync().Result;
-                var datapast = JsonConvert.DeserializeObject<QuizQuestions>(getcontent);
+                var quizQuestion = JsonConvert.DeserializeObject<QuizQuestions>(getcontent);
 
-                if (datapast.Quiz_Status == "Submitted" || datapast.Quiz_Status == "Expired")
+                if (quizQuestion.Quiz_Status == "Submitted" || quizQuestion.Quiz_Status == "Expired")
                 {
-                    Page SubmitQuiz = new NavigationPage(new SubmitQuiz(Quiz_ID, User_Id, AY_ID, datapast.Quiz_Status));
+                    Page SubmitQuiz = new NavigationPage(new SubmitQuiz(Quiz_ID, User_Id, AY_ID, quizQuestion.Quiz_Status));
                     NavigationPage.SetHasBackButton(SubmitQuiz, false);
                     SubmitQuiz.IsVisible = true;
                     Navigation.PushModalAsync(new NavigationPage(SubmitQuiz));
                 }
-                else if (datapast.Quiz_Question_ID > 0 && datapast.Quiz_Status == "In Progress")
+                else if (quizQuestion.Quiz_Question_ID > 0 && quizQuestion.Quiz_Status == "In Progress")
                 {
-                    QuizQuestion_ID.Text = datapast.Quiz_Question_ID.ToString();
-                    Question.Text = datapast.Question;
-                    datapast.SetTimer = datapast.SetTimer.Replace(":000", "");
-                    SetTimer.Text = datapast.SetTimer;
-                    OptionA.Text = datapast.Option1;
-                    OptionB.Text = datapast.Option2;
-                    OptionC.Text = datapast.Option3;
-                    OptionD.Text = datapast.Option4;
-                    Total_Questions.Text = datapast.Total_Questions.ToString();
-                    Question_No.Text = datapast.Question_No.ToString();
-                    QuizID.Text = datapast.Quiz_ID.ToString();
-                    if(datapast.Responsed_Option != null)
+                    QuizQuestion_ID.Text = quizQuestion.Quiz_Question_ID.ToString();
+                    Question.Text = quizQuestion.Question;
+                    quizQuestion.SetTimer = quizQuestion.SetTimer.Replace(":000", "");
+                    SetTimer.Text = quizQuestion.SetTimer;
+                    OptionA.Text = quizQuestion.Option1;
+                    OptionB.Text = quizQuestion.Option2;
+                    OptionC.Text = quizQuestion.Option3;
+                    OptionD.Text = quizQuestion.Option4;
+                    Total_Questions.Text = quizQuestion.Total_Questions.ToString();
+                    Question_No.Text = quizQuestion.Question_No.ToString();
+                    QuizID.Text = quizQuestion.Quiz_ID.ToString();
+                    if(quizQuestion.Responsed_Option != null)
                     {
-                        lblPreviousOpted.Text = "Previous Selected Option: " + datapast.Responsed_Option;
+                        lblPreviousOpted.Text = "Previous Selected Option: " + quizQuestion.Responsed_Option;
                     }
                     else
                     {
                         lblPreviousOpted.Text = "";
                     }
-                    if (datapast.Upload_File != null && datapast.Software_Link != null)
+                    if (quizQuestion.Upload_File != null && quizQuestion.Software_Link != null)
                     {
-                        Upload_File.Source = datapast.Software_Link + "/Photos/Quiz/" + datapast.Upload_File;
+                        Upload_File.Source = quizQuestion.Software_Link + "/Photos/Quiz/" + quizQuestion.Upload_File;
                     }
                     else
                     {
@@ -65,7 +65,7 @@ namespace ZensaVik.Views
                 }
                 else
                 {
-                    Quiz_Status.Text = datapast.Quiz_Status;
+                    Quiz_Status.Text = quizQuestion.Quiz_Status;
                 }
             }
             catch (Exception e)
