@@ -41,11 +41,10 @@ namespace ZensaVik.Views
                     // null, so together they always add up to the number of rows returned.
                     lblAttempted.Text = Data.Where(a => a.Responsed_Option != null).Count().ToString();
                     lblSkipped.Text = Data.Where(a => a.Responsed_Option == null).Count().ToString();
-                    var str = Data.First().Time_Taken;
+                    var timeTaken = Data.First().Time_Taken;
                     // Only the ":000" suffix is removed, so "00:05:12:000" becomes "00:05:12". The
                     // XAML adds " Secs" after this value.
-                    string res = str?.Replace(":000", "");
-                    lblTimeTaken.Text = res;
+                    lblTimeTaken.Text = timeTaken?.Replace(":000", "");
                     string Status = "Dear Student your Quiz is : " + Data.First().Quiz_Status;
                     if (Data.First().Status_Remarks != null)
                     {
