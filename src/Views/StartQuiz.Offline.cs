@@ -253,8 +253,7 @@ namespace ZensaVik.Views
         /// </summary>
         public async Task SetQuestion()
         {
-            var ncc = Common.ServerResponseTime();
-            this.Timer.Text = ncc;
+            this.Timer.Text = Common.ServerResponseTime();
             this.suspend();
 
             this.Timer.Text = SetTimer.Text;
@@ -641,8 +640,7 @@ namespace ZensaVik.Views
             queryCount.GetRecordCount();
             MessagingCenter.Subscribe<QuestionQuery>(this, "questionCount", async (sender) =>
             {
-                string dd = sender.lstReviewQuestanswered.ToString();
-                int recordNumber = Convert.ToInt32(dd);
+                int recordNumber = Convert.ToInt32(sender.lstReviewQuestanswered.ToString());
                 Common.answeredQue = recordNumber;
                 // Finishes when the answered count equals the total shown in the header.
                 // Total_Questions must hold a whole number.
