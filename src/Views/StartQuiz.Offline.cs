@@ -260,7 +260,7 @@ namespace ZensaVik.Views
             // SetTimer holds the limit either as whole seconds or as "M:S" text. Both are turned
             // into seconds here, which the tick handler compares with the elapsed count.
             string[] timeParts = SetTimer.Text.Split(':');
-            int time1 = timeParts.Length > 1 ? Convert.ToInt32(timeParts[0]) * 60 + Convert.ToInt32(timeParts[1]) : Convert.ToInt32(timeParts[0]);
+            int limitSeconds = timeParts.Length > 1 ? Convert.ToInt32(timeParts[0]) * 60 + Convert.ToInt32(timeParts[1]) : Convert.ToInt32(timeParts[0]);
 
             this.QuestionStemType = question_stem_type;
             // Only an "IMAGE" stem that has data shows the picture frame. An IMAGE stem with null
@@ -464,7 +464,7 @@ namespace ZensaVik.Views
                 // When the elapsed seconds equal the limit, the handler calls suspend and returns
                 // before the counters move, so every later tick finds the same count and calls
                 // suspend again.
-                if (MinuteCounter * 60 + SecondCounter == time1)
+                if (MinuteCounter * 60 + SecondCounter == limitSeconds)
                 {
                     Device.BeginInvokeOnMainThread(() => this.suspend());
                     return;
