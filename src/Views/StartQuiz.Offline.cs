@@ -183,7 +183,7 @@ namespace ZensaVik.Views
 
                 this.QuizQuestion_ID.Text = question_ID;
 
-                INVISIBLE();
+                ShowQuestion();
                 MessagingCenter.Unsubscribe<QuestionQuery>(this, "question");
             });
 
@@ -233,7 +233,7 @@ namespace ZensaVik.Views
         /// question_time before SetQuestion starts the clock, because SetQuestion reads the limit
         /// from SetTimer.
         /// </summary>
-        public async void INVISIBLE()
+        public async void ShowQuestion()
         {
             Total_Questions.Text = Total_No_Question;
             Question_No.Text = Lstquiz[0].questions.question_number;
@@ -690,7 +690,7 @@ namespace ZensaVik.Views
                     // The question is only redrawn when that status is not "completed".
                     if (status != okk)
                     {
-                        INVISIBLE();
+                        ShowQuestion();
                         this.ImgQuestionFrame.IsVisible = true;
                         this.Upload_File.IsVisible = true;
                     }
