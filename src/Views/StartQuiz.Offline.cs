@@ -599,7 +599,7 @@ namespace ZensaVik.Views
         {
             QuizData q = new QuizData();
             string QuestionId = QuizQuestion_ID.Text;
-            string okk = "completed";
+            string completedStatus = "completed";
 
             // No option marker means the answer has to be a scanned photo. With neither one, the
             // tap guard is cleared and nothing is saved.
@@ -688,7 +688,7 @@ namespace ZensaVik.Views
                     this.QuizQuestion_ID.Text = question_ID;
                     // status is the captured local that the second "questions" handler fills in.
                     // The question is only redrawn when that status is not "completed".
-                    if (status != okk)
+                    if (status != completedStatus)
                     {
                         ShowQuestion();
                         this.ImgQuestionFrame.IsVisible = true;
