@@ -25,7 +25,6 @@ namespace ZensaVik.Views
         }
         public async void GetLiveLectures(int? User_Id, long? AY_ID)
         {
-            List<Custom_Live_Lecture_Details> DT = new List<Custom_Live_Lecture_Details>();
             if (User_Id == null)
                 User_Id = Convert.ToInt32(Application.Current.Properties["User_Id"]);
             if (AY_ID == null)
