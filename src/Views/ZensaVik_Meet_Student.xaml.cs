@@ -35,8 +35,8 @@ namespace ZensaVik.Views
             {
                 HttpClient Client = new HttpClient();
                 string API_Url = App.ApiUrl + "API/MobileApp_Api_ZensaVik_Meet_Student/GetLiveLEcturesToJoin?User_ID=" + User_Id + "&AY_ID=" + AY_ID;
-                List<Custom_Live_Lecture_Details> DT1 = JsonConvert.DeserializeObject<List<Custom_Live_Lecture_Details>>((await Client.GetAsync(API_Url)).Content.ReadAsStringAsync().Result).ToList();
-                LiveZensaVikMeet.ItemsSource = DT1;
+                List<Custom_Live_Lecture_Details> liveLectures = JsonConvert.DeserializeObject<List<Custom_Live_Lecture_Details>>((await Client.GetAsync(API_Url)).Content.ReadAsStringAsync().Result).ToList();
+                LiveZensaVikMeet.ItemsSource = liveLectures;
             }
             catch (Exception)
             {
