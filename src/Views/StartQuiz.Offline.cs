@@ -183,7 +183,7 @@ namespace ZensaVik.Views
 
                 this.QuizQuestion_ID.Text = question_ID;
 
-                INVISIBLE();
+                ShowQuestion();
                 MessagingCenter.Unsubscribe<QuestionQuery>(this, "question");
             });
 
@@ -233,7 +233,7 @@ namespace ZensaVik.Views
         /// question_time before SetQuestion starts the clock, because SetQuestion reads the limit
         /// from SetTimer.
         /// </summary>
-        public async void INVISIBLE()
+        public async void ShowQuestion()
         {
             Total_Questions.Text = Total_No_Question;
             Question_No.Text = Lstquiz[0].questions.question_number;
@@ -253,15 +253,14 @@ namespace ZensaVik.Views
         /// </summary>
         public async Task SetQuestion()
         {
-            var ncc = Common.ServerResponseTime();
-            this.Timer.Text = ncc;
+            this.Timer.Text = Common.ServerResponseTime();
             this.suspend();
 
             this.Timer.Text = SetTimer.Text;
             // SetTimer holds the limit either as whole seconds or as "M:S" text. Both are turned
             // into seconds here, which the tick handler compares with the elapsed count.
             string[] timeParts = SetTimer.Text.Split(':');
-            int time1 = timeParts.Length > 1 ? Convert.ToInt32(timeParts[0]) * 60 + Convert.ToInt32(timeParts[1]) : Convert.ToInt32(timeParts[0]);
+            int limitSeconds = timeParts.Length > 1 ? Convert.ToInt32(timeParts[0]) * 60 + Convert.ToInt32(timeParts[1]) : Convert.ToInt32(timeParts[0]);
 
             this.QuestionStemType = question_stem_type;
             // Only an "IMAGE" stem that has data shows the picture frame. An IMAGE stem with null
@@ -465,7 +464,7 @@ namespace ZensaVik.Views
                 // When the elapsed seconds equal the limit, the handler calls suspend and returns
                 // before the counters move, so every later tick finds the same count and calls
                 // suspend again.
-                if (MinuteCounter * 60 + SecondCounter == time1)
+                if (MinuteCounter * 60 + SecondCounter == limitSeconds)
                 {
                     Device.BeginInvokeOnMainThread(() => this.suspend());
                     return;
@@ -600,7 +599,7 @@ namespace ZensaVik.Views
         {
             QuizData q = new QuizData();
             string QuestionId = QuizQuestion_ID.Text;
-            string okk = "completed";
+            string completedStatus = "completed";
 
             // No option marker means the answer has to be a scanned photo. With neither one, the
             // tap guard is cleared and nothing is saved.
@@ -641,8 +640,7 @@ namespace ZensaVik.Views
             queryCount.GetRecordCount();
             MessagingCenter.Subscribe<QuestionQuery>(this, "questionCount", async (sender) =>
             {
-                string dd = sender.lstReviewQuestanswered.ToString();
-                int recordNumber = Convert.ToInt32(dd);
+                int recordNumber = Convert.ToInt32(sender.lstReviewQuestanswered.ToString());
                 Common.answeredQue = recordNumber;
                 // Finishes when the answered count equals the total shown in the header.
                 // Total_Questions must hold a whole number.
@@ -690,9 +688,9 @@ namespace ZensaVik.Views
                     this.QuizQuestion_ID.Text = question_ID;
                     // status is the captured local that the second "questions" handler fills in.
                     // The question is only redrawn when that status is not "completed".
-                    if (status != okk)
+                    if (status != completedStatus)
                     {
-                        INVISIBLE();
+                        ShowQuestion();
                         this.ImgQuestionFrame.IsVisible = true;
                         this.Upload_File.IsVisible = true;
                     }
