@@ -46,11 +46,11 @@ namespace ZensaVik.Views
                 HttpClient client = new HttpClient(); 
                 var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" +User_Id.ToString()+"&AY_ID="+AY_ID.ToString() );
 
-                var EmpleyeBioLstSource = response.Content.ReadAsStringAsync().Result;
+                var childrenJson = response.Content.ReadAsStringAsync().Result;
 
                 List <StudentInfo> studentInfos = new List<StudentInfo> ();
 
-                studentInfos = (JsonConvert.DeserializeObject<List<StudentInfo>>(EmpleyeBioLstSource)).ToList ();
+                studentInfos = (JsonConvert.DeserializeObject<List<StudentInfo>>(childrenJson)).ToList ();
 
                 StudentComboList.DataSource = studentInfos.ToList();
             
@@ -81,20 +81,20 @@ namespace ZensaVik.Views
             {
                 var client2 = new HttpClient();
                 var response2 = await client2.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + Xamarin.Forms.Application.Current.Properties["User_Id"]?.ToString() + "&AY_ID=" + Xamarin.Forms.Application.Current.Properties["AY_ID"]?.ToString() );
-                var EmpleyeBioLstSource2 = response2.Content.ReadAsStringAsync().Result;
+                var childrenJson = response2.Content.ReadAsStringAsync().Result;
 
 
             
                 var client = new HttpClient();
                 var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_ChildAttendance/GetStudentAttendance_Current_Month?Student_ID=" + Student_ID.ToString());
-                var EmpleyeBioLstSource = response.Content.ReadAsStringAsync().Result;
+                var attendanceJson = response.Content.ReadAsStringAsync().Result;
             
             
                 IEnumerable<custom_StudentAttendance_Stats> stats = new List<custom_StudentAttendance_Stats>();
 
                 // stats is a deferred query, so it is re-evaluated for the count loop and again for
                 // the calendar loop. It keeps only rows for the chosen Student_ID.
-                stats = (JsonConvert.DeserializeObject<List<custom_StudentAttendance_Stats>>(EmpleyeBioLstSource)).ToList().Where
+                stats = (JsonConvert.DeserializeObject<List<custom_StudentAttendance_Stats>>(attendanceJson)).ToList().Where
                     (a=>a.Student_ID == Student_ID);
                 List <Student_Attendance_Count> counts = new List<Student_Attendance_Count>();
 
@@ -191,11 +191,11 @@ namespace ZensaVik.Views
                 {
                     HttpClient client2 = new HttpClient();
                     var response2 = await client2.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id.ToString() + "&AY_ID=" + AY_ID.ToString());
-                    var EmpleyeBioLstSource2 = response2.Content.ReadAsStringAsync().Result;
+                    var childrenJson = response2.Content.ReadAsStringAsync().Result;
 
                     List<StudentInfo> studentInfos = new List<StudentInfo>();
 
-                    studentInfos = (JsonConvert.DeserializeObject<List<StudentInfo>>(EmpleyeBioLstSource2)).ToList();
+                    studentInfos = (JsonConvert.DeserializeObject<List<StudentInfo>>(childrenJson)).ToList();
 
                     // The check only requires one non-exception child, yet First() can pick an
                     // exception row. With no match, Student_ID stays null and the request sends an
@@ -213,12 +213,12 @@ namespace ZensaVik.Views
             
                 var client = new HttpClient();
                 var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_ChildAttendance/GetStudentAttendance_Current_Month?Student_ID=" + Student_ID.ToString());
-                var EmpleyeBioLstSource = response.Content.ReadAsStringAsync().Result;
+                var attendanceJson = response.Content.ReadAsStringAsync().Result;
             
 
                 IEnumerable<custom_StudentAttendance_Stats> stats = new List<custom_StudentAttendance_Stats>();
 
-                stats = (JsonConvert.DeserializeObject<List<custom_StudentAttendance_Stats>>(EmpleyeBioLstSource)).ToList().Where
+                stats = (JsonConvert.DeserializeObject<List<custom_StudentAttendance_Stats>>(attendanceJson)).ToList().Where
                 (a => a.Student_ID == Student_ID);
 
                 List<Student_Attendance_Count> counts = new List<Student_Attendance_Count>();
