@@ -36,8 +36,8 @@ namespace ZensaVik.Views
                     // This call reads User_Id and AY_ID from Application.Properties instead of the
                     // parameters, so the stored keys must be present even when the parameters are
                     // passed.
-                    var responseString = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["User_Id"]) + "&AY_ID=" + Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["AY_ID"]));
-                    var result = responseString.Content.ReadAsStringAsync().Result;
+                    var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["User_Id"]) + "&AY_ID=" + Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["AY_ID"]));
+                    var result = response.Content.ReadAsStringAsync().Result;
 
                     List<StudentInfo> Information = new List<StudentInfo>();
 
@@ -53,8 +53,8 @@ namespace ZensaVik.Views
                 var httpclient = new HttpClient();
                 // The service returns payments for all of the user's children. Filtering by Student_ID
                 // happens on the client after download.
-                var _responseString = await httpclient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
-                var results = _responseString.Content.ReadAsStringAsync().Result;
+                var historyResponse = await httpclient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+                var results = historyResponse.Content.ReadAsStringAsync().Result;
 
                 List<Custom_Student_FeesPayment_History> CPD = new List<Custom_Student_FeesPayment_History>();
 
@@ -111,8 +111,8 @@ namespace ZensaVik.Views
             try
             {
                 var httpclient = new HttpClient();
-                var _responseString = await httpclient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
-                var results = _responseString.Content.ReadAsStringAsync().Result;
+                var historyResponse = await httpclient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+                var results = historyResponse.Content.ReadAsStringAsync().Result;
 
                 List<Custom_Student_FeesPayment_History> CPD = new List<Custom_Student_FeesPayment_History>();
 
@@ -156,8 +156,8 @@ namespace ZensaVik.Views
             try
             {
                 var client = new HttpClient();
-                var responseString = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
-                var result = responseString.Content.ReadAsStringAsync().Result;
+                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+                var result = response.Content.ReadAsStringAsync().Result;
 
                 List<StudentInfo> Information = new List<StudentInfo>();
 
