@@ -60,7 +60,6 @@ namespace ZensaVik.Views
 
                 decimal? Balance = 0;
                 decimal? Total_Paid_Till_Date = 0;
-                string klm = "";
                 {
                     CPD = JsonConvert.DeserializeObject<List<Custom_Student_FeesPayment_History>>(results).ToList().Where(a => a.Student_ID == Student_ID).OrderByDescending(d => d.Date).ToList();
 
@@ -77,8 +76,7 @@ namespace ZensaVik.Views
                         Fees_Paid_Till_Date.Text = Convert.ToString(string.Format("₹{0:#,0.#0}", Total_Paid_Till_Date));
 
                         Balance = CPD.FirstOrDefault().Balance;
-                        klm = Convert.ToString(string.Format("₹{0:#,0.#0}", Balance));
-                        TotalBalance.Text = klm;
+                        TotalBalance.Text = Convert.ToString(string.Format("₹{0:#,0.#0}", Balance));
 
                     }
                 }
@@ -118,7 +116,6 @@ namespace ZensaVik.Views
 
                 decimal? Balance = 0;
                 decimal? Total_Paid_Till_Date = 0;
-                string klm = "";
                 {
 
                     CPD = JsonConvert.DeserializeObject<List<Custom_Student_FeesPayment_History>>(results).ToList().Where(a => a.Student_ID == Student_ID).OrderByDescending(d => d.Date).ToList();
@@ -131,8 +128,7 @@ namespace ZensaVik.Views
                         Fees_Paid_Till_Date.Text = Convert.ToString(string.Format("₹{0:#,0.#0}", Total_Paid_Till_Date));
 
                         Balance = CPD.FirstOrDefault().Balance;
-                        klm = Convert.ToString(string.Format("₹{0:#,0.#0}", Balance));
-                        TotalBalance.Text = klm;
+                        TotalBalance.Text = Convert.ToString(string.Format("₹{0:#,0.#0}", Balance));
 
                     }
                 }
