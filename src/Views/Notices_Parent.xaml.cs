@@ -36,7 +36,6 @@ namespace ZensaVik.Views
                 var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id="+ Application.Current.Properties["User_Id"] +"&AY_ID="+ Application.Current.Properties["AY_ID"] + "");
                 var responseFormApi = response.Content.ReadAsStringAsync().Result;
 
-                List<CustomNotices> NoticeData = new List<CustomNotices>();
                 List<CustomNotices> RecentNotices = JsonConvert.DeserializeObject<List<CustomNotices>>(responseFormApi).ToList();
 
                 var NoticeFiles = new List<NoticeFiles>();
@@ -110,7 +109,6 @@ namespace ZensaVik.Views
                     var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id="+ Application.Current.Properties["User_Id"] + "&AY_ID=" + Application.Current.Properties["AY_ID"] + "");
                     var responseFormApi = response.Content.ReadAsStringAsync().Result;
 
-                    List<CustomNotices> NoticeData = new List<CustomNotices>();
                     // The full notice list is fetched again and filtered by the Notice_ID that came
                     // from the button's CommandParameter.
                     List<CustomNotices> RecentNotices = JsonConvert.DeserializeObject<List<CustomNotices>>(responseFormApi).ToList().Where(a => a.Notice_ID == Notice_ID).ToList();
