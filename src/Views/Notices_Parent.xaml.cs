@@ -45,8 +45,7 @@ namespace ZensaVik.Views
                 {
                     try
                     {
-                        String dt = Convert.ToDateTime(a.Notice_Issue_Date).ToLongDateString();
-                        a.Notice_Issue_DateString = dt;
+                        a.Notice_Issue_DateString = Convert.ToDateTime(a.Notice_Issue_Date).ToLongDateString();
                         // When NoticeFiles is null, the Count call below throws, the empty catch
                         // swallows it, and the "NO FILE!" text set here stays.
                         if (a.NoticeFiles == null)
@@ -118,8 +117,7 @@ namespace ZensaVik.Views
                     {
                         try
                         {
-                            String dt = Convert.ToDateTime(a.Notice_Issue_Date).ToLongDateString();
-                            a.Notice_Issue_DateString = dt;
+                            a.Notice_Issue_DateString = Convert.ToDateTime(a.Notice_Issue_Date).ToLongDateString();
                             foreach (var b in a.NoticeFiles)
                             {
                                 NoticeFiles.Add(new NoticeFiles { Notice_File_ID = b.Notice_File_ID, Notice_ID = b.Notice_ID, Upload_File = b.Upload_File, Upload_File_Path = b.Upload_File_Path, Notice_Title = a.Notice_Title });
