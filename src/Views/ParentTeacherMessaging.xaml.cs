@@ -78,11 +78,11 @@ namespace ZensaVik.Views
                     {
                         HistoricMessages.ItemsSource = null;
                         HttpClient client1 = new HttpClient();
-                        var GetAllocatedSubjectList = await client1.GetAsync(App.ApiUrl + "API/MobileApp_Api_ParentTeacherMessaging/GetPTM_Messages?User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"]).ToString() + "&Allocation_ID=" + Allocation_ID);
-                        string serGetAllocatedSubject = GetAllocatedSubjectList.Content.ReadAsStringAsync().Result;
+                        var GetPTMMessages = await client1.GetAsync(App.ApiUrl + "API/MobileApp_Api_ParentTeacherMessaging/GetPTM_Messages?User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"]).ToString() + "&Allocation_ID=" + Allocation_ID);
+                        string serPTMMessages = GetPTMMessages.Content.ReadAsStringAsync().Result;
 
                         List<Custom_PTM> PTMList = new List<Custom_PTM>();
-                        var PTMDeserialize = JsonConvert.DeserializeObject<List<Custom_PTM>>(serGetAllocatedSubject);
+                        var PTMDeserialize = JsonConvert.DeserializeObject<List<Custom_PTM>>(serPTMMessages);
                         PTMList = PTMDeserialize.ToList();
                         foreach (var messages in PTMList)
                         {
@@ -148,11 +148,11 @@ namespace ZensaVik.Views
                 HistoricMessages.ItemsSource = null;
                 int User_Id = Convert.ToInt32(Application.Current.Properties["User_Id"]);
                 HttpClient client1 = new HttpClient();
-                var GetAllocatedSubjectList = await client1.GetAsync(App.ApiUrl + "API/MobileApp_Api_ParentTeacherMessaging/GetPTM_Messages?User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"]).ToString() + "&Allocation_ID=" + Allocation_ID);
-                string serGetAllocatedSubject = GetAllocatedSubjectList.Content.ReadAsStringAsync().Result;
+                var GetPTMMessages = await client1.GetAsync(App.ApiUrl + "API/MobileApp_Api_ParentTeacherMessaging/GetPTM_Messages?User_ID=" + Convert.ToInt32(Application.Current.Properties["User_Id"]).ToString() + "&Allocation_ID=" + Allocation_ID);
+                string serPTMMessages = GetPTMMessages.Content.ReadAsStringAsync().Result;
 
                 List<Custom_PTM> PTMList = new List<Custom_PTM>();
-                var PTMDeserialize = JsonConvert.DeserializeObject<List<Custom_PTM>>(serGetAllocatedSubject);
+                var PTMDeserialize = JsonConvert.DeserializeObject<List<Custom_PTM>>(serPTMMessages);
                 PTMList = PTMDeserialize.ToList();
 
                 foreach (var messages in PTMList)
