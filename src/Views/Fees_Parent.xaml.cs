@@ -36,8 +36,8 @@ namespace ZensaVik.Views
                     // This call reads User_Id and AY_ID from Application.Properties instead of the
                     // parameters, so the stored keys must be present even when the parameters are
                     // passed.
-                    var responseString = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["User_Id"]) + "&AY_ID=" + Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["AY_ID"]));
-                    var result = responseString.Content.ReadAsStringAsync().Result;
+                    var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["User_Id"]) + "&AY_ID=" + Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["AY_ID"]));
+                    var result = response.Content.ReadAsStringAsync().Result;
 
                     List<StudentInfo> Information = new List<StudentInfo>();
 
@@ -53,14 +53,13 @@ namespace ZensaVik.Views
                 var httpclient = new HttpClient();
                 // The service returns payments for all of the user's children. Filtering by Student_ID
                 // happens on the client after download.
-                var _responseString = await httpclient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
-                var results = _responseString.Content.ReadAsStringAsync().Result;
+                var historyResponse = await httpclient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+                var results = historyResponse.Content.ReadAsStringAsync().Result;
 
                 List<Custom_Student_FeesPayment_History> CPD = new List<Custom_Student_FeesPayment_History>();
 
                 decimal? Balance = 0;
                 decimal? Total_Paid_Till_Date = 0;
-                string klm = "";
                 {
                     CPD = JsonConvert.DeserializeObject<List<Custom_Student_FeesPayment_History>>(results).ToList().Where(a => a.Student_ID == Student_ID).OrderByDescending(d => d.Date).ToList();
 
@@ -77,8 +76,7 @@ namespace ZensaVik.Views
                         Fees_Paid_Till_Date.Text = Convert.ToString(string.Format("₹{0:#,0.#0}", Total_Paid_Till_Date));
 
                         Balance = CPD.FirstOrDefault().Balance;
-                        klm = Convert.ToString(string.Format("₹{0:#,0.#0}", Balance));
-                        TotalBalance.Text = klm;
+                        TotalBalance.Text = Convert.ToString(string.Format("₹{0:#,0.#0}", Balance));
 
                     }
                 }
@@ -111,14 +109,13 @@ namespace ZensaVik.Views
             try
             {
                 var httpclient = new HttpClient();
-                var _responseString = await httpclient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
-                var results = _responseString.Content.ReadAsStringAsync().Result;
+                var historyResponse = await httpclient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistory?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+                var results = historyResponse.Content.ReadAsStringAsync().Result;
 
                 List<Custom_Student_FeesPayment_History> CPD = new List<Custom_Student_FeesPayment_History>();
 
                 decimal? Balance = 0;
                 decimal? Total_Paid_Till_Date = 0;
-                string klm = "";
                 {
 
                     CPD = JsonConvert.DeserializeObject<List<Custom_Student_FeesPayment_History>>(results).ToList().Where(a => a.Student_ID == Student_ID).OrderByDescending(d => d.Date).ToList();
@@ -131,8 +128,7 @@ namespace ZensaVik.Views
                         Fees_Paid_Till_Date.Text = Convert.ToString(string.Format("₹{0:#,0.#0}", Total_Paid_Till_Date));
 
                         Balance = CPD.FirstOrDefault().Balance;
-                        klm = Convert.ToString(string.Format("₹{0:#,0.#0}", Balance));
-                        TotalBalance.Text = klm;
+                        TotalBalance.Text = Convert.ToString(string.Format("₹{0:#,0.#0}", Balance));
 
                     }
                 }
@@ -156,8 +152,8 @@ namespace ZensaVik.Views
             try
             {
                 var client = new HttpClient();
-                var responseString = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
-                var result = responseString.Content.ReadAsStringAsync().Result;
+                var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_User_ChildInfo/GetUserChildren?User_Id=" + User_Id + "&AY_ID=" + AY_ID);
+                var result = response.Content.ReadAsStringAsync().Result;
 
                 List<StudentInfo> Information = new List<StudentInfo>();
 

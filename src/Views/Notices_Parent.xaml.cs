@@ -36,7 +36,6 @@ namespace ZensaVik.Views
                 var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id="+ Application.Current.Properties["User_Id"] +"&AY_ID="+ Application.Current.Properties["AY_ID"] + "");
                 var responseFormApi = response.Content.ReadAsStringAsync().Result;
 
-                List<CustomNotices> NoticeData = new List<CustomNotices>();
                 List<CustomNotices> RecentNotices = JsonConvert.DeserializeObject<List<CustomNotices>>(responseFormApi).ToList();
 
                 var NoticeFiles = new List<NoticeFiles>();
@@ -46,8 +45,7 @@ namespace ZensaVik.Views
                 {
                     try
                     {
-                        String dt = Convert.ToDateTime(a.Notice_Issue_Date).ToLongDateString();
-                        a.Notice_Issue_DateString = dt;
+                        a.Notice_Issue_DateString = Convert.ToDateTime(a.Notice_Issue_Date).ToLongDateString();
                         // When NoticeFiles is null, the Count call below throws, the empty catch
                         // swallows it, and the "NO FILE!" text set here stays.
                         if (a.NoticeFiles == null)
@@ -110,7 +108,6 @@ namespace ZensaVik.Views
                     var response = await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Notices/GetNotice_Role?Role_ID=" + Role_ID + "&Inst_ID=" + Inst_ID + "&User_Id="+ Application.Current.Properties["User_Id"] + "&AY_ID=" + Application.Current.Properties["AY_ID"] + "");
                     var responseFormApi = response.Content.ReadAsStringAsync().Result;
 
-                    List<CustomNotices> NoticeData = new List<CustomNotices>();
                     // The full notice list is fetched again and filtered by the Notice_ID that came
                     // from the button's CommandParameter.
                     List<CustomNotices> RecentNotices = JsonConvert.DeserializeObject<List<CustomNotices>>(responseFormApi).ToList().Where(a => a.Notice_ID == Notice_ID).ToList();
@@ -120,8 +117,7 @@ namespace ZensaVik.Views
                     {
                         try
                         {
-                            String dt = Convert.ToDateTime(a.Notice_Issue_Date).ToLongDateString();
-                            a.Notice_Issue_DateString = dt;
+                            a.Notice_Issue_DateString = Convert.ToDateTime(a.Notice_Issue_Date).ToLongDateString();
                             foreach (var b in a.NoticeFiles)
                             {
                                 NoticeFiles.Add(new NoticeFiles { Notice_File_ID = b.Notice_File_ID, Notice_ID = b.Notice_ID, Upload_File = b.Upload_File, Upload_File_Path = b.Upload_File_Path, Notice_Title = a.Notice_Title });
