@@ -6,7 +6,8 @@ namespace ZensaVik.Views
 {
     /// <summary>
     /// The item cards of FeesDashboard_Student, from its XAML files: the main fee
-    /// (FeesDashboard_Student.xaml), a main-fee receipt (.2.xaml) and a misc-fee receipt (.3.xaml).
+    /// (FeesDashboard_Student.StudentFeesTemplate.xaml), a main-fee receipt (.PaymentHistoryMainTemplate.xaml)
+    /// and a misc-fee receipt (.PaymentHistoryMiscTemplate.xaml).
     /// LoadDataTemplate makes one card for each item; root is the page whose handlers the buttons call.
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
