@@ -74,7 +74,7 @@ namespace ZensaVik.Views
             decimal amt;
             // Unparsable or empty text counts as zero, keeping the button disabled.
             if (!decimal.TryParse(e.NewTextValue, out amt)) amt = 0;
-            PayButton.IsEnabled = (amt > 0) ? true : false;
+            PayButton.IsEnabled = amt > 0;
         }
     }
 }
