@@ -37,9 +37,8 @@ namespace ZensaVik.Views
                 // reaches the query as typed.
                 url = App.ApiUrl + "API/MobileApp_Api_Fees/GetMainPaymentRandomURL?Fees_Student_Fee_ID=" + Fees_Student_Fee_ID.ToString() + "&orderAmount=" + orderAmount.ToString() + "&UserID=" + UserID.ToString();
                 var res = await Http.GetAsync(url);
-                var r = res.Content.ReadAsStringAsync().Result;
                 // The response body is a JSON string holding a path, appended to the host next.
-                url = JsonConvert.DeserializeObject<string>(r);
+                url = JsonConvert.DeserializeObject<string>(res.Content.ReadAsStringAsync().Result);
                 url = App.ApiUrl.TrimEnd('/') + url;
                 await Navigation.PushAsync(new WebViewPage(url));
             }
