@@ -39,7 +39,7 @@ namespace ZensaVik.Views
                 Fee_List = JsonConvert.DeserializeObject<List<Models.Custom_Student_Fees>>(JSON_Data_Fees).ToList();
                 listView_Student_Fees.ItemsSource = Fee_List.ToList();
             }
-            catch (Exception on)
+            catch (Exception ex)
             {
             }
         }
