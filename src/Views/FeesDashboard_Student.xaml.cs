@@ -80,9 +80,9 @@ namespace ZensaVik.Views
             try
             {
                 List<Models.Payment_History_Misc> Fees_Payment_History_Misc_List = new List<Models.Payment_History_Misc>();
-                var httpclient_Fees_Payment_History_Miss = new HttpClient();
-                var JSON_GetPaymentMiss = await httpclient_Fees_Payment_History_Miss.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistoryMisc_Student?Student_Id=" + Student_Id + "&AY_ID=" + AY_ID);
-                var JSON_Data_Fees_Payment_History_Misc = JSON_GetPaymentMiss.Content.ReadAsStringAsync().Result;
+                var httpclient_Fees_Payment_History_Misc = new HttpClient();
+                var JSON_GetPaymentMisc = await httpclient_Fees_Payment_History_Misc.GetAsync(App.ApiUrl + "API/MobileApp_Api_Fees/GetPaymentHistoryMisc_Student?Student_Id=" + Student_Id + "&AY_ID=" + AY_ID);
+                var JSON_Data_Fees_Payment_History_Misc = JSON_GetPaymentMisc.Content.ReadAsStringAsync().Result;
                 Fees_Payment_History_Misc_List = JsonConvert.DeserializeObject<List<Models.Payment_History_Misc>>(JSON_Data_Fees_Payment_History_Misc).ToList();
                 listView_Payment_History_Misc.ItemsSource = Fees_Payment_History_Misc_List.ToList();
             }
