@@ -19,9 +19,9 @@ namespace ZensaVik.Views {
         /// </summary>
         public async void GetTimeTableInfo(System.Nullable<int> User_Id, System.Nullable<long> AY_ID) {
             // The date is built without zero padding, so 5 March 2024 is sent as "2024-3-5".
-            string Today_Date = System.Convert.ToDateTime(System.DateTime.Now).Year.ToString()+"-"+System.Convert.ToDateTime(System.DateTime.Now).Month.ToString()+"-"+ System.Convert.ToDateTime(System.DateTime.Now).Day.ToString();
+            string Today_Date = System.DateTime.Now.Year.ToString()+"-"+System.DateTime.Now.Month.ToString()+"-"+ System.DateTime.Now.Day.ToString();
             
-            this.DateString.Text = System.Convert.ToDateTime(System.DateTime.Now).ToLongDateString();
+            this.DateString.Text = System.DateTime.Now.ToLongDateString();
             
             try
             {
@@ -48,7 +48,7 @@ namespace ZensaVik.Views {
         protected override bool OnBackButtonPressed() {
             // The back button always goes to the modules menu as a modal page, built from the
             // stored Role_ID, and it never pops this page.
-            ZensaVik.Views.Modules Admin_Access = new ZensaVik.Views.Modules(new System.Nullable<long>(System.Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["Role_ID"])));
+            ZensaVik.Views.Modules Admin_Access = new ZensaVik.Views.Modules(System.Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["Role_ID"]));
             Xamarin.Forms.NavigationPage.SetHasBackButton(Admin_Access, false);
             Xamarin.Forms.NavigationPage.SetHasNavigationBar(Admin_Access, false);
             Navigation.PushModalAsync(Admin_Access);
@@ -59,17 +59,16 @@ namespace ZensaVik.Views {
         public async void Date_DateSelected(object sender, Xamarin.Forms.DateChangedEventArgs e) {
             // The date handler reads the user and academic year from the app properties, not from
             // the constructor arguments, so the two must hold the same values.
-            System.Nullable<long> User_Id= (System.Nullable<long>)System.Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["User_Id"]);
-            System.Nullable<long> AY_ID =(System.Nullable<long>)System.Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["AY_ID"]);
+            System.Nullable<long> User_Id= System.Convert.ToInt32(Xamarin.Forms.Application.Current.Properties["User_Id"]);
+            System.Nullable<long> AY_ID =System.Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["AY_ID"]);
             System.Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["Role_ID"]);
             System.Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["Inst_ID"]);
             
-            System.DateTime dateTime = this.Date.Date;
             // Formatted the same way as in GetTimeTableInfo, so both requests send the date in one
             // shape.
-            string Today_Date = (System.Convert.ToDateTime(this.Date.Date).Year.ToString() + "-" + System.Convert.ToDateTime(this.Date.Date).Month.ToString() + "-" + System.Convert.ToDateTime(this.Date.Date).Day.ToString());
+            string Today_Date = (this.Date.Date.Year.ToString() + "-" + this.Date.Date.Month.ToString() + "-" + this.Date.Date.Day.ToString());
             
-            this.DateString.Text = System.Convert.ToDateTime(this.Date.Date).ToLongDateString();
+            this.DateString.Text = this.Date.Date.ToLongDateString();
             
             try
             {
