@@ -30,13 +30,13 @@ namespace ZensaVik.Views {
 
                 // A non-success status is not checked here, so the body is parsed as JSON whatever
                 // code the service returns.
-                var Stu_Data = (await client.GetAsync(uri)).Content.ReadAsStringAsync().Result;
-                System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Customded_Drop = new System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>();
-                System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Tasks_Ref = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>>(Stu_Data);
+                var Result_Content = (await client.GetAsync(uri)).Content.ReadAsStringAsync().Result;
+                System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Lectures = new System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>();
+                System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Parsed_Lectures = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>>(Result_Content);
                 // If the body is the JSON literal null, DeserializeObject returns null and ToList
                 // throws here.
-                Customded_Drop = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Tasks_Ref);
-                this.TimeTableInfo_Faculty.ItemsSource = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Customded_Drop);
+                Lectures = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Parsed_Lectures);
+                this.TimeTableInfo_Faculty.ItemsSource = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Lectures);
             }
             catch (System.Exception)
             {
@@ -48,10 +48,10 @@ namespace ZensaVik.Views {
         protected override bool OnBackButtonPressed() {
             // The back button always goes to the modules menu as a modal page, built from the
             // stored Role_ID, and it never pops this page.
-            ZensaVik.Views.Modules Admin_Access = new ZensaVik.Views.Modules(System.Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["Role_ID"]));
-            Xamarin.Forms.NavigationPage.SetHasBackButton(Admin_Access, false);
-            Xamarin.Forms.NavigationPage.SetHasNavigationBar(Admin_Access, false);
-            Navigation.PushModalAsync(Admin_Access);
+            ZensaVik.Views.Modules modules = new ZensaVik.Views.Modules(System.Convert.ToInt64(Xamarin.Forms.Application.Current.Properties["Role_ID"]));
+            Xamarin.Forms.NavigationPage.SetHasBackButton(modules, false);
+            Xamarin.Forms.NavigationPage.SetHasNavigationBar(modules, false);
+            Navigation.PushModalAsync(modules);
             // Returning true stops the platform's default back navigation.
             return true;
         }
@@ -74,11 +74,11 @@ namespace ZensaVik.Views {
             {
                 var client = new System.Net.Http.HttpClient();
                 var uri = ((App.ApiUrl + "API/MobileApp_Api_TimeTable/GetFacultyTimeTable?User_ID=" + User_Id) + "&AY_ID=" + AY_ID) + "&Date=" + Today_Date;
-                var Stu_Data = (await client.GetAsync(uri)).Content.ReadAsStringAsync().Result;
-                System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Customded_Drop = new System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>();
-                System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Tasks_Ref = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>>(Stu_Data);
-                Customded_Drop = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Tasks_Ref);
-                this.TimeTableInfo_Faculty.ItemsSource = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Customded_Drop);
+                var Result_Content = (await client.GetAsync(uri)).Content.ReadAsStringAsync().Result;
+                System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Lectures = new System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>();
+                System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary> Parsed_Lectures = Newtonsoft.Json.JsonConvert.DeserializeObject<System.Collections.Generic.List<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>>(Result_Content);
+                Lectures = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Parsed_Lectures);
+                this.TimeTableInfo_Faculty.ItemsSource = System.Linq.Enumerable.ToList<ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary>(Lectures);
             }
             catch (System.Exception)
             {
