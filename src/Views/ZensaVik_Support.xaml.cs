@@ -182,10 +182,10 @@ namespace ZensaVik.Views
         {
             // ItemData is cast with "as", so a non-ticket item yields null and the Status read
             // below throws.
-            Custom_Support_Ticket Support_Bascket = e.ItemData as ZensaVik.Models.Custom_Support_Ticket;
+            Custom_Support_Ticket ticket = e.ItemData as ZensaVik.Models.Custom_Support_Ticket;
             // Closed tickets cannot be swiped, so neither the reminder nor the close action is
             // offered for them; the check accepts three casings of the status.
-            if (Support_Bascket.Status == "CLOSED" || Support_Bascket.Status == "Closed" || Support_Bascket.Status == "closed")
+            if (ticket.Status == "CLOSED" || ticket.Status == "Closed" || ticket.Status == "closed")
             {
                 e.Cancel = true;
             }
