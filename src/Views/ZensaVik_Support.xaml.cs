@@ -48,18 +48,18 @@ namespace ZensaVik.Views
         {
             try
             { 
-                List<Custom_Support_Ticket> Json = new List<Custom_Support_Ticket>();
+                List<Custom_Support_Ticket> tickets = new List<Custom_Support_Ticket>();
                 HttpClient client = new HttpClient();
                 // The query carries a space before and after the id, as in "User_ID= 42 ".
                 string API = App.ApiUrl + "api/MobileApp_Api_CMR/GetUserTickets?User_ID= " + User_ID + " ";
                 var response = await client.GetAsync(API);
                    // .Result blocks on the body read; the response is already awaited, so this
                    // waits on the body only.
-                   Json = (List<Custom_Support_Ticket>)JsonConvert.DeserializeObject(response.Content.ReadAsStringAsync().Result, typeof(List<Custom_Support_Ticket>));
-                  Json = Json.OrderByDescending(a => a.Issue_Date).ToList();
-                if (Json.Count > 0)
+                   tickets = (List<Custom_Support_Ticket>)JsonConvert.DeserializeObject(response.Content.ReadAsStringAsync().Result, typeof(List<Custom_Support_Ticket>));
+                  tickets = tickets.OrderByDescending(a => a.Issue_Date).ToList();
+                if (tickets.Count > 0)
                 {
-                    ListView_Support_Tickets.ItemsSource = Json.ToList();
+                    ListView_Support_Tickets.ItemsSource = tickets.ToList();
                 }
                 else
                    No_Data_Stack.IsVisible = true;
