@@ -96,12 +96,12 @@ namespace ZensaVik.Views
         }
         private void TimeTableInfo_Faculty_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
         {
-            var layer = e.ItemData as ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary;
-            string Header = layer.Subject_Name + " " + string.Format("{0:dd MMM yyyy}", layer.Date_String);
+            var lecture = e.ItemData as ZensaVik.Models.Custom_Lecture_Wise_Attendance_Summary;
+            string Header = lecture.Subject_Name + " " + string.Format("{0:dd MMM yyyy}", lecture.Date_String);
             // Only lectures not marked "done" open bulk entry, so a tap on a Done lecture does
             // nothing.
-            if(layer.Status.ToLower() != "done")
-                this.Navigation.PushAsync(new Attendance_Student_Lecture_Bulk(Convert.ToInt32(layer.Time_Table_ID), Header));
+            if(lecture.Status.ToLower() != "done")
+                this.Navigation.PushAsync(new Attendance_Student_Lecture_Bulk(Convert.ToInt32(lecture.Time_Table_ID), Header));
         }
         /// <summary>
         /// Back opens Modules as a modal page with no back button or navigation bar, and returning
