@@ -36,9 +36,9 @@ namespace ZensaVik.Views
             try
             {
                 var client = new HttpClient();
-                var abc = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Assignment/GetSubmittedAssignments?Employee_ID=" + Employee_ID + "&Assignment_ID=" + Assignment_ID + " ")).Content.ReadAsStringAsync().Result;
+                var Result = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Assignment/GetSubmittedAssignments?Employee_ID=" + Employee_ID + "&Assignment_ID=" + Assignment_ID + " ")).Content.ReadAsStringAsync().Result;
 
-                Submitted_Assignments = JsonConvert.DeserializeObject<List<Submitted_Assignments>>(abc).ToList();
+                Submitted_Assignments = JsonConvert.DeserializeObject<List<Submitted_Assignments>>(Result).ToList();
 
                 // Newest first; ordering is by the date string, so it follows text order, not calendar
                 // order, unless the server format sorts that way.
