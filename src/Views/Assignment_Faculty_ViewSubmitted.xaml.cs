@@ -54,8 +54,7 @@ namespace ZensaVik.Views
         {
             var client = new HttpClient();
 
-            string uRLStart = App.ApiUrl + "Response/ViewAssignmentFiles?Assignment_Marks_ID=" + Assignment_Marks_ID;
-            URL = uRLStart;
+            URL = App.ApiUrl + "Response/ViewAssignmentFiles?Assignment_Marks_ID=" + Assignment_Marks_ID;
         }
 
         private void txtAssignments_Search_TextChanged(object sender, TextChangedEventArgs e)
