@@ -106,7 +106,7 @@ namespace ZensaVik.Views
         /// </summary>
         List<Custom_Session_Plan_Details> Custom_Session_Plan_Details = new List<Custom_Session_Plan_Details>();
 
-        private bool FilterContacts(object obj)
+        private bool FilterSessionPlans(object obj)
         {
             if (txtAssignments_Search == null || txtAssignments_Search.Text == null) { return true; }
 
