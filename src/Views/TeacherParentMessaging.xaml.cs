@@ -24,9 +24,9 @@ namespace ZensaVik.Views
             try
             {
                 var client = new HttpClient();
-                string content11 = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_CMR/GetStudentInfo_Coordinator?User_Id=" + User_Id + "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
+                string content = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_CMR/GetStudentInfo_Coordinator?User_Id=" + User_Id + "&AY_ID=" + AY_ID)).Content.ReadAsStringAsync().Result;
                 List<StudentInfo> obj = new List<StudentInfo>();
-                obj = JsonConvert.DeserializeObject<List<StudentInfo>>(content11);
+                obj = JsonConvert.DeserializeObject<List<StudentInfo>>(content);
                 StudentComboList.DataSource = obj.ToList();
 
                 if (obj.Count() > 0)
