@@ -50,7 +50,7 @@ namespace ZensaVik.Views
                 // url parameter; its own slashes, colons or query characters would otherwise be
                 // read as part of the viewer's address.
                 URL = System.Web.HttpUtility.UrlEncode(URL, System.Text.Encoding.UTF8);
-                WebView.Source = string.Format("http://drive.google.com/viewerng/viewer?embedded=true&url=" + URL.ToString());
+                WebView.Source = string.Format("http://drive.google.com/viewerng/viewer?embedded=true&url=" + URL);
             }
             //PAGE RELATED ENDS
         }
