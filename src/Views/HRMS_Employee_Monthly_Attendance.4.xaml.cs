@@ -10,7 +10,7 @@ namespace ZensaVik.Views
 {
     public partial class HRMS_Employee_Monthly_Attendance : ContentPage
     {
-		private sealed partial class cy
+		private sealed partial class AttendanceItemTemplate
 		{
 			/// <summary>
 			/// The elements whose resources FindStyle searches, nearest first.

@@ -25,7 +25,7 @@ namespace ZensaVik.Views
         public HRMS_Employee_Monthly_Attendance(int? Employee_ID)
         {
             InitializeComponent();
-            Attendance_Grid.ItemTemplate = new DataTemplate(new cy { parentValues = new object[] { this } }.LoadDataTemplate);
+            Attendance_Grid.ItemTemplate = new DataTemplate(new AttendanceItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
             Year_Combobox.DataSource = Years.ToList();
             Year_Combobox.SelectedItem = Years[0];
             LoadMonths();
