@@ -33,11 +33,11 @@ namespace ZensaVik.Views
 				StackLayout stackLayout = new StackLayout();
 				stackLayout.SetValue(Grid.ColumnProperty, 0);
 				stackLayout.VerticalOptions = LayoutOptions.End;
-				Label balancedLabel = new Label();
-				balancedLabel.SetBinding(Label.TextProperty, new Binding("Leave_Type"));
-				balancedLabel.SetDynamicResource(Label.TextColorProperty, "Gray-600");
-				balancedLabel.Margin = new Thickness(0, 10, 0, 0);
-				balancedLabel.Style = (Style)Application.Current.Resources["TitleLabelStyle"];
+				Label leaveTypeLabel = new Label();
+				leaveTypeLabel.SetBinding(Label.TextProperty, new Binding("Leave_Type"));
+				leaveTypeLabel.SetDynamicResource(Label.TextColorProperty, "Gray-600");
+				leaveTypeLabel.Margin = new Thickness(0, 10, 0, 0);
+				leaveTypeLabel.Style = (Style)Application.Current.Resources["TitleLabelStyle"];
 
 				Label assignedLabel = new Label();
 				// With "{0:0.0}", every amount shows one decimal place, so 3 reads as "3.0" and
@@ -61,20 +61,20 @@ namespace ZensaVik.Views
 				StackLayout stackLayout2 = new StackLayout();
 				stackLayout2.SetValue(Grid.ColumnProperty, 2);
 				stackLayout2.VerticalOptions = LayoutOptions.End;
-				Label approvedLabel = new Label();
-				approvedLabel.StyleId = "lblBalanced";
-				approvedLabel.SetBinding(Label.TextProperty, new Binding("Balanced", stringFormat: "{0:0.0}"));
-				approvedLabel.AnchorY = -50;
-				approvedLabel.FontSize = Convert.ToDouble("30");
-				approvedLabel.TextColor = Color.FromRgb(70, 191, 67);
-				approvedLabel.Style = (Style)Application.Current.Resources["TitleLabelStyle"];
+				Label balanceLabel = new Label();
+				balanceLabel.StyleId = "lblBalanced";
+				balanceLabel.SetBinding(Label.TextProperty, new Binding("Balanced", stringFormat: "{0:0.0}"));
+				balanceLabel.AnchorY = -50;
+				balanceLabel.FontSize = Convert.ToDouble("30");
+				balanceLabel.TextColor = Color.FromRgb(70, 191, 67);
+				balanceLabel.Style = (Style)Application.Current.Resources["TitleLabelStyle"];
 
-				Label approvedTxtLabel = new Label();
-				approvedTxtLabel.Text = "Balance";
-				approvedTxtLabel.HorizontalOptions = LayoutOptions.Center;
-				approvedTxtLabel.Style = (Style)Application.Current.Resources["AllLabel"];
-				stackLayout2.Children.Add(approvedLabel);
-				stackLayout2.Children.Add(approvedTxtLabel);
+				Label balanceTxtLabel = new Label();
+				balanceTxtLabel.Text = "Balance";
+				balanceTxtLabel.HorizontalOptions = LayoutOptions.Center;
+				balanceTxtLabel.Style = (Style)Application.Current.Resources["AllLabel"];
+				stackLayout2.Children.Add(balanceLabel);
+				stackLayout2.Children.Add(balanceTxtLabel);
 				grid.Children.Add(stackLayout2);
 				BoxView boxView2 = new BoxView();
 				boxView2.SetValue(Grid.ColumnProperty, 3);
@@ -91,16 +91,16 @@ namespace ZensaVik.Views
 				availedLabel.SetDynamicResource(Label.TextColorProperty, "Red");
 				availedLabel.Style = (Style)Application.Current.Resources["TitleLabelStyle"];
 
-				Label rejectedTxtLabel = new Label();
-				rejectedTxtLabel.Text = "Availed";
-				rejectedTxtLabel.HorizontalOptions = LayoutOptions.Center;
-				rejectedTxtLabel.Style = (Style)Application.Current.Resources["AllLabel"];
+				Label availedTxtLabel = new Label();
+				availedTxtLabel.Text = "Availed";
+				availedTxtLabel.HorizontalOptions = LayoutOptions.Center;
+				availedTxtLabel.Style = (Style)Application.Current.Resources["AllLabel"];
 				stackLayout3.Children.Add(availedLabel);
-				stackLayout3.Children.Add(rejectedTxtLabel);
+				stackLayout3.Children.Add(availedTxtLabel);
 				grid.Children.Add(stackLayout3);
 				frame.Content = grid;
 				StackLayout stackLayout5 = new StackLayout();
-				stackLayout5.Children.Add(balancedLabel);
+				stackLayout5.Children.Add(leaveTypeLabel);
 				stackLayout5.Children.Add(frame);
 				Button button = new Button();
 				button.StyleId = "AddButton";
