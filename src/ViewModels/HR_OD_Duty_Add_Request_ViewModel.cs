@@ -226,7 +226,7 @@ namespace ZensaVik.ViewModels
                             {"Designation", Visited_Person_Designation.ToString()},
                             {"From_Time", From_Time.ToString()},
                             {"To_Time", To_Time.ToString()},
-                            {"Request_Date",  Convert.ToDateTime(DateTime.Now).ToLongDateString()},
+                            {"Request_Date",  DateTime.Now.ToLongDateString()},
                             {"From_Date", From_Date},
                             {"To_Date", To_Date},
                             {"Building_Name", Building_Name.ToString()},
@@ -245,7 +245,7 @@ namespace ZensaVik.ViewModels
                             {"City_ID", null},
                             {"City_Area_ID",null},
                             {"Approval_Rejection_Remarks",null},
-                            {"Creation_Date", Convert.ToDateTime(DateTime.Now).ToLongDateString()},
+                            {"Creation_Date", DateTime.Now.ToLongDateString()},
                             {"Created_By", User_ID.ToString()}
                 });
                         // making post request 

@@ -43,7 +43,7 @@ namespace ZensaVik.Views
 				// With "{0:0.0}", every amount shows one decimal place, so 3 reads as "3.0" and
 				// 2.45 as "2.5".
 				assignedLabel.SetBinding(Label.TextProperty, new Binding("Assigned", stringFormat: "{0:0.0}"));
-				assignedLabel.FontSize = Convert.ToDouble("20");
+				assignedLabel.FontSize = 20;
 				assignedLabel.TextColor = Color.FromRgb(255, 161, 0);
 				assignedLabel.Style = (Style)Application.Current.Resources["TitleLabelStyle"];
 
@@ -65,7 +65,7 @@ namespace ZensaVik.Views
 				balanceLabel.StyleId = "lblBalanced";
 				balanceLabel.SetBinding(Label.TextProperty, new Binding("Balanced", stringFormat: "{0:0.0}"));
 				balanceLabel.AnchorY = -50;
-				balanceLabel.FontSize = Convert.ToDouble("30");
+				balanceLabel.FontSize = 30;
 				balanceLabel.TextColor = Color.FromRgb(70, 191, 67);
 				balanceLabel.Style = (Style)Application.Current.Resources["TitleLabelStyle"];
 
@@ -87,7 +87,7 @@ namespace ZensaVik.Views
 				Label availedLabel = new Label();
 				availedLabel.StyleId = "lblAvailed";
 				availedLabel.SetBinding(Label.TextProperty, new Binding("Taken", stringFormat: "{0:0.0}"));
-				availedLabel.FontSize = Convert.ToDouble("20");
+				availedLabel.FontSize = 20;
 				availedLabel.SetDynamicResource(Label.TextColorProperty, "Red");
 				availedLabel.Style = (Style)Application.Current.Resources["TitleLabelStyle"];
 
@@ -109,7 +109,7 @@ namespace ZensaVik.Views
 				button.TranslationY = -28;
 				button.TranslationX = 8;
 				button.Text = "+";
-				button.FontSize = Convert.ToDouble("25");
+				button.FontSize = 25;
 				button.BackgroundColor = Color.FromRgb(70, 191, 67);
 				button.TextColor = Color.White;
 				button.HeightRequest = 40;

@@ -48,7 +48,7 @@ namespace ZensaVik.Views
                 // previous load set.
                 if (Employee_Attendance.Count > 0 && Today_Attendance.Count > 0)
                 {
-                    lblDate_Today.Text = Convert.ToString($"{Today_Attendance[0].Attendance_Date:dd MMM, yyyy}");
+                    lblDate_Today.Text = $"{Today_Attendance[0].Attendance_Date:dd MMM, yyyy}";
                     lblStatus.Text = Today_Attendance[0].Status;
                     // A null time shows as "00:00".
                     lbl_In_Time.Text = Today_Attendance[0].From_Time_String ?? "00:00";

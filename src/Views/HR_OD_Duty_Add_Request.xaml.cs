@@ -27,14 +27,14 @@ namespace ZensaVik.Views
         {
             // Shows day, the current culture's abbreviated month name and four-digit year,
             // separated by hyphens.
-            ToDate_PickerButton.Text = string.Format(String.Format("{0:dd-MMM-yyyy}", e.NewValue));
+            ToDate_PickerButton.Text = string.Format("{0:dd-MMM-yyyy}", e.NewValue);
         }
 
         private void FromDatePicker_OkButtonClicked(object sender, Syncfusion.XForms.Pickers.DateChangedEventArgs e)
         {
             try
             {
-                FromDate_PickerButton.Text = string.Format(String.Format("{0:dd-MMM-yyyy}", e.NewValue));
+                FromDate_PickerButton.Text = string.Format("{0:dd-MMM-yyyy}", e.NewValue);
             }
             catch (Exception)
             {
