@@ -57,11 +57,11 @@ namespace ZensaVik.Views
         {
             try
             {
-                string Nn_value = e.NewValue.ToString();
+                string timeText = e.NewValue.ToString();
                 // Keeps the first five characters of the value's text, so "09:30:00" shows as
                 // "09:30". A shorter string throws; the empty catch then leaves the button text
                 // unchanged.
-                FromTime_PickerButton.Text = Nn_value.Substring(0, 5);
+                FromTime_PickerButton.Text = timeText.Substring(0, 5);
             }
             catch (Exception)
             {
@@ -70,8 +70,8 @@ namespace ZensaVik.Views
 
         private void ToTime_Picker_OkButtonClicked(object sender, TimeChangedEventArgs e)
         {
-            string Nn_value = e.NewValue.ToString();
-            ToTime_PickerButton.Text = Nn_value.Substring(0, 5);
+            string timeText = e.NewValue.ToString();
+            ToTime_PickerButton.Text = timeText.Substring(0, 5);
         }
 
         private void FromTime_PickerButton_Clicked(object sender, EventArgs e)
