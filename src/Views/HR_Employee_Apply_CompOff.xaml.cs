@@ -51,7 +51,7 @@ namespace ZensaVik.Views
 
         private async void Applybutton_Clicked(object sender, EventArgs e)
         {
-            int alv = 1;
+            int fullDay = 1;
 
             try
             {
@@ -61,7 +61,7 @@ namespace ZensaVik.Views
 
                 if (LeaveDuration_Picker.Text == "Full Day")
                 {
-                    Days_Dur = alv;
+                    Days_Dur = fullDay;
                 }
 
                 HttpClient client = new HttpClient();
