@@ -73,16 +73,16 @@ namespace ZensaVik.Views {
 
             // Add New tab
             var TabAdd = new SfTabItem();
-            var Header = new Grid();
-            var LabLLApplied = new Label
+            var addHeader = new Grid();
+            var addLabel = new Label
             {
                 Text = "Add New",
                 VerticalOptions = LayoutOptions.Center,
                 FontSize = 15,
                 Style = (Style)Application.Current.Resources["TitleLabelStyle"]
             };
-            Header.Children.Add(LabLLApplied);
-            TabAdd.HeaderContent = Header;
+            addHeader.Children.Add(addLabel);
+            TabAdd.HeaderContent = addHeader;
 
             ListView_Applicable_Comp_Off = new SfListView
             {
