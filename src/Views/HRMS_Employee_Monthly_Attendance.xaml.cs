@@ -25,7 +25,7 @@ namespace ZensaVik.Views
         public HRMS_Employee_Monthly_Attendance(int? Employee_ID)
         {
             InitializeComponent();
-            Attendance_Grid.ItemTemplate = new DataTemplate(new cy { parentValues = new object[] { this } }.LoadDataTemplate);
+            Attendance_Grid.ItemTemplate = new DataTemplate(new AttendanceItemTemplate { parentValues = new object[] { this } }.LoadDataTemplate);
             Year_Combobox.DataSource = Years.ToList();
             Year_Combobox.SelectedItem = Years[0];
             LoadMonths();
@@ -48,7 +48,7 @@ namespace ZensaVik.Views
                 // previous load set.
                 if (Employee_Attendance.Count > 0 && Today_Attendance.Count > 0)
                 {
-                    lblDate_Today.Text = Convert.ToString($"{Today_Attendance[0].Attendance_Date:dd MMM, yyyy}");
+                    lblDate_Today.Text = $"{Today_Attendance[0].Attendance_Date:dd MMM, yyyy}";
                     lblStatus.Text = Today_Attendance[0].Status;
                     // A null time shows as "00:00".
                     lbl_In_Time.Text = Today_Attendance[0].From_Time_String ?? "00:00";
