@@ -5,7 +5,7 @@ namespace ZensaVik.Views
 {
 	public partial class HR_Employee_Attendance : ContentPage
 	{
-		private sealed partial class dh
+		private sealed partial class AttendanceRowTemplate
 		{
 			/// <summary>
 			/// Builds one attendance row for a list; each call returns a fresh view tree, so every
