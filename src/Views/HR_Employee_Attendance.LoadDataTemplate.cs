@@ -50,14 +50,14 @@ namespace ZensaVik.Views
 			// EndAndExpand pushes the code badge to the right end of the name row, whatever the
 			// name's length.
 			Frame FrameEmployee_Code = new Frame() { HorizontalOptions = LayoutOptions.EndAndExpand, BackgroundColor = Color.FromRgb(117, 185, 230), Margin = new Thickness(0), Padding = new Thickness(5, 0, 5, 0) };
-			Label Employee_Username = new Label { TextColor = Color.White, FontAttributes = FontAttributes.Bold, Style = (Style)Application.Current.Resources["AllLabel"] };
-			Employee_Username.SetBinding(Label.TextProperty, "Employee_Code");
-			FrameEmployee_Code.Content = Employee_Username;
+			Label Employee_Code = new Label { TextColor = Color.White, FontAttributes = FontAttributes.Bold, Style = (Style)Application.Current.Resources["AllLabel"] };
+			Employee_Code.SetBinding(Label.TextProperty, "Employee_Code");
+			FrameEmployee_Code.Content = Employee_Code;
 			Labelstacklayout.Children.Add(Name);
 			Labelstacklayout.Children.Add(FrameEmployee_Code);
 			StackLayout Timingstacklayout = new StackLayout();
 			Timingstacklayout.Orientation = StackOrientation.Horizontal;
-			Label LastLogginTimelabel = new Label { Style = (Style)Application.Current.Resources["AllLabel"], TextColor = Color.FromRgb(191, 191, 191) };
+			Label Timinglabel = new Label { Style = (Style)Application.Current.Resources["AllLabel"], TextColor = Color.FromRgb(191, 191, 191) };
 			// Two bound spans around a literal " - " render as "From_Time - To_Time"; an unset
 			// time leaves that side empty but the dash always shows.
 			FormattedString formattedString = new FormattedString();
@@ -68,23 +68,23 @@ namespace ZensaVik.Views
 			Span toTimeSpan = new Span();
 			toTimeSpan.SetBinding(Span.TextProperty, "To_Time");
 			formattedString.Spans.Add(toTimeSpan);
-			LastLogginTimelabel.FormattedText = formattedString;
-			Timingstacklayout.Children.Add(LastLogginTimelabel);
-            Label Device = new Label() { Style = (Style)Application.Current.Resources["AllLabel"], HorizontalOptions = LayoutOptions.EndAndExpand };
-            Device.SetBinding(Label.TextProperty, "Status");
+			Timinglabel.FormattedText = formattedString;
+			Timingstacklayout.Children.Add(Timinglabel);
+            Label Status = new Label() { Style = (Style)Application.Current.Resources["AllLabel"], HorizontalOptions = LayoutOptions.EndAndExpand };
+            Status.SetBinding(Label.TextProperty, "Status");
 			// Red is the default; the trigger below overrides it only while Status equals exactly
 			// "Ontime", so any other value, null or a different casing stays red.
-			Device.TextColor = Color.Red;
+			Status.TextColor = Color.Red;
             // A DataTrigger reverts its setter when the bound value stops matching, so a recycled
             // row whose Status changes goes back to red without extra code.
-            DataTrigger danger = new DataTrigger(typeof(Label))
+            DataTrigger onTime = new DataTrigger(typeof(Label))
             {
                 Binding = new Binding("Status"),
                 Value = "Ontime"
             };
-            danger.Setters.Add(new Setter { Property = Label.TextColorProperty, Value = Color.Green });
-			Device.Triggers.Add(danger);
-			Timingstacklayout.Children.Add(Device);
+            onTime.Setters.Add(new Setter { Property = Label.TextColorProperty, Value = Color.Green });
+			Status.Triggers.Add(onTime);
+			Timingstacklayout.Children.Add(Status);
 			stacklayout.Children.Add(Labelstacklayout);
 			stacklayout.Children.Add(Timingstacklayout);
 			// The separator sits inside the text column only, so it starts after the photo.
