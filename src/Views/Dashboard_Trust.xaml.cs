@@ -182,10 +182,10 @@ namespace ZensaVik.Views
         protected override bool OnBackButtonPressed()
         {
             // Role_ID must already be stored in the application properties, or the indexer throws.
-            var Reports = new Views.Modules(Convert.ToInt64(Application.Current.Properties["Role_ID"]));
-            NavigationPage.SetHasBackButton(Reports, false);
-            NavigationPage.SetHasNavigationBar(Reports, false);
-            Navigation.PushModalAsync(Reports);
+            var _modulepage = new Views.Modules(Convert.ToInt64(Application.Current.Properties["Role_ID"]));
+            NavigationPage.SetHasBackButton(_modulepage, false);
+            NavigationPage.SetHasNavigationBar(_modulepage, false);
+            Navigation.PushModalAsync(_modulepage);
             return true;
         }
     }

@@ -103,10 +103,10 @@ namespace ZensaVik.Views
         {
             // Back goes to the role's Modules page as a modal; returning true stops the default
             // back navigation.
-            var Permit = new Modules(Convert.ToInt64(Application.Current.Properties["Role_ID"]));
-            NavigationPage.SetHasBackButton(Permit, false);
-            NavigationPage.SetHasNavigationBar(Permit, false);
-            Navigation.PushModalAsync(Permit);
+            var _modulepage = new Modules(Convert.ToInt64(Application.Current.Properties["Role_ID"]));
+            NavigationPage.SetHasBackButton(_modulepage, false);
+            NavigationPage.SetHasNavigationBar(_modulepage, false);
+            Navigation.PushModalAsync(_modulepage);
             return true;
         }
 
