@@ -75,11 +75,11 @@ namespace ZensaVik.Views
                     Title.Text = data.First().AY_Caption;
                     foreach (var i in data)
                     {
-                        double l1 = Convert.ToDouble(i.Count);
+                        double count = Convert.ToDouble(i.Count);
                         // Institutes with zero admissions are dropped, so an all-zero year shows an
                         // empty chart rather than "NO DATA!".
-                        if (l1 > 0)
-                            AYWiseCount.Add(new ChartDataPoint(i.Inst_Title, l1));
+                        if (count > 0)
+                            AYWiseCount.Add(new ChartDataPoint(i.Inst_Title, count));
                     }
                 }
                 else
