@@ -103,7 +103,7 @@ namespace ZensaVik.Views
             var Date_Value = Date.Date;
             // Only the date part of the picker is passed, in the same unpadded year-month-day form
             // as the query.
-            NavigationPage Report = new NavigationPage(new Trust_Dashboard_Institute_Summary(Convert.ToDateTime(Date.Date).Year + "-" + Convert.ToDateTime(Date.Date).Month + "-" + Convert.ToDateTime(Date.Date).Day))
+            NavigationPage Report = new NavigationPage(new Trust_Dashboard_Institute_Summary(Date.Date.Year + "-" + Date.Date.Month + "-" + Date.Date.Day))
             {
                 IsVisible = true
             };
@@ -146,7 +146,7 @@ namespace ZensaVik.Views
         public async void Date_DateSelected(object sender, DateChangedEventArgs e)
         {
             var Date_Value = Date.Date;
-            string SelectedDate = Convert.ToDateTime(Date.Date).Year + "-" + Convert.ToDateTime(Date.Date).Month + "-" + Convert.ToDateTime(Date.Date).Day;
+            string SelectedDate = Date.Date.Year + "-" + Date.Date.Month + "-" + Date.Date.Day;
             try
             {
                 var httpClient = new HttpClient();
@@ -155,7 +155,7 @@ namespace ZensaVik.Views
                 ObservableCollection<string> Items_Date = new ObservableCollection<string>();
                 Financial_Statistics_Date Selected_Date = JsonConvert.DeserializeObject<Financial_Statistics_Date>(json);
                 Selected_Date.Currency_Symbol = "Rs. ";
-                Header_01.Text = "Fees Collection - " + Convert.ToDateTime(Date.Date).ToLongDateString();
+                Header_01.Text = "Fees Collection - " + Date.Date.ToLongDateString();
                 Fees_Collection_Main_Date.Text =Selected_Date.Currency_Symbol+Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_Main_Date),1).ToString();
                 Fees_Collection_Misc_Date.Text =Selected_Date.Currency_Symbol+ Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_Misc_Date),1).ToString();
                 Fees_Collection_OA_Date.Text =Selected_Date.Currency_Symbol+ Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_OA_Date),1).ToString();

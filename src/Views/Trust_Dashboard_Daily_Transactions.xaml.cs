@@ -47,7 +47,7 @@ namespace ZensaVik.Views
         {
             // Date.Date already carries no time part, so only its year, month and day reach the
             // service, as in the opening load.
-            string dt_s = Convert.ToDateTime(Date.Date).Year + "-" + Convert.ToDateTime(Date.Date).Month + "-" + Convert.ToDateTime(Date.Date).Day;
+            string dt_s = Date.Date.Year + "-" + Date.Date.Month + "-" + Date.Date.Day;
             Date_String.Text = Convert.ToDateTime(dt_s).ToLongDateString();
             try
             {

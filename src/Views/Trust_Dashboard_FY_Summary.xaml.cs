@@ -59,7 +59,7 @@ namespace ZensaVik.Views
         {
             string ToDay = Date.Date.ToString();
             // Builds the same unpadded year-month-day query value as the today path.
-            string SelectedDate = System.Convert.ToDateTime(Date.Date).Year.ToString() + "-" + System.Convert.ToDateTime(Date.Date).Month.ToString() + "-" + System.Convert.ToDateTime(Date.Date).Day.ToString();
+            string SelectedDate = Date.Date.Year.ToString() + "-" + Date.Date.Month.ToString() + "-" + Date.Date.Day.ToString();
 
             try
             {

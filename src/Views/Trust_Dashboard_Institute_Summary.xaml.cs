@@ -89,8 +89,8 @@ namespace ZensaVik.Views
         /// </summary>
         public async void Date_DateSelected(object sender, DateChangedEventArgs e)
         {
-            string headerDate = Convert.ToDateTime(Date.Date).Year.ToString() + "-" + Convert.ToDateTime(Date.Date).Month.ToString() + "-" + Convert.ToDateTime(Date.Date).Day.ToString();
-            Header_Main.Text = "Fees Collection - " + Convert.ToDateTime(Date.Date).ToLongDateString();
+            string headerDate = Date.Date.Year.ToString() + "-" + Date.Date.Month.ToString() + "-" + Date.Date.Day.ToString();
+            Header_Main.Text = "Fees Collection - " + Date.Date.ToLongDateString();
             try
             {
                 HttpClient Instituteclient = new HttpClient();

@@ -45,9 +45,9 @@ namespace ZensaVik.Views
 
             // Builds an unpadded yyyy-M-d string from the picker, e.g. 5 March 2024 becomes
             // "2024-3-5", which is the form sent as the Date query value.
-            string Date_Value = Convert.ToDateTime(Date.Date).Year.ToString() + "-"
-                + Convert.ToDateTime(Date.Date).Month.ToString() + "-"
-                + Convert.ToDateTime(Date.Date).Day.ToString();
+            string Date_Value = Date.Date.Year.ToString() + "-"
+                + Date.Date.Month.ToString() + "-"
+                + Date.Date.Day.ToString();
 
             NavigationPage.SetHasNavigationBar(this, false);
 
