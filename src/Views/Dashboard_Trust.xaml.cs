@@ -100,7 +100,6 @@ namespace ZensaVik.Views
 
         public void Get_InstituteWiseSummary(object sender, EventArgs args)
         {
-            var Date_Value = Date.Date;
             // Only the date part of the picker is passed, in the same unpadded year-month-day form
             // as the query.
             NavigationPage Report = new NavigationPage(new Trust_Dashboard_Institute_Summary(Date.Date.Year + "-" + Date.Date.Month + "-" + Date.Date.Day))
@@ -145,14 +144,11 @@ namespace ZensaVik.Views
         /// </summary>
         public async void Date_DateSelected(object sender, DateChangedEventArgs e)
         {
-            var Date_Value = Date.Date;
             string SelectedDate = Date.Date.Year + "-" + Date.Date.Month + "-" + Date.Date.Day;
             try
             {
                 var httpClient = new HttpClient();
                 var json = (await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Financial_Statistics_Date?Date=" + SelectedDate)).Content.ReadAsStringAsync().Result;
-                // This collection is created but never filled.
-                ObservableCollection<string> Items_Date = new ObservableCollection<string>();
                 Financial_Statistics_Date Selected_Date = JsonConvert.DeserializeObject<Financial_Statistics_Date>(json);
                 Selected_Date.Currency_Symbol = "Rs. ";
                 Header_01.Text = "Fees Collection - " + Date.Date.ToLongDateString();

@@ -27,7 +27,6 @@ namespace ZensaVik.Views
             {
                 System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
                 string FeeData = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_FA_Statistics?Date=" + SelectedDate)).Content.ReadAsStringAsync().Result;
-                ObservableCollection<string> Finance_Owl_Account_List = new ObservableCollection<string>();
                 var Val = JsonConvert.DeserializeObject<Financial_Statistics_Date>(FeeData);
                 Date_String.Text = System.Convert.ToDateTime(SelectedDate).ToLongDateString();
                 CurrencySymbol.Text = "Amount in " + Val.Currency_Symbol;
@@ -57,7 +56,6 @@ namespace ZensaVik.Views
         }
         public async void Get_FA_Statistics_Date(object sender, DateChangedEventArgs e)
         {
-            string ToDay = Date.Date.ToString();
             // Builds the same unpadded year-month-day query value as the today path.
             string SelectedDate = Date.Date.Year.ToString() + "-" + Date.Date.Month.ToString() + "-" + Date.Date.Day.ToString();
 
@@ -65,7 +63,6 @@ namespace ZensaVik.Views
             {
                 System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
                 string FeeData = (await client.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_FA_Statistics?Date=" + SelectedDate)).Content.ReadAsStringAsync().Result;
-                ObservableCollection<string> Finance_Owl_Account_List = new ObservableCollection<string>();
                 var Val = JsonConvert.DeserializeObject<Financial_Statistics_Date>(FeeData);
                 Date_String.Text = System.Convert.ToDateTime(SelectedDate).ToLongDateString();
                 CurrencySymbol.Text = "Amount in " + Val.Currency_Symbol;
