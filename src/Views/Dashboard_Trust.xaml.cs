@@ -100,10 +100,9 @@ namespace ZensaVik.Views
 
         public void Get_InstituteWiseSummary(object sender, EventArgs args)
         {
-            var Date_Value = Date.Date;
             // Only the date part of the picker is passed, in the same unpadded year-month-day form
             // as the query.
-            NavigationPage Report = new NavigationPage(new Trust_Dashboard_Institute_Summary(Convert.ToDateTime(Date.Date).Year + "-" + Convert.ToDateTime(Date.Date).Month + "-" + Convert.ToDateTime(Date.Date).Day))
+            NavigationPage Report = new NavigationPage(new Trust_Dashboard_Institute_Summary(Date.Date.Year + "-" + Date.Date.Month + "-" + Date.Date.Day))
             {
                 IsVisible = true
             };
@@ -145,17 +144,14 @@ namespace ZensaVik.Views
         /// </summary>
         public async void Date_DateSelected(object sender, DateChangedEventArgs e)
         {
-            var Date_Value = Date.Date;
-            string SelectedDate = Convert.ToDateTime(Date.Date).Year + "-" + Convert.ToDateTime(Date.Date).Month + "-" + Convert.ToDateTime(Date.Date).Day;
+            string SelectedDate = Date.Date.Year + "-" + Date.Date.Month + "-" + Date.Date.Day;
             try
             {
                 var httpClient = new HttpClient();
                 var json = (await httpClient.GetAsync(App.ApiUrl + "API/MobileApp_Api_Trust/Get_Financial_Statistics_Date?Date=" + SelectedDate)).Content.ReadAsStringAsync().Result;
-                // This collection is created but never filled.
-                ObservableCollection<string> Items_Date = new ObservableCollection<string>();
                 Financial_Statistics_Date Selected_Date = JsonConvert.DeserializeObject<Financial_Statistics_Date>(json);
                 Selected_Date.Currency_Symbol = "Rs. ";
-                Header_01.Text = "Fees Collection - " + Convert.ToDateTime(Date.Date).ToLongDateString();
+                Header_01.Text = "Fees Collection - " + Date.Date.ToLongDateString();
                 Fees_Collection_Main_Date.Text =Selected_Date.Currency_Symbol+Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_Main_Date),1).ToString();
                 Fees_Collection_Misc_Date.Text =Selected_Date.Currency_Symbol+ Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_Misc_Date),1).ToString();
                 Fees_Collection_OA_Date.Text =Selected_Date.Currency_Symbol+ Math.Round( Convert.ToDecimal(Selected_Date.Fees_Collection_OA_Date),1).ToString();
@@ -182,10 +178,10 @@ namespace ZensaVik.Views
         protected override bool OnBackButtonPressed()
         {
             // Role_ID must already be stored in the application properties, or the indexer throws.
-            var Reports = new Views.Modules(Convert.ToInt64(Application.Current.Properties["Role_ID"]));
-            NavigationPage.SetHasBackButton(Reports, false);
-            NavigationPage.SetHasNavigationBar(Reports, false);
-            Navigation.PushModalAsync(Reports);
+            var _modulepage = new Views.Modules(Convert.ToInt64(Application.Current.Properties["Role_ID"]));
+            NavigationPage.SetHasBackButton(_modulepage, false);
+            NavigationPage.SetHasNavigationBar(_modulepage, false);
+            Navigation.PushModalAsync(_modulepage);
             return true;
         }
     }

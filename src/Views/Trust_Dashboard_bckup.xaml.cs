@@ -45,9 +45,9 @@ namespace ZensaVik.Views
 
             // Builds an unpadded yyyy-M-d string from the picker, e.g. 5 March 2024 becomes
             // "2024-3-5", which is the form sent as the Date query value.
-            string Date_Value = Convert.ToDateTime(Date.Date).Year.ToString() + "-"
-                + Convert.ToDateTime(Date.Date).Month.ToString() + "-"
-                + Convert.ToDateTime(Date.Date).Day.ToString();
+            string Date_Value = Date.Date.Year.ToString() + "-"
+                + Date.Date.Month.ToString() + "-"
+                + Date.Date.Day.ToString();
 
             NavigationPage.SetHasNavigationBar(this, false);
 
@@ -103,10 +103,10 @@ namespace ZensaVik.Views
         {
             // Back goes to the role's Modules page as a modal; returning true stops the default
             // back navigation.
-            var Permit = new Modules(Convert.ToInt64(Application.Current.Properties["Role_ID"]));
-            NavigationPage.SetHasBackButton(Permit, false);
-            NavigationPage.SetHasNavigationBar(Permit, false);
-            Navigation.PushModalAsync(Permit);
+            var _modulepage = new Modules(Convert.ToInt64(Application.Current.Properties["Role_ID"]));
+            NavigationPage.SetHasBackButton(_modulepage, false);
+            NavigationPage.SetHasNavigationBar(_modulepage, false);
+            Navigation.PushModalAsync(_modulepage);
             return true;
         }
 
